@@ -116,12 +116,6 @@ namespace LootorDie2
 
         }
 
-        struct missionoption
-        {
-            public Vector2 pos;
-            public string text;
-            public int level;
-        }
 
         /// <summary>
         /// Moves a flying body part by its speed and spin, then checks the 5x5 block of tiles

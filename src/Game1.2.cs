@@ -1,6 +1,5 @@
 #region Using Statements
 using System;
-using Elravel;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Net;

@@ -318,32 +318,6 @@ namespace LootorDie2
 
         Random R = new Random();
 
-        struct inventory_entry
-        {
-            public int which;
-            public string type;
-            public string name;
-            public string flavor;
-            public string passive;
-            public int upgrades;
-            public int passive_amount;
-            public int leg_type;
-            public int rarity;
-
-            public inventory_entry(int new_which, string new_type, string new_name, string new_flavor, string new_passive, int new_upgrades,
-                int new_passive_amount, int new_leg_type, int new_rarity)
-            {
-                which = new_which;
-                type = new_type;
-                name = new_name;
-                flavor = new_flavor;
-                passive = new_passive;
-                upgrades = new_upgrades;
-                passive_amount = new_passive_amount;
-                leg_type = new_leg_type;
-                rarity = new_rarity;
-            }
-        }
 
         inventory_entry[] my_equipment = new inventory_entry[5];
 

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 
 namespace LootorDie2
 {
-    class SaveThread
+    public class SaveThread
     {
         /// <summary>
         /// Handle of the last BeginOpenContainer call; Load and Save both overwrite it, and its
