@@ -29,33 +29,8 @@ namespace LootorDie2
                     // The slot being dragged is drawn as an empty dark square instead of its item.
                     if (amdragging == (i + (j * 8)))
                         this.spriteBatch.Draw(this.blue, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), Color.Black);
-                    else if (my_inventory[i + (j * 8)].name != "")
-                    {
-
-                        int ayy = i + (j * 8);
-
-                        if (my_inventory[ayy].type == "gun")
-                            this.spriteBatch.Draw(this.guns, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), new Rectangle((int)guns_rectangles[my_inventory[ayy].which].Center.X - 45, (int)guns_rectangles[my_inventory[ayy].which].Center.Y - 20, 90, 40), Color.White);
-
-                        if (my_inventory[i + (j * 8)].type == "head")
-                            this.spriteBatch.Draw(this.heads, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), new Rectangle((int)heads_rectangles[my_inventory[ayy].which].Center.X - 30, (int)heads_rectangles[my_inventory[ayy].which].Center.Y - 30, 60, 60), Color.White);
-
-                        if (my_inventory[i + (j * 8)].type == "body")
-                            this.spriteBatch.Draw(this.bodies, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), new Rectangle((int)bodies_rectangles[my_inventory[ayy].which].Center.X - 15, (int)bodies_rectangles[my_inventory[ayy].which].Center.Y - 15, 30, 30), Color.White);
-
-                        if (my_inventory[i + (j * 8)].type == "rune")
-                            this.spriteBatch.Draw(this.runes, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), runes_rectangles[my_inventory[ayy].which], Color.White);
-
-                        // Overlay shows the item's extra traits: yellow when it has both a passive
-                        // and flavor, white-tinted blue for flavor only, red-tinted blue for
-                        // passive only.
-                        if (my_inventory[ayy].passive != "" && my_inventory[ayy].flavor != "") // both
-                            this.spriteBatch.Draw(this.yellow, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), Color.White * 0.5f);
-                        else if (my_inventory[ayy].flavor != "") // enchanted
-                            this.spriteBatch.Draw(this.blue, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), Color.White * 0.5f);
-                        else if (my_inventory[ayy].passive != "") // cursed
-                            this.spriteBatch.Draw(this.blue, new Rectangle(100 + i * 44, 50 + j * 44, 44, 44), Color.Red * 0.5f);
-                    }
+                    else
+                        Draw_Item_Cell(my_inventory[i + (j * 8)], new Rectangle(100 + i * 44, 50 + j * 44, 44, 44));
                 }
 
             // While dragging, only the equipment slots that accept the dragged item's type are

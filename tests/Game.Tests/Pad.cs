@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using LootorDie2;
+using Microsoft.Xna.Framework;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs the game frame by frame with SDL's virtual game controller as the first pad, and reads
+    /// the game's own fields back. Saves go to a fresh data folder unless one is given.
+    /// </summary>
+    public sealed class Pad : IDisposable
+    {
+        const string L = "libSDL2-2.0.so.0";
+        [DllImport(L)] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
+        [DllImport(L)] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
+        [DllImport(L)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
+        [DllImport(L)] static extern void SDL_JoystickClose(IntPtr joy);
+        [DllImport(L)] static extern int SDL_JoystickSetVirtualButton(IntPtr joy, int button, byte value);
+        [DllImport(L)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joy, int axis, short value);
+        [DllImport(L)] static extern void SDL_PumpEvents();
+
+        public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, LB = 9, RB = 10, Up = 11, Down = 12, Left = 13, Right = 14;
+        public const int LeftX = 0, LeftY = 1, RightX = 2, RightY = 3, LeftTrigger = 4, RightTrigger = 5;
+
+        public readonly Game1 Game;
+        public readonly string DataHome;
+        readonly int device;
+        readonly IntPtr joy;
+
+        public Pad(string dataHome = null)
+        {
+            DataHome = dataHome ?? Directory.CreateTempSubdirectory().FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
+            Game = new Game1();
+            device = SDL_JoystickAttachVirtual(1, 6, 21, 0);
+            joy = SDL_JoystickOpen(device);
+        }
+
+        // Game.Run's loop also runs the work that other threads queue for the main thread (the
+        // loader thread's textures); RunOneFrame does not, so each frame runs it here.
+        static readonly Action RunQueuedWork = typeof(Microsoft.Xna.Framework.Game).Assembly
+            .GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+            .CreateDelegate<Action>();
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                SDL_PumpEvents();
+                RunQueuedWork();
+                Game.RunOneFrame();
+            }
+        }
+
+        public void Hold(int button, bool down) => SDL_JoystickSetVirtualButton(joy, button, (byte)(down ? 1 : 0));
+
+        public void Axis(int axis, short value) => SDL_JoystickSetVirtualAxis(joy, axis, value);
+
+        /// <summary>Presses and releases a button, a few frames each.</summary>
+        public void Press(int button)
+        {
+            Hold(button, true);
+            Frames(3);
+            Hold(button, false);
+            Frames(3);
+        }
+
+        /// <summary>Runs frames until the condition holds, failing after the limit.</summary>
+        public void Until(Func<bool> condition, int limit = 600)
+        {
+            for (int i = 0; i < limit && !condition(); i++)
+                Frames(1);
+            if (!condition())
+                throw new TimeoutException("the game did not get there in " + limit + " frames");
+        }
+
+        /// <summary>Moves the menu cursor with the left stick to the point, then lets go.</summary>
+        public void PointAt(float x, float y)
+        {
+            for (int i = 0; i < 400; i++)
+            {
+                Vector2 mouse = Get<Vector2>("mouse");
+                if (Math.Abs(mouse.X - x) <= 4 && Math.Abs(mouse.Y - y) <= 4)
+                    break;
+                Axis(LeftX, (short)(Math.Abs(mouse.X - x) <= 4 ? 0 : mouse.X < x ? 32767 : -32768));
+                Axis(LeftY, (short)(Math.Abs(mouse.Y - y) <= 4 ? 0 : mouse.Y < y ? 32767 : -32768));
+                Frames(1);
+            }
+            Axis(LeftX, 0);
+            Axis(LeftY, 0);
+            Frames(2);
+        }
+
+        /// <summary>Points at the button with this text on the current menu and presses A.</summary>
+        public void Choose(string text)
+        {
+            Vector2 pos = ButtonPos(text);
+            PointAt(pos.X, pos.Y);
+            Press(A);
+        }
+
+        public Vector2 ButtonPos(string text)
+        {
+            foreach (object button in Get<Array>("buttons"))
+                if ((string)button.GetType().GetField("text").GetValue(button) == text)
+                    return (Vector2)button.GetType().GetField("pos").GetValue(button);
+            throw new InvalidOperationException("no button " + text + "; buttons: " + string.Join(", ", Buttons()));
+        }
+
+        public string[] Buttons()
+        {
+            var list = new System.Collections.Generic.List<string>();
+            foreach (object button in Get<Array>("buttons"))
+            {
+                string text = (string)button.GetType().GetField("text").GetValue(button);
+                if (!string.IsNullOrEmpty(text))
+                    list.Add(text);
+            }
+            return list.ToArray();
+        }
+
+        /// <summary>From a new game: loading, A on the title, the save loaded, the main menu.</summary>
+        public void ToMainMenu()
+        {
+            Until(() => Get<int>("loading") == 3);
+            Frames(2);
+            Press(A);
+            Until(() => Get<bool>("inmenu") && Get<int>("is_saving") == 2 && Get<bool>("know_device"));
+            Frames(2);
+        }
+
+        /// <summary>From a new game to standing in the hub.</summary>
+        public void ToHub()
+        {
+            ToMainMenu();
+            Choose("Enter Space Station");
+            Until(() => Get<bool>("ingame") && Get<int>("is_saving") == 2);
+            Frames(30);
+        }
+
+        static FieldInfo Field(string name) =>
+            typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+            ?? throw new MissingFieldException(name);
+
+        public T Get<T>(string name) => (T)Field(name).GetValue(Game);
+
+        public void Set(string name, object value) => Field(name).SetValue(Game, value);
+
+        public void Dispose()
+        {
+            SDL_JoystickClose(joy);
+            SDL_JoystickDetachVirtual(device);
+            Game.Dispose();
+        }
+    }
+}
