@@ -141,6 +141,31 @@ namespace Game.Tests
             Frames(30);
         }
 
+        /// <summary>Walks with the left stick until the body is near x.</summary>
+        public void WalkTo(float x)
+        {
+            for (int i = 0; i < 600; i++)
+            {
+                float at = Get<Vector2>("bodypos").X;
+                if (Math.Abs(at - x) <= 6)
+                    break;
+                Axis(LeftX, (short)(at < x ? 32767 : -32768));
+                Frames(1);
+            }
+            Axis(LeftX, 0);
+            Frames(20);
+        }
+
+        /// <summary>Holds the jump (left trigger) while walking toward x, to climb a step.</summary>
+        public void JumpTo(float x)
+        {
+            Axis(LeftTrigger, 32767);
+            Frames(25);
+            WalkTo(x);
+            Axis(LeftTrigger, 0);
+            Frames(30);
+        }
+
         static FieldInfo Field(string name) =>
             typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
             ?? throw new MissingFieldException(name);
