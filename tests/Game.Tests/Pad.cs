@@ -166,6 +166,33 @@ namespace Game.Tests
             Frames(30);
         }
 
+        /// <summary>At the hub's mission kiosk, picks the mission of this level on its planet.</summary>
+        public void StartMission(int level)
+        {
+            WalkTo(350);
+            Press(A);
+            foreach (object m in Get<Array>("missionoptions"))
+                if ((int)m.GetType().GetField("level").GetValue(m) == level && (string)m.GetType().GetField("text").GetValue(m) != "")
+                {
+                    var pos = (Vector2)m.GetType().GetField("pos").GetValue(m);
+                    PointAt(pos.X, pos.Y);
+                    Press(A);
+                    Frames(20);
+                    return;
+                }
+            throw new InvalidOperationException("no mission " + level + " on this planet");
+        }
+
+        /// <summary>How many slots of an item array (my_inventory, my_vault, ...) hold an item.</summary>
+        public int Items(string array)
+        {
+            int count = 0;
+            foreach (object item in Get<Array>(array))
+                if ((string)item.GetType().GetField("name").GetValue(item) != "")
+                    count++;
+            return count;
+        }
+
         static FieldInfo Field(string name) =>
             typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
             ?? throw new MissingFieldException(name);
