@@ -59,7 +59,7 @@ namespace LootorDie2
             build_level(world, new Vector2(150, 470), no_door, wall20, open20, open20, open20, open20, wall20);
             patrol_bar = true;
             patrol_killed = 0;
-            patrol_remaining = patrol_max = 10;
+            patrol_remaining = patrol_max = 4;
             for (int i = 0; i < patrol_spawns.Count(); i++)
             {
                 patrol_spawns[i] = new Vector2(400 + i * 130, 400);

@@ -48,5 +48,95 @@ namespace Game.Tests
             Assert.Equal(2, pad.Get<int>("current_level"));
             Assert.Equal(2, pad.Get<int>("highest_level"));
         }
+    
+        /// <summary>Aims right and holds the trigger until the mission is won.</summary>
+        static void ShootUntilWon(Pad pad) => pad.Fight(() => pad.Get<bool>("you_win"));
+
+        /// <summary>Start, "Exit World": back to the hub after the fade.</summary>
+        static void ReturnToStation(Pad pad)
+        {
+            pad.Until(() => pad.Get<float>("myblink") == 1f);
+            pad.Press(Pad.Start);
+            pad.Choose("Exit World");
+            pad.Until(() => pad.Get<int>("current_level") == 0);
+        }
+
+        [Fact]
+        public void BossDiesAndTheWinGivesAnItemAndUnlocksTheNextLevel()
+        {
+            using var pad = Pad.WithSave();
+            pad.ToHub();
+            pad.StartMission(1);
+            for (int level = 2; level <= 4; level++)
+            {
+                pad.WalkTo(1750);
+                pad.Press(Pad.A);
+                Assert.Equal(level, pad.Get<int>("current_level"));
+            }
+            pad.Frames(5);
+            Assert.True(pad.Get<bool>("boss_bar"));
+            int items = pad.Items("my_inventory");
+            ShootUntilWon(pad);
+            Assert.Contains(pad.Get<Enemy[]>("enemy"), e => e.type == "boss1" && e.life <= 0);
+            Assert.False(pad.Get<bool>("boss_bar"));
+            Assert.Equal(items + 1, pad.Items("my_inventory"));
+            Assert.Equal(5, pad.Get<int>("highest_level"));
+            ReturnToStation(pad);
+        }
+
+        [Fact]
+        public void PatrolSpawnsFromItsSpawnsUntilTheCountIsKilled()
+        {
+            using var pad = Pad.WithSave(s => s.Save_Data.highest_level = 5);
+            pad.ToHub();
+            pad.StartMission(5);
+            Assert.True(pad.Get<bool>("patrol_bar"));
+            ShootUntilWon(pad);
+            Assert.Equal(pad.Get<int>("patrol_max"), pad.Get<int>("patrol_killed"));
+            Assert.Equal(6, pad.Get<int>("highest_level"));
+        }
+
+        [Fact]
+        public void DefendBringsEnemiesToTheFlagUntilTheTimerRunsOut()
+        {
+            using var pad = Pad.WithSave(s => s.Save_Data.highest_level = 6);
+            pad.ToHub();
+            pad.StartMission(6);
+            Assert.True(pad.Get<bool>("flag_bar"));
+            Vector2 flag = pad.Get<Vector2>("flagpos");
+            pad.Until(() => pad.Get<Enemy[]>("enemy").Any(e => e.active && e.target == flag));
+            pad.Fight(() => pad.Get<bool>("you_win"), 180);
+            Assert.Equal(0, pad.Get<int>("flag_timer"));
+            Assert.Equal(7, pad.Get<int>("highest_level"));
+        }
+
+        [Fact]
+        public void Level31BeatenRaisesPrestigeBackAtTheHub()
+        {
+            using var pad = Pad.WithSave(s => { s.Save_Data.highest_level = 31; s.Save_Data.planet_selector = 5; });
+            pad.ToHub();
+            pad.StartMission(31);
+            Assert.Equal(new[] { "tank", "ufo", "squid" }, pad.Get<Enemy[]>("enemy").Take(3).Select(e => e.type));
+            ShootUntilWon(pad);
+            ReturnToStation(pad);
+            Assert.Equal(1, pad.Get<int>("prestige"));
+            Assert.Equal(1, pad.Get<int>("highest_level"));
+        }
+
+        [Fact]
+        public void DyingAloneRestartsTheLevelAfterTheFade()
+        {
+            using var pad = new Pad();
+            pad.ToHub();
+            pad.StartMission(1);
+            pad.Axis(Pad.LeftX, 32767);
+            pad.Until(() => pad.Get<int>("life") <= 0, 30000);
+            pad.Axis(Pad.LeftX, 0);
+            pad.Until(() => pad.Get<bool>("game_over"));
+            pad.Until(() => !pad.Get<bool>("game_over"), 3000);
+            Assert.Equal(1, pad.Get<int>("current_level"));
+            Assert.Equal(pad.Get<int>("lifemax"), pad.Get<int>("life"));
+            Assert.Equal(new Vector2(150, 470), pad.Get<Vector2>("levelsstarting_spot"));
+        }
     }
 }

@@ -35,6 +35,7 @@ namespace Game.Tests
             DataHome = dataHome ?? Directory.CreateTempSubdirectory().FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
             Game = new Game1();
+            Game.IsFixedTimeStep = false;
             device = SDL_JoystickAttachVirtual(1, 6, 21, 0);
             joy = SDL_JoystickOpen(device);
         }
@@ -44,6 +45,24 @@ namespace Game.Tests
         static readonly Action RunQueuedWork = typeof(Microsoft.Xna.Framework.Game).Assembly
             .GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
             .CreateDelegate<Action>();
+
+        /// <summary>
+        /// A game whose storage already holds a save, written through SaveThread as the game
+        /// writes it: strong gear (a gun and a body) plus what fill sets.
+        /// </summary>
+        public static Pad WithSave(Action<SaveThread> fill = null)
+        {
+            string home = Directory.CreateTempSubdirectory().FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+            var save = new SaveThread();
+            save.Save_Data.my_equipment[0] = new SaveThread.inventory_entry { type = "head", which = 1, name = "Test Head", flavor = "", passive = "" };
+            save.Save_Data.my_equipment[1] = new SaveThread.inventory_entry { type = "gun", which = 5, name = "Test Gun", flavor = "", passive = "", damage = 4000 };
+            save.Save_Data.my_equipment[3] = new SaveThread.inventory_entry { type = "body", which = 1, name = "Test Body", flavor = "", passive = "", life = 50000, armor = 50 };
+            fill?.Invoke(save);
+            save.Save(null, Microsoft.Xna.Framework.Storage.StorageDevice.EndShowSelector(
+                Microsoft.Xna.Framework.Storage.StorageDevice.BeginShowSelector(PlayerIndex.One, null, null)));
+            return new Pad(home);
+        }
 
         public void Frames(int count)
         {
@@ -191,6 +210,36 @@ namespace Game.Tests
                 if ((string)item.GetType().GetField("name").GetValue(item) != "")
                     count++;
             return count;
+        }
+
+        /// <summary>
+        /// Plays a fight until done: aims the right stick at the nearest enemy, holds the trigger,
+        /// and walks toward it while it is far.
+        /// </summary>
+        public void Fight(Func<bool> done, int seconds = 120)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            Axis(RightTrigger, 32767);
+            while (!done() && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Vector2 me = Get<Vector2>("bodypos");
+                LootorDie2.Enemy target = null;
+                foreach (LootorDie2.Enemy e in Get<LootorDie2.Enemy[]>("enemy"))
+                    if (e.active && e.life > 0 && (target == null || Vector2.Distance(e.pos, me) < Vector2.Distance(target.pos, me)))
+                        target = e;
+                if (target != null)
+                {
+                    Vector2 aim = Vector2.Normalize(target.pos - new Vector2(me.X, me.Y - 20));
+                    Axis(RightX, (short)(aim.X * 32767));
+                    Axis(RightY, (short)(aim.Y * 32767));
+                    Axis(LeftX, (short)(Math.Abs(target.pos.X - me.X) > 400 ? Math.Sign(target.pos.X - me.X) * 32767 : 0));
+                }
+                Frames(5);
+            }
+            Axis(RightTrigger, 0);
+            Axis(LeftX, 0);
+            if (!done())
+                throw new TimeoutException("the fight did not end in " + seconds + " s");
         }
 
         static FieldInfo Field(string name) =>
