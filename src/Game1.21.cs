@@ -80,22 +80,22 @@ namespace LootorDie2
         }
 
         /// <summary>
-        /// The hub: the kiosks on the ground floor, steps up to the vault and the quest givers,
-        /// and on up to the salvage and upgrade NPCs.
+        /// The hub: the kiosks on the ground floor; steps up to the salvage and upgrade NPCs'
+        /// floor, which drops to the vault's ledge, which drops to the quest givers on the ground.
         /// </summary>
         void spaceshipLevel()
         {
-            build_level(0, new Vector2(500, 970), no_door,
+            build_level(0, new Vector2(150, 970), no_door,
                 "1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1",
                 "1 . . . . . . . . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 . . . . . . . . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 . . . . . . . . . . . . . . . . . . . . . . . . . . . . 1",
-                "1 . . . . . . . . 1 1 1 1 1 1 1 1 . . . . . . . . . . . . 1",
-                "1 . . . . . . . . . . . . . . . . 1 . . . . . . . . . . . 1",
-                "1 . . . . . . . . . . . . . . . . . 1 1 1 1 1 1 1 1 1 1 1 1",
-                "1 . . . . . . . . . . . . . . . . 1 . . . . . . . . . . . 1",
-                "1 . . . . . . . . . . . . . . . 1 . . . . . . . . . . . . 1",
-                "1 . . . . . . . . . . . . . . 1 . . . . . . . . . . . . . 1",
+                "1 . . . . . . . . . 1 1 1 1 1 1 1 1 . . . . . . . . . . . 1",
+                "1 . . . . . . . . 1 . . . . . . . . . . . . . . . . . . . 1",
+                "1 . . . . . . . 1 . . . . . . . . . 1 1 1 . . . . . . . . 1",
+                "1 . . . . . . 1 . . . . . . . . . . . . . . . . . . . . . 1",
+                "1 . . . . . 1 . . . . . . . . . . . . . . . . . . . . . . 1",
+                "1 . . . . 1 . . . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1",
                 "1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1");
             item_min = 0;

@@ -175,14 +175,22 @@ namespace Game.Tests
             Frames(20);
         }
 
-        /// <summary>Holds the jump (left trigger) while walking toward x, to climb a step.</summary>
+        /// <summary>Walks toward x jumping (left trigger), to climb a step on the way.</summary>
         public void JumpTo(float x)
         {
-            Axis(LeftTrigger, 32767);
-            Frames(25);
+            for (int jump = 0; jump < 5 && Math.Abs(Get<Vector2>("bodypos").X - x) > 6; jump++)
+            {
+                Axis(LeftTrigger, 32767);
+                for (int i = 0; i < 70 && Math.Abs(Get<Vector2>("bodypos").X - x) > 6; i++)
+                {
+                    Axis(LeftX, (short)(Get<Vector2>("bodypos").X < x ? 32767 : -32768));
+                    Frames(1);
+                }
+                Axis(LeftTrigger, 0);
+                Axis(LeftX, 0);
+                Frames(40);
+            }
             WalkTo(x);
-            Axis(LeftTrigger, 0);
-            Frames(30);
         }
 
         /// <summary>At the hub's mission kiosk, picks the mission of this level on its planet.</summary>
@@ -240,6 +248,15 @@ namespace Game.Tests
             Axis(LeftX, 0);
             if (!done())
                 throw new TimeoutException("the fight did not end in " + seconds + " s");
+        }
+
+        /// <summary>In the hub, climbs the steps from the ground floor to the upper floor, at x.</summary>
+        public void ClimbToUpperFloor(float x)
+        {
+            WalkTo(450);
+            for (int step = 550; step <= 1050; step += 100)
+                JumpTo(step);
+            WalkTo(x);
         }
 
         static FieldInfo Field(string name) =>
