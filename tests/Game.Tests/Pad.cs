@@ -269,6 +269,8 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            // Sessions live in the stand-in's process-wide list; a game's end takes its own away.
+            Get<Microsoft.Xna.Framework.Net.NetworkSession>("networkSession")?.Dispose();
             SDL_JoystickClose(joy);
             SDL_JoystickDetachVirtual(device);
             Game.Dispose();

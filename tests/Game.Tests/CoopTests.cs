@@ -1,0 +1,198 @@
+using System;
+using System.Linq;
+using LootorDie2;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics.PackedVector;
+using Microsoft.Xna.Framework.Net;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Co-op through the session stand-in. The other machine is this test, under a gamer of its
+    /// own. Each test but the trial one begins by setting the game as bought.
+    /// </summary>
+    public class CoopTests
+    {
+        /// <summary>The test's own call that sets the game as bought, undone at the end.</summary>
+        sealed class Bought : IDisposable
+        {
+            public Bought() { Guide.SimulateTrialMode = false; }
+            public void Dispose() { Guide.SimulateTrialMode = true; }
+        }
+
+        static NetworkSession Host(int level, int prestige)
+        {
+            var properties = new NetworkSessionProperties();
+            properties[0] = level;
+            properties[1] = prestige;
+            return NetworkSession.Create(NetworkSessionType.PlayerMatch, 4, properties, new[] { "Tester" });
+        }
+
+        /// <summary>Sends a player record (kind 1) as ReceiveNetworkData reads it, after any other records.</summary>
+        static void SendPlayer(NetworkSession session, float x, float y, int level, Action<PacketWriter> before = null)
+        {
+            var writer = new PacketWriter();
+            before?.Invoke(writer);
+            writer.Write((byte)1);
+            writer.Write(new HalfSingle(x).PackedValue);
+            writer.Write(new HalfSingle(y).PackedValue);
+            writer.Write((ushort)100);
+            writer.Write((byte)1);
+            writer.Write((byte)1);
+            writer.Write((byte)5);
+            writer.Write((byte)level);
+            writer.Write((byte)1);
+            writer.Write((byte)1);
+            writer.Write((byte)0);
+            session.LocalGamers[0].SendData(writer, SendDataOptions.None);
+        }
+
+        static void ToJoinKiosk(Pad pad)
+        {
+            pad.ClimbToUpperFloor(2200);
+            pad.Until(() => pad.Get<Vector2>("bodypos").Y > 950);
+            pad.WalkTo(1350);
+        }
+
+        static string[] Messages(Pad pad) => pad.Get<string[]>("mpmessages");
+
+        [Fact]
+        public void WhileUnpaidTheJoinKioskRefusesAndNoSessionIsMade()
+        {
+            using var pad = new Pad();
+            pad.ToHub();
+            ToJoinKiosk(pad);
+            pad.Press(Pad.A);
+            Assert.False(pad.Get<bool>("joinselect"));
+            Assert.Null(pad.Get<NetworkSession>("networkSession"));
+            Assert.Empty(NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null));
+        }
+
+        [Fact]
+        public void HostingMakesAHubSessionThenOneForTheChosenMission()
+        {
+            using var bought = new Bought();
+            using var pad = Pad.WithSave(s => s.Save_Data.prestige = 2);
+            pad.ToHub();
+            NetworkSession hub = pad.Get<NetworkSession>("networkSession");
+            Assert.Equal((0, 0), (hub.SessionProperties[0], hub.SessionProperties[1]));
+            Assert.True(hub.LocalGamers[0].IsHost);
+            pad.StartMission(1);
+            NetworkSession mission = pad.Get<NetworkSession>("networkSession");
+            Assert.True(hub.IsDisposed);
+            Assert.Equal((1, 2), (mission.SessionProperties[0], mission.SessionProperties[1]));
+        }
+
+        [Fact]
+        public void JoiningSearchesShowsBrowsesLocksAndJoins()
+        {
+            using var bought = new Bought();
+            using var pad = new Pad();
+            pad.ToHub();
+            ToJoinKiosk(pad);
+            pad.Press(Pad.A);
+            Assert.True(pad.Get<bool>("joinselect"));
+            pad.Frames(5);
+            Assert.Equal(new[] { "Search Again", "Cancel Search" }, pad.Buttons());
+
+            using var locked = Host(20, 0);
+            using var open = Host(1, 0);
+            pad.Choose("Search Again");
+            pad.Frames(5);
+            Assert.Equal(2, pad.Get<AvailableNetworkSessionCollection>("availableSessions").Count);
+            Assert.Equal(new[] { "Join Mission", "NEXT" }, pad.Buttons().Where(b => pad.ButtonPos(b).X < 1000));
+            pad.Choose("Join Mission");
+            Assert.True(pad.Get<bool>("joinselect"));
+            pad.Choose("NEXT");
+            Assert.Equal(1, pad.Get<int>("selectedSessionIndex"));
+            pad.Choose("PREV");
+            Assert.Equal(0, pad.Get<int>("selectedSessionIndex"));
+            pad.Choose("NEXT");
+            pad.Choose("Join Mission");
+            pad.Until(() => !pad.Get<bool>("joinselect"));
+            Assert.Equal(1, pad.Get<int>("current_level"));
+            Assert.False(pad.Get<NetworkSession>("networkSession").LocalGamers[0].IsHost);
+        }
+
+        [Fact]
+        public void PlayingTogetherExchangesRecordsThenATeammateLeaves()
+        {
+            using var bought = new Bought();
+            using var pad = Pad.WithSave();
+            using var tester = Host(1, 0);
+            pad.ToHub();
+            ToJoinKiosk(pad);
+            pad.Press(Pad.A);
+            pad.Until(() => pad.Buttons().Contains("Join Mission"));
+            pad.Choose("Join Mission");
+            pad.Until(() => pad.Get<int>("current_level") == 1);
+
+            SendPlayer(tester, 400, 470, 1, w =>
+            {
+                w.Write((byte)3);
+                w.Write((byte)0);
+                w.Write((byte)0);
+                w.Write((byte)1);
+                w.Write(new HalfSingle(900).PackedValue);
+                w.Write(new HalfSingle(470).PackedValue);
+                w.Write((byte)1);
+            });
+            tester.Update();
+            pad.Frames(3);
+            Assert.Contains(Messages(pad), m => m == "Tester joined!");
+            tempPlayer mate = pad.Get<tempPlayer[]>("otherPlayers").Single(p => p != null);
+            Assert.Equal(400, mate.bodypos.X);
+            Enemy shown = pad.Get<Enemy[]>("enemy")[0];
+            Assert.True(shown.active);
+            Assert.Equal(("Grub", 900f), (shown.type, shown.pos.X));
+
+            SendPlayer(tester, 600, 470, 1);
+            pad.Frames(3);
+            Assert.Equal(600, mate.bodypos.X);
+
+            var reader = new PacketReader();
+            NetworkGamer from = null;
+            while (tester.LocalGamers[0].IsDataAvailable)
+                tester.LocalGamers[0].ReceiveData(reader, out from);
+            Assert.False(from.IsLocal);
+            Assert.Equal(1, reader.ReadByte());
+            var x = new HalfSingle { PackedValue = reader.ReadUInt16() };
+            Assert.Equal(pad.Get<Vector2>("bodypos").X, x.ToSingle(), 0);
+
+            tester.Dispose();
+            pad.Frames(10);
+            Assert.Contains(Messages(pad), m => m == "Tester quit.");
+            Assert.All(pad.Get<tempPlayer[]>("otherPlayers"), p => Assert.Null(p));
+        }
+
+        [Fact]
+        public void ASilentTeammateIsDroppedAfterTheTimeout()
+        {
+            using var bought = new Bought();
+            using var pad = Pad.WithSave();
+            pad.ToHub();
+            pad.StartMission(1);
+            NetworkSession game = pad.Get<NetworkSession>("networkSession");
+            using var tester = NetworkSession.Join(NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null).Single(), new[] { "Tester" });
+            SendPlayer(tester, 400, 470, 1);
+            pad.Frames(3);
+            Assert.Contains(Messages(pad), m => m == "Tester joined!");
+            pad.Until(() => Messages(pad).Contains("Tester quit."), 1000);
+            Assert.All(pad.Get<tempPlayer[]>("otherPlayers"), p => Assert.Null(p));
+        }
+
+        [Fact]
+        public void BuyingWhileRunningTakesOffTheTrialAndReturnsToTheTitle()
+        {
+            using var pad = new Pad();
+            pad.ToHub();
+            Assert.True(pad.Get<bool>("istrial"));
+            using var bought = new Bought();
+            pad.Frames(3);
+            Assert.False(pad.Get<bool>("istrial"));
+            Assert.False(pad.Get<bool>("thePlayer"));
+        }
+    }
+}
