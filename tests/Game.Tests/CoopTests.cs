@@ -154,6 +154,7 @@ namespace Game.Tests
 
             var reader = new PacketReader();
             NetworkGamer from = null;
+            pad.Until(() => tester.LocalGamers[0].IsDataAvailable);
             while (tester.LocalGamers[0].IsDataAvailable)
                 tester.LocalGamers[0].ReceiveData(reader, out from);
             Assert.False(from.IsLocal);
@@ -162,8 +163,7 @@ namespace Game.Tests
             Assert.Equal(pad.Get<Vector2>("bodypos").X, x.ToSingle(), 0);
 
             tester.Dispose();
-            pad.Frames(10);
-            Assert.Contains(Messages(pad), m => m == "Tester quit.");
+            pad.Until(() => Messages(pad).Contains("Tester quit."));
             Assert.All(pad.Get<tempPlayer[]>("otherPlayers"), p => Assert.Null(p));
         }
 
