@@ -189,11 +189,11 @@ namespace LootorDie2
                 int planet = drawPlanet(level);
                 Draw_Layered_Text(planet_names[planet], new Vector2(400, 50), BigMenuFont, Color.White, Color.GreenYellow, Color.Silver, 1.0f);
                 spriteBatch.Draw(planets, new Rectangle(300, 80, planet_rectangles[planet].Width, planet_rectangles[planet].Height), planet_rectangles[planet], Color.White);
-                Draw_Layered_Text(getGameType(level) + "  -  Prestige " + found[1], new Vector2(400, 330), BigMenuFont, Color.White, Color.YellowGreen, Color.Gray, 1.0f);
-                Draw_Layered_Text((selectedSessionIndex + 1) + " / " + availableSessions.Count, new Vector2(400, 290), NormalFont, Color.White, Color.Gold, Color.Black, 1f);
+                Draw_Layered_Text(getGameType(level) + "  -  Prestige " + found[1], new Vector2(400, 310), BigMenuFont, Color.White, Color.YellowGreen, Color.Gray, 1.0f);
+                Draw_Layered_Text((selectedSessionIndex + 1) + " / " + availableSessions.Count, new Vector2(400, 280), NormalFont, Color.White, Color.Gold, Color.Black, 1f);
                 if (!(((found[0] <= highest_level) && (found[1] == prestige)) || (found[1] < prestige)))
                 {
-                    Draw_Layered_Text("L O C K E D", new Vector2(400, 365), BigMenuFont, Color.White, Color.Red, Color.Gray, 1.0f);
+                    Draw_Layered_Text("L O C K E D", new Vector2(400, 350), BigMenuFont, Color.White, Color.Red, Color.Gray, 1.0f);
                 }
             }
             DrawButtons();
