@@ -94,6 +94,17 @@ namespace LootorDie2
         }
 
         /// <summary>
+        /// Draws the gems and dust held, which the services spend.
+        /// </summary>
+        void Draw_Currency()
+        {
+            spriteBatch.Draw(gemimg, new Rectangle(510, 400, 30, 30), Color.White);
+            spriteBatch.Draw(dustimg, new Rectangle(660, 400, 30, 30), Color.White);
+            spriteBatch.DrawString(NormalFont, "x " + gems, new Vector2(545, 405), Color.Green);
+            spriteBatch.DrawString(NormalFont, "x " + dust, new Vector2(695, 405), Color.Green);
+        }
+
+        /// <summary>
         /// Draws the stats box for the item under the cursor, and the dust and gems held.
         /// </summary>
         void Draw_Item_Stats(inventory_entry[] upper)
@@ -103,10 +114,7 @@ namespace LootorDie2
                 drawstats(my_inventory[mouseitem]);
             else if (mouseitem >= 40)
                 drawstats(upper[mouseitem - 40]);
-            spriteBatch.Draw(gemimg, new Rectangle(510, 400, 30, 30), Color.White);
-            spriteBatch.Draw(dustimg, new Rectangle(660, 400, 30, 30), Color.White);
-            spriteBatch.DrawString(NormalFont, "x " + gems, new Vector2(545, 405), Color.Green);
-            spriteBatch.DrawString(NormalFont, "x " + dust, new Vector2(695, 405), Color.Green);
+            Draw_Currency();
         }
 
         /// <summary>
@@ -137,10 +145,7 @@ namespace LootorDie2
             }
             else
             {
-                spriteBatch.Draw(gemimg, new Rectangle(510, 400, 30, 30), Color.White);
-                spriteBatch.Draw(dustimg, new Rectangle(660, 400, 30, 30), Color.White);
-                spriteBatch.DrawString(NormalFont, "x " + gems, new Vector2(545, 405), Color.Green);
-                spriteBatch.DrawString(NormalFont, "x " + dust, new Vector2(695, 405), Color.Green);
+                Draw_Currency();
             }
         }
 

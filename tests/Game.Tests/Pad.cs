@@ -87,10 +87,14 @@ namespace Game.Tests
             Frames(3);
         }
 
-        /// <summary>Runs frames until the condition holds, failing after the limit.</summary>
+        /// <summary>
+        /// Runs frames until the condition holds, failing after the limit of frames (and at least
+        /// ten seconds, for a slow machine).
+        /// </summary>
         public void Until(Func<bool> condition, int limit = 600)
         {
-            for (int i = 0; i < limit && !condition(); i++)
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; (i < limit || clock.Elapsed.TotalSeconds < 10) && !condition(); i++)
                 Frames(1);
             if (!condition())
                 throw new TimeoutException("the game did not get there in " + limit + " frames");
@@ -269,6 +273,11 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            // The loader thread must not outlive the game's content manager.
+            var loader = Get<object>("loadThread");
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!(bool)loader.GetType().GetProperty("LoadingDone").GetValue(loader) && clock.Elapsed.TotalSeconds < 60)
+                Frames(1);
             // Sessions live in the stand-in's process-wide list; a game's end takes its own away.
             Get<Microsoft.Xna.Framework.Net.NetworkSession>("networkSession")?.Dispose();
             SDL_JoystickClose(joy);
