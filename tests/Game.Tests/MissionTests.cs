@@ -55,8 +55,12 @@ namespace Game.Tests
         /// <summary>Start, "Exit World": back to the hub after the fade.</summary>
         static void ReturnToStation(Pad pad)
         {
-            pad.Until(() => pad.Get<float>("myblink") == 1f);
-            pad.Press(Pad.Start);
+            pad.Until(() =>
+            {
+                if (!pad.Get<bool>("back_to_main_menu"))
+                    pad.Press(Pad.Start);
+                return pad.Get<bool>("back_to_main_menu");
+            });
             pad.Choose("Exit World");
             pad.Until(() => pad.Get<int>("current_level") == 0);
         }
