@@ -12,11 +12,7 @@ namespace Game.Tests
         static SaveThread.inventory_entry Item(string type, string name, string flavor = "", string passive = "", int rank = 0, int damage = 0) =>
             new SaveThread.inventory_entry { type = type, which = 1, name = name, flavor = flavor, passive = passive, passive_amount = rank, damage = damage };
 
-        static string Name(Pad pad, string array, int slot)
-        {
-            object item = pad.Get<Array>(array).GetValue(slot);
-            return (string)item.GetType().GetField("name").GetValue(item);
-        }
+        static string Name(Pad pad, string array, int slot) => (string)Field(pad, array, slot, "name");
 
         static object Field(Pad pad, string array, int slot, string field)
         {

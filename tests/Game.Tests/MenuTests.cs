@@ -51,7 +51,7 @@ namespace Game.Tests
             pad.Press(Pad.A);
             Assert.Equal(0, pad.Get<int>("planetpick"));
 
-            var second = (Microsoft.Xna.Framework.Vector2)MissionPos(pad, 5);
+            var second = pad.MissionPos(5);
             pad.PointAt(second.X, second.Y);
             pad.Press(Pad.A);
             Assert.True(pad.Get<bool>("missionselect"));
@@ -60,19 +60,11 @@ namespace Game.Tests
             pad.Press(Pad.B);
             Assert.False(pad.Get<bool>("missionselect"));
             pad.Press(Pad.A);
-            var first = (Microsoft.Xna.Framework.Vector2)MissionPos(pad, 1);
+            var first = pad.MissionPos(1);
             pad.PointAt(first.X, first.Y);
             pad.Press(Pad.A);
             Assert.False(pad.Get<bool>("missionselect"));
             Assert.Equal(1, pad.Get<int>("current_level"));
-        }
-
-        static object MissionPos(Pad pad, int level)
-        {
-            foreach (object m in pad.Get<System.Array>("missionoptions"))
-                if ((int)m.GetType().GetField("level").GetValue(m) == level && (string)m.GetType().GetField("text").GetValue(m) != "")
-                    return m.GetType().GetField("pos").GetValue(m);
-            throw new System.InvalidOperationException("no mission " + level);
         }
     }
 }

@@ -197,21 +197,24 @@ namespace Game.Tests
             WalkTo(x);
         }
 
+        /// <summary>Where the mission of this level sits on the mission select screen.</summary>
+        public Vector2 MissionPos(int level)
+        {
+            foreach (object m in Get<Array>("missionoptions"))
+                if ((int)m.GetType().GetField("level").GetValue(m) == level && (string)m.GetType().GetField("text").GetValue(m) != "")
+                    return (Vector2)m.GetType().GetField("pos").GetValue(m);
+            throw new InvalidOperationException("no mission " + level + " on this planet");
+        }
+
         /// <summary>At the hub's mission kiosk, picks the mission of this level on its planet.</summary>
         public void StartMission(int level)
         {
             WalkTo(350);
             Press(A);
-            foreach (object m in Get<Array>("missionoptions"))
-                if ((int)m.GetType().GetField("level").GetValue(m) == level && (string)m.GetType().GetField("text").GetValue(m) != "")
-                {
-                    var pos = (Vector2)m.GetType().GetField("pos").GetValue(m);
-                    PointAt(pos.X, pos.Y);
-                    Press(A);
-                    Frames(20);
-                    return;
-                }
-            throw new InvalidOperationException("no mission " + level + " on this planet");
+            Vector2 pos = MissionPos(level);
+            PointAt(pos.X, pos.Y);
+            Press(A);
+            Frames(20);
         }
 
         /// <summary>How many slots of an item array (my_inventory, my_vault, ...) hold an item.</summary>
