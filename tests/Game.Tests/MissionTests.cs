@@ -107,8 +107,23 @@ namespace Game.Tests
             pad.ToHub();
             pad.StartMission(6);
             Assert.True(pad.Get<bool>("flag_bar"));
-            Vector2 flag = pad.Get<Vector2>("flagpos");
-            pad.Until(() => pad.Get<Enemy[]>("enemy").Any(e => e.active && e.target == flag));
+            // An enemy comes in at a flag spawn while the timer runs: within one spawn interval
+            // of game seconds a slot turns active next to one of the flag's spawn points.
+            Vector2[] spawns = pad.Get<Vector2[]>("flag_spawn_locations");
+            Enemy[] enemies = pad.Get<Enemy[]>("enemy");
+            bool[] was = enemies.Select(e => e.active).ToArray();
+            int timer = pad.Get<int>("flag_timer"), spawned = -1;
+            pad.Until(() =>
+            {
+                for (int i = 0; i < enemies.Length; i++)
+                {
+                    if (enemies[i].active && !was[i] && spawns.Any(s => Vector2.Distance(s, enemies[i].pos) < 100))
+                        spawned = i;
+                    was[i] = enemies[i].active;
+                }
+                return spawned >= 0 || pad.Get<int>("flag_timer") < timer - pad.Get<int>("flag_spawn_minimum");
+            }, 100000);
+            Assert.True(spawned >= 0 && pad.Get<int>("flag_timer") > 0);
             pad.Fight(() => pad.Get<bool>("you_win"), 180);
             Assert.Equal(0, pad.Get<int>("flag_timer"));
             Assert.Equal(7, pad.Get<int>("highest_level"));
