@@ -82,6 +82,8 @@ namespace LootorDie2
         /// <summary>
         /// The hub: the kiosks on the ground floor; steps up to the salvage and upgrade NPCs'
         /// floor, which drops to the vault's ledge, which drops to the quest givers on the ground.
+        /// The ground runs on under the steps, so the low first step by the mission kiosk is
+        /// jumped onto from either side.
         /// </summary>
         void spaceshipLevel()
         {
@@ -95,7 +97,7 @@ namespace LootorDie2
                 "1 . . . . . . . 1 . . . . . . . . . 1 1 1 . . . . . . . . 1",
                 "1 . . . . . . 1 . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 . . . . . 1 . . . . . . . . . . . . . . . . . . . . . . 1",
-                "1 . . . . 1 . . . . . . . . . . . . . . . . . . . . . . . 1",
+                "1 . . . 1 . . . . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1",
                 "1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1 1");
             item_min = 0;

@@ -137,7 +137,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void QuestGiversHandOutQuestsAndPayAFinishedOneWithAChest()
+        public void QuestGiversHandOutQuestsPayAFinishedOneWithAChestAndTheGroundLeadsBackToTheMissions()
         {
             using var pad = Pad.WithSave(s =>
             {
@@ -154,6 +154,13 @@ namespace Game.Tests
             pad.ClimbToUpperFloor(2150);
             pad.Until(() => pad.Get<int[]>("quest")[0] == 1);
             Assert.Contains(pad.Get<Pickup[]>("pickups"), p => p.active && p.which == "Chest" && p.pos.X == 2150);
+
+            // From the far right, back along the ground and over the low step to the missions.
+            pad.WalkTo(2750);
+            pad.WalkTo(550);
+            pad.JumpTo(350);
+            pad.Press(Pad.A);
+            Assert.True(pad.Get<bool>("missionselect"));
         }
 
         [Fact]

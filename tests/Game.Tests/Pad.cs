@@ -260,8 +260,9 @@ namespace Game.Tests
         /// <summary>In the hub, climbs the steps from the ground floor to the upper floor, at x.</summary>
         public void ClimbToUpperFloor(float x)
         {
-            WalkTo(450);
-            for (int step = 550; step <= 1050; step += 100)
+            WalkTo(350);
+            JumpTo(450);
+            for (int step = 650; step <= 1050; step += 100)
                 JumpTo(step);
             WalkTo(x);
         }
