@@ -112,18 +112,19 @@ namespace Game.Tests
             Vector2[] spawns = pad.Get<Vector2[]>("flag_spawn_locations");
             Enemy[] enemies = pad.Get<Enemy[]>("enemy");
             bool[] was = enemies.Select(e => e.active).ToArray();
-            int timer = pad.Get<int>("flag_timer"), spawned = -1;
+            int timer = pad.Get<int>("flag_timer");
+            bool spawned = false;
             pad.Until(() =>
             {
                 for (int i = 0; i < enemies.Length; i++)
                 {
                     if (enemies[i].active && !was[i] && spawns.Any(s => Vector2.Distance(s, enemies[i].pos) < 100))
-                        spawned = i;
+                        spawned = true;
                     was[i] = enemies[i].active;
                 }
-                return spawned >= 0 || pad.Get<int>("flag_timer") < timer - pad.Get<int>("flag_spawn_minimum");
+                return spawned || pad.Get<int>("flag_timer") < timer - pad.Get<int>("flag_spawn_minimum");
             }, 100000);
-            Assert.True(spawned >= 0 && pad.Get<int>("flag_timer") > 0);
+            Assert.True(spawned && pad.Get<int>("flag_timer") > 0);
             pad.Fight(() => pad.Get<bool>("you_win"), 180);
             Assert.Equal(0, pad.Get<int>("flag_timer"));
             Assert.Equal(7, pad.Get<int>("highest_level"));
