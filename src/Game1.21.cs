@@ -81,9 +81,10 @@ namespace LootorDie2
 
         /// <summary>
         /// The hub: the kiosks on the ground floor; steps up to the salvage and upgrade NPCs'
-        /// floor, which drops to the vault's ledge, which drops to the quest givers on the ground.
-        /// The ground runs on under the steps, so the low first step by the mission kiosk is
-        /// jumped onto from either side.
+        /// floor, which drops to the vault's ledge, which runs on to the right wall under the
+        /// quest givers. Walking left off the ledge drops to the ground, which runs on under the
+        /// upper floor and the steps, so the low first step by the mission kiosk is jumped onto
+        /// from either side.
         /// </summary>
         void spaceshipLevel()
         {
@@ -94,7 +95,7 @@ namespace LootorDie2
                 "1 . . . . . . . . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 . . . . . . . . . 1 1 1 1 1 1 1 1 . . . . . . . . . . . 1",
                 "1 . . . . . . . . 1 . . . . . . . . . . . . . . . . . . . 1",
-                "1 . . . . . . . 1 . . . . . . . . . 1 1 1 . . . . . . . . 1",
+                "1 . . . . . . . 1 . . . . . . . . . 1 1 1 1 1 1 1 1 1 1 1 1",
                 "1 . . . . . . 1 . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 . . . . . 1 . . . . . . . . . . . . . . . . . . . . . . 1",
                 "1 . . . 1 . . . . . . . . . . . . . . . . . . . . . . . . 1",

@@ -51,9 +51,9 @@ namespace Game.Tests
 
         static void ToJoinKiosk(Pad pad)
         {
-            pad.ClimbToUpperFloor(2200);
-            pad.Until(() => pad.Get<Vector2>("bodypos").Y > 950);
+            pad.ClimbToUpperFloor(1900);
             pad.WalkTo(1350);
+            pad.Until(() => pad.Get<Vector2>("bodypos").Y > 950);
         }
 
         static string[] Messages(Pad pad) => pad.Get<string[]>("mpmessages");

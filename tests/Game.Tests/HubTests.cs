@@ -150,12 +150,13 @@ namespace Game.Tests
             Assert.InRange(quests[1], 8, 17);
             Assert.Equal(2, quests[2]);
 
-            quests[0] = 0;
-            pad.ClimbToUpperFloor(2150);
-            pad.Until(() => pad.Get<int[]>("quest")[0] == 1);
-            Assert.Contains(pad.Get<Pickup[]>("pickups"), p => p.active && p.which == "Chest" && p.pos.X == 2150);
+            quests[1] = 0;
+            int items = pad.Items("my_inventory");
+            pad.ClimbToUpperFloor(2450);
+            pad.Until(() => pad.Get<int[]>("quest")[1] == 1);
+            pad.Until(() => pad.Items("my_inventory") == items + 1);
 
-            // From the far right, back along the ground and over the low step to the missions.
+            // From the far right, off the ledge, back along the ground and over the low step to the missions.
             pad.WalkTo(2750);
             pad.WalkTo(550);
             pad.JumpTo(350);
