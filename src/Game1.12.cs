@@ -807,7 +807,7 @@ namespace LootorDie2
                                                             {
                                                                 Add_Pickup(new Vector2(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2, enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), "Dust");
                                                             }
-                                                            else if (R.Next(0, 100) == 1 + gembonus)
+                                                            else if (R.Next(0, 100) < 1 + gembonus)
                                                             {
                                                                 Add_Pickup(new Vector2(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2, enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), "Gem");
                                                             }

@@ -111,7 +111,7 @@ namespace LootorDie2
                 this.spriteBatch.Draw(this.blue, new Rectangle(50, 300, (int)400, (int)140), Color.White * 0.85f);
                 // A dragged item takes priority over the hovered one when choosing whose stats to
                 // show.
-                if (amdragging != -1)
+                if (amdragging > -1)
                     drawstats(my_inventory[amdragging]);
                 else if ((mouseitem > -1) && (mouseitem < 40))
                     drawstats(my_inventory[mouseitem]);

@@ -477,11 +477,11 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[i4].gun_reverse == SpriteEffects.None)
                                     {
-                                        spriteBatch.Draw(debris_texture, new Rectangle((int)otherPlayers[i4].bodypos.X + 80, (int)otherPlayers[i4].bodypos.Y, debris_rectangles[61].Width, debris_rectangles[61].Height), debris_rectangles[61], Color.White, 0f, new Vector2(debris_rectangles[61].Width / 2, debris_rectangles[61].Height / 2), gun_reverse, 1f);
+                                        spriteBatch.Draw(debris_texture, new Rectangle((int)otherPlayers[i4].bodypos.X + 80, (int)otherPlayers[i4].bodypos.Y, debris_rectangles[61].Width, debris_rectangles[61].Height), debris_rectangles[61], Color.White, 0f, new Vector2(debris_rectangles[61].Width / 2, debris_rectangles[61].Height / 2), otherPlayers[i4].gun_reverse, 1f);
                                     }
                                     else
                                     {
-                                        spriteBatch.Draw(debris_texture, new Rectangle((int)otherPlayers[i4].bodypos.X - 80, (int)otherPlayers[i4].bodypos.Y, debris_rectangles[61].Width, debris_rectangles[61].Height), debris_rectangles[61], Color.White, 0f, new Vector2(debris_rectangles[61].Width / 2, debris_rectangles[61].Height / 2), gun_reverse, 1f);
+                                        spriteBatch.Draw(debris_texture, new Rectangle((int)otherPlayers[i4].bodypos.X - 80, (int)otherPlayers[i4].bodypos.Y, debris_rectangles[61].Width, debris_rectangles[61].Height), debris_rectangles[61], Color.White, 0f, new Vector2(debris_rectangles[61].Width / 2, debris_rectangles[61].Height / 2), otherPlayers[i4].gun_reverse, 1f);
                                     }
                                 }
                                 if (otherPlayers[i4].fire_shield > 0)

@@ -223,7 +223,7 @@ namespace LootorDie2
 
                            // Player hit box: 25 to each side, 25 below and 35 above bodypos. It is
                            // tested against the enemy's rectangle, which is centred on its pos.
-                           if (bodypos.X + 25 >= enemy[i].pos.X - enemies_rectangles[enemy[i].myrectangle].Width / 2 && bodypos.X - 25 <= enemy[i].pos.X + enemies_rectangles[enemy[i].myrectangle].Width / 2)
+                           if (!stop_hitting && bodypos.X + 25 >= enemy[i].pos.X - enemies_rectangles[enemy[i].myrectangle].Width / 2 && bodypos.X - 25 <= enemy[i].pos.X + enemies_rectangles[enemy[i].myrectangle].Width / 2)
                            {
                                if (bodypos.Y + 25 >= enemy[i].pos.Y - enemies_rectangles[enemy[i].myrectangle].Height / 2 && bodypos.Y - 35 <= enemy[i].pos.Y + enemies_rectangles[enemy[i].myrectangle].Height / 2)
                                {
@@ -299,12 +299,13 @@ namespace LootorDie2
                            boss_life = enemy[i].life;
                        }
                        // Squid, tank and ufo share one boss bar that combines the lives of enemies
-                       // 0, 1 and 2.
+                       // 0, 1 and 2. Each part's life arrives as its percentage of the three
+                       // parts' whole, so the sum is on the bar's 0 to 100 scale.
                        if (enemy[i].type == "squid" || enemy[i].type == "tank" || enemy[i].type == "ufo")
                        {
                            boss_bar = true;
                            boss_lifemax = 100;
-                           boss_life = (enemy[0].life + enemy[1].life + enemy[2].life) / 300;
+                           boss_life = enemy[0].life + enemy[1].life + enemy[2].life;
                        }
 
 

@@ -24,8 +24,9 @@ namespace LootorDie2
                     NetworkGamer sender;
                     gamer.ReceiveData(packetReader, out sender);
 
-                    // Discard packets sent by the local gamer:
-                    if (sender.IsLocal)
+                    // Discard packets sent by the local gamer, or by a gamer who has already
+                    // left (sender null):
+                    if (sender == null || sender.IsLocal)
                         continue;
 
                     bool exit = false;
@@ -343,6 +344,10 @@ namespace LootorDie2
                                     //This enemy just became "not enemy"
                                     if (enemy[index].life <= 0 && have_life > 0)
                                     {
+                                        // The revived enemy takes its type afresh from its
+                                        // rectangle; a type kept from before would send it on to
+                                        // the next branch.
+                                        enemy[index].type = "";
                                         if (enemy[index].myrectangle <= 4 && enemy[index].type != "Grub")
                                         {
                                             enemy[index].Reset(enemy[index].pos, "Grub");
@@ -801,7 +806,7 @@ namespace LootorDie2
                                         {
                                             Add_Pickup(new Vector2(enemy[index].pos.X - enemies_rectangles[enemy[index].myrectangle].Width/2, enemy[index].pos.Y - enemies_rectangles[enemy[index].myrectangle].Height/2), "Dust");
                                         }
-                                        else if (R.Next(0, 100) == 1+gembonus)
+                                        else if (R.Next(0, 100) < 1+gembonus)
                                         {
                                             Add_Pickup(new Vector2(enemy[index].pos.X - enemies_rectangles[enemy[index].myrectangle].Width/2, enemy[index].pos.Y - enemies_rectangles[enemy[index].myrectangle].Height/2), "Gem");
                                         }
@@ -938,7 +943,7 @@ namespace LootorDie2
                                         for (int a = 0; a < 10; a++)
                                         {
                                             Vector2 blood = new Vector2(0, 0);
-                                            if (reverse == SpriteEffects.None)
+                                            if (otherPlayers[spot].reverse == SpriteEffects.None)
                                                 blood.X = otherPlayers[spot].bodypos.X - 30;
                                             else
                                                 blood.X = otherPlayers[spot].bodypos.X + 30;
@@ -1233,7 +1238,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temp_sh10].gun_reverse == SpriteEffects.FlipHorizontally)
                                     {
-                                        Add_Bullet(4, new Vector2(otherPlayers[temp_sh10].gunpos.X + otherPlayers[temp_sh10].bodypos.X - 10, otherPlayers[temp_sh10].gunpos.Y + otherPlayers[temp_sh10].bodypos.Y), 0, 16, SpriteEffects.None, tempIn10, sender.Gamertag.ToString(), -2);
+                                        Add_Bullet(4, new Vector2(otherPlayers[temp_sh10].gunpos.X + otherPlayers[temp_sh10].bodypos.X - 10, otherPlayers[temp_sh10].gunpos.Y + otherPlayers[temp_sh10].bodypos.Y), 3.14f, 16, SpriteEffects.None, tempIn10, sender.Gamertag.ToString(), -2);
                                         Add_Bullet(4, new Vector2(otherPlayers[temp_sh10].gunpos.X + otherPlayers[temp_sh10].bodypos.X - 10, otherPlayers[temp_sh10].gunpos.Y + otherPlayers[temp_sh10].bodypos.Y), 3.14f - 0.15f, 16, SpriteEffects.None, tempIn10, sender.Gamertag.ToString(), -2);
                                         Add_Bullet(4, new Vector2(otherPlayers[temp_sh10].gunpos.X + otherPlayers[temp_sh10].bodypos.X - 10, otherPlayers[temp_sh10].gunpos.Y + otherPlayers[temp_sh10].bodypos.Y), 3.14f + 0.15f, 16, SpriteEffects.None, tempIn10, sender.Gamertag.ToString(), -2);
                                     }

@@ -621,7 +621,7 @@ namespace LootorDie2
                 this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (bungo * 2 + 6), (int)rpos.Y - (bungo * 2 + 6), 25 + bungo * 4 + 12, 25 + bungo * 4 + 12), Color.White * 0.3f);
                 this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (bungo * 2 + 2), (int)rpos.Y - (bungo * 2 + 2), 25 + bungo * 4 + 4, 25 + bungo * 4 + 4), Color.White * 0.5f);
                 // The icon is drawn last so it sits over the three blue layers.
-                this.spriteBatch.Draw(runes, runes_rectangles[which], new Rectangle?(new Rectangle((int)rpos.X - bungo * 2, (int)rpos.Y - bungo * 2, 25 + bungo * 4, 25 + bungo * 4)), Color.White);
+                this.spriteBatch.Draw(runes, new Rectangle((int)rpos.X - bungo * 2, (int)rpos.Y - bungo * 2, 25 + bungo * 4, 25 + bungo * 4), new Rectangle?(runes_rectangles[which]), Color.White);
                 return;
             }
             // At the eighth call the counter goes back to 0 and nothing is drawn, so the next call
@@ -757,7 +757,8 @@ namespace LootorDie2
         {
             int target_id = -1;
             // allies[0] is the local player. It starts as the candidate even when dead, but a dead
-            // local player leaves target_id at -1 unless a nearer teammate is found.
+            // local player leaves target_id at -1 and its distance out, so any living teammate is
+            // nearer.
             this.enemy[i].target = this.allies[0];
             if (this.life > 0)
             {
@@ -767,7 +768,7 @@ namespace LootorDie2
             {
                 target_id = -1;
             }
-            float targetdist = (float)(Vector2.Distance(this.enemy[i].pos, this.allies[0]));
+            float targetdist = target_id == 0 ? (float)(Vector2.Distance(this.enemy[i].pos, this.allies[0])) : float.MaxValue;
             for (int ii = 1; ii < 4; ii++)
             {
                 // A teammate slot with X equal to -100 marks an empty or absent ally and is

@@ -427,7 +427,8 @@ namespace LootorDie2
                         }
                         // Grub: idle until 100, then picks the nearest of allies[0..3]. Slots with
                         // X == -100 are skipped, but allies[0] is always taken as the first
-                        // candidate. Within 500 it engages from 101.
+                        // candidate, kept only when no living teammate is found. Within 500 it
+                        // engages from 101.
                         if (enemy[iiii].type == "Grub")
                         {
                             if (enemy[iiii].life > 0)
@@ -440,7 +441,7 @@ namespace LootorDie2
                                         enemy[iiii].decision_time = 0;
                                         // allies has to hold at least four entries.
                                         enemy[iiii].target = allies[0];
-                                        float mydist_a = Vector2.Distance(enemy[iiii].pos, allies[0]);
+                                        float mydist_a = allies[0].X == -100 ? float.MaxValue : Vector2.Distance(enemy[iiii].pos, allies[0]);
                                         for (int iiiii = 1; iiiii < 4; iiiii++)
                                         {
                                             if (allies[iiiii].X == -100)
@@ -491,7 +492,7 @@ namespace LootorDie2
                                     if (enemy[iiii].decision_time == 100)
                                     {
                                         enemy[iiii].target = allies[0];
-                                        float mydist_a = Vector2.Distance(enemy[iiii].pos, allies[0]);
+                                        float mydist_a = allies[0].X == -100 ? float.MaxValue : Vector2.Distance(enemy[iiii].pos, allies[0]);
                                         for (int iiiii = 1; iiiii < 4; iiiii++)
                                         {
                                             if (allies[iiiii].X == -100)
@@ -606,7 +607,7 @@ namespace LootorDie2
                                     {
                                         enemy[iiii].myrectangle = 0;
                                         enemy[iiii].target = allies[0];
-                                        float mydist_a = Vector2.Distance(enemy[iiii].pos, allies[0]);
+                                        float mydist_a = allies[0].X == -100 ? float.MaxValue : Vector2.Distance(enemy[iiii].pos, allies[0]);
                                         for (int iiiii = 1; iiiii < 4; iiiii++)
                                         {
                                             if (allies[iiiii].X == -100)
@@ -684,7 +685,7 @@ namespace LootorDie2
                                     {
                                         enemy[iiii].decision_time = 0;
                                         enemy[iiii].target = allies[0];
-                                        float mydist_a = Vector2.Distance(enemy[iiii].pos, allies[0]);
+                                        float mydist_a = allies[0].X == -100 ? float.MaxValue : Vector2.Distance(enemy[iiii].pos, allies[0]);
                                         for (int iiiii = 1; iiiii < 4; iiiii++)
                                         {
                                             if (allies[iiiii].X == -100)
@@ -731,7 +732,7 @@ namespace LootorDie2
                                     if (enemy[iiii].decision_time == 100)
                                     {
                                         enemy[iiii].target = allies[0];
-                                        float mydist_a = Vector2.Distance(enemy[iiii].pos, allies[0]);
+                                        float mydist_a = allies[0].X == -100 ? float.MaxValue : Vector2.Distance(enemy[iiii].pos, allies[0]);
                                         for (int iiiii = 1; iiiii < 4; iiiii++)
                                         {
                                             if (allies[iiiii].X == -100)
@@ -843,7 +844,7 @@ namespace LootorDie2
                                     {
                                         enemy[iiii].myrectangle = 5;
                                         enemy[iiii].target = allies[0];
-                                        float mydist_a = Vector2.Distance(enemy[iiii].pos, allies[0]);
+                                        float mydist_a = allies[0].X == -100 ? float.MaxValue : Vector2.Distance(enemy[iiii].pos, allies[0]);
                                         for (int iiiii = 1; iiiii < 4; iiiii++)
                                         {
                                             if (allies[iiiii].X == -100)
@@ -951,7 +952,7 @@ namespace LootorDie2
                                                 // climb.
                                                 enemy[iiii].decision_time = 300;
                                             }
-                                            reverse = SpriteEffects.FlipHorizontally;
+                                            enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
                                         }
                                         else
                                         {
@@ -980,7 +981,7 @@ namespace LootorDie2
                                                 enemy[iiii].myrectangle = 13;//longlegs1
                                                 enemy[iiii].decision_time = 300;
                                             }
-                                            reverse = SpriteEffects.None;
+                                            enemy[iiii].reverse = SpriteEffects.None;
                                         }
 
                                     }
@@ -1081,7 +1082,7 @@ namespace LootorDie2
                             }
 
                             // Until legcost it hovers in the band Y 550 to 600, then a coin flip
-                            // picks a movement leg (100) or the attack run (140).
+                            // picks a movement leg (100) or the climb to an attack run (130).
                             if (enemy[iiii].decision_time < legcost)
                             {
                                 if (enemy[iiii].pos.Y > 600)
@@ -1101,7 +1102,7 @@ namespace LootorDie2
                                 }
                                 else
                                 {
-                                    enemy[iiii].decision_time = 0 + 140;
+                                    enemy[iiii].decision_time = 0 + 130;
                                 }
                             }
 
@@ -1168,7 +1169,7 @@ namespace LootorDie2
                                     }
                                     else
                                     {
-                                        enemy[iiii].decision_time = 160;
+                                        enemy[iiii].decision_time = 180;
                                     }
                                 }
                                 else
@@ -1604,7 +1605,7 @@ namespace LootorDie2
                                     }
                                     else
                                     {
-                                        enemy[iiii].reverse = SpriteEffects.None;
+                                        enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
                                     }
                                 }
 
@@ -2316,16 +2317,17 @@ namespace LootorDie2
                                     {
                                         int num = Add_Enemy(new Vector2(enemy[iiii].pos.X - 90, enemy[iiii].pos.Y), "leach");
                                         // Add_Enemy returns -1 when no slot is free. The new leach
-                                        // starts at modcost, so it goes straight into its lunge.
+                                        // is set up for its lunge as a leach sets itself: speeds
+                                        // 2/8, a rise of 60 frames and counter 31.
                                         if (num != -1)
                                         {
                                             enemy[num].direction = "left";
                                             enemy[num].reverse = SpriteEffects.None;
                                             enemy[num].decision_time = modcost;
-                                            enemy[iiii].yspeed = 2f;
-                                            enemy[iiii].xspeed = 8f;
-                                            enemy[iiii].decision_time = 0 + 31;
-                                            enemy[iiii].decision_helper2 = 60;
+                                            enemy[num].yspeed = 2f;
+                                            enemy[num].xspeed = 8f;
+                                            enemy[num].decision_time = 0 + 31;
+                                            enemy[num].decision_helper2 = 60;
                                         }
                                     }
                                     if (ryy == 2) // carry mine and go to location

@@ -438,10 +438,9 @@ namespace LootorDie2
                                                                     if (upgrade == false)
                                                                     {
 
-                                                                        // Walking right is skipped while knockback force is
-                                                                        // active. Walking left has no such check, but
-                                                                        // move_left is already false whenever force is
-                                                                        // non-zero.
+                                                                        // Walking right and left are skipped while knockback
+                                                                        // force is active, also on the frame that lava sets
+                                                                        // it during the collision pass.
                                                                         if (force == Vector2.Zero)
                                                                             bodypos.X = bodypos.X + myspeed;
                                                                     }
@@ -478,7 +477,8 @@ namespace LootorDie2
                                                                     if (upgrade == false)
                                                                     {
 
-                                                                        bodypos.X = bodypos.X - myspeed;
+                                                                        if (force == Vector2.Zero)
+                                                                            bodypos.X = bodypos.X - myspeed;
                                                                     }
 
                                                     if (current.ThumbSticks.Right.X >= 0.24f)

@@ -152,6 +152,7 @@ namespace LootorDie2
         /// </summary>
         public void Load(ContentManager Content, StorageDevice d)
         {
+            StorageContainer container = null;
             try
             {
                 SaveGameData my_data = new SaveGameData();
@@ -159,7 +160,7 @@ namespace LootorDie2
                 // pair or it writes a file that Load never reads.
                 result = d.BeginOpenContainer("LootOrDie2", null, null);
                 result.AsyncWaitHandle.WaitOne();
-                StorageContainer container = d.EndOpenContainer(result);
+                container = d.EndOpenContainer(result);
                 result.AsyncWaitHandle.Close();
                 if (container.FileExists("LootOrDie2"))
                 {
@@ -274,6 +275,7 @@ namespace LootorDie2
             }
             catch (System.Exception)
             {
+                container?.Dispose();
                 errorFound = true;
             }
         }
@@ -284,11 +286,12 @@ namespace LootorDie2
         /// </summary>
         public void Save(ContentManager Content, StorageDevice d)
         {
+            StorageContainer container = null;
             try
             {
                 result = d.BeginOpenContainer("LootOrDie2", null, null);
                 result.AsyncWaitHandle.WaitOne();
-                StorageContainer container = d.EndOpenContainer(result);
+                container = d.EndOpenContainer(result);
                 result.AsyncWaitHandle.Close();
                 if (container.FileExists("LootOrDie2"))
                 {
@@ -306,6 +309,7 @@ namespace LootorDie2
             }
             catch (System.Exception)
             {
+                container?.Dispose();
                 errorFound = true;
             }
         }

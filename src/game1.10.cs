@@ -727,7 +727,7 @@ namespace LootorDie2
                                                                 }
                                                                 else
                                                                 {
-                                                                    packetWriter.Write(100);
+                                                                    packetWriter.Write((byte)100);
                                                                 }
                                                             }
                                                             #endregion

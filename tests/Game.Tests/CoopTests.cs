@@ -49,6 +49,18 @@ namespace Game.Tests
             session.LocalGamers[0].SendData(writer, SendDataOptions.None);
         }
 
+        /// <summary>Writes an enemy record (kind 3) as ReceiveNetworkData reads it.</summary>
+        static void WriteEnemy(PacketWriter w, int index, int rectangle, float x, int life)
+        {
+            w.Write((byte)3);
+            w.Write((byte)index);
+            w.Write((byte)rectangle);
+            w.Write((byte)1);
+            w.Write(new HalfSingle(x).PackedValue);
+            w.Write(new HalfSingle(470).PackedValue);
+            w.Write((byte)life);
+        }
+
         static void ToJoinKiosk(Pad pad)
         {
             pad.ClimbToUpperFloor(1900);
@@ -129,16 +141,7 @@ namespace Game.Tests
             pad.Choose("Join Mission");
             pad.Until(() => pad.Get<int>("current_level") == 1);
 
-            SendPlayer(tester, 400, 470, 1, w =>
-            {
-                w.Write((byte)3);
-                w.Write((byte)0);
-                w.Write((byte)0);
-                w.Write((byte)1);
-                w.Write(new HalfSingle(900).PackedValue);
-                w.Write(new HalfSingle(470).PackedValue);
-                w.Write((byte)1);
-            });
+            SendPlayer(tester, 400, 470, 1, w => WriteEnemy(w, 0, 0, 900, 1));
             tester.Update();
             pad.Frames(3);
             Assert.Contains(Messages(pad), m => m == "Tester joined!");
@@ -151,6 +154,21 @@ namespace Game.Tests
             SendPlayer(tester, 600, 470, 1);
             pad.Frames(3);
             Assert.Equal(600, mate.bodypos.X);
+
+            // The Grub dies and comes back with the same rectangle: still a Grub.
+            SendPlayer(tester, 600, 470, 1, w => { WriteEnemy(w, 0, 0, 900, 0); WriteEnemy(w, 0, 0, 900, 1); });
+            pad.Frames(3);
+            Assert.Equal(("Grub", true), (shown.type, shown.active));
+            // The three-part boss at full life: each part's life is its share of the whole in percent.
+            SendPlayer(tester, 600, 470, 1, w =>
+            {
+                WriteEnemy(w, 0, 0, 900, 0);
+                WriteEnemy(w, 0, 71, 1200, 33);
+                WriteEnemy(w, 1, 72, 1300, 33);
+                WriteEnemy(w, 2, 74, 1400, 33);
+            });
+            pad.Frames(3);
+            Assert.Equal((true, 99f), (pad.Get<bool>("boss_bar"), pad.Get<float>("boss_life")));
 
             var reader = new PacketReader();
             NetworkGamer from = null;
@@ -165,6 +183,35 @@ namespace Game.Tests
             tester.Dispose();
             pad.Until(() => Messages(pad).Contains("Tester quit."));
             Assert.All(pad.Get<tempPlayer[]>("otherPlayers"), p => Assert.Null(p));
+        }
+
+        [Fact]
+        public void HostingAPatrolSendsItsProgressUpToTheWin()
+        {
+            using var bought = new Bought();
+            using var pad = Pad.WithSave(s => s.Save_Data.highest_level = 5);
+            pad.ToHub();
+            pad.StartMission(5);
+            using var tester = NetworkSession.Join(NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null).Single(), new[] { "Tester" });
+            pad.Fight(() => pad.Get<bool>("you_win"));
+            var reader = new PacketReader();
+            LocalNetworkGamer me = tester.LocalGamers[0];
+            while (me.IsDataAvailable)
+                me.ReceiveData(reader, out _);
+            // The next packet headed by the patrol record (kind 7): 100 percent, then the first
+            // enemy record (kind 3).
+            int[] record = null;
+            pad.Until(() =>
+            {
+                while (record == null && me.IsDataAvailable)
+                {
+                    me.ReceiveData(reader, out _);
+                    if (reader.ReadByte() == 7)
+                        record = new int[] { reader.ReadByte(), reader.ReadByte() };
+                }
+                return record != null;
+            });
+            Assert.Equal(new[] { 100, 3 }, record);
         }
 
         [Fact]

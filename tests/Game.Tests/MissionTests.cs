@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using LootorDie2;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace Game.Tests
@@ -12,6 +13,22 @@ namespace Game.Tests
         class LowestRandom : Random
         {
             public override int Next(int minValue, int maxValue) => minValue;
+        }
+
+        /// <summary>
+        /// Rolls 99 on "R.Next(0, 100)" but 1 on every fourth such roll. A kill rolls four times
+        /// when the first three fail, so its chest, heart and dust rolls fail and its gem roll
+        /// comes up 1.
+        /// </summary>
+        class GemRollOne : Random
+        {
+            int run;
+            public override int Next(int minValue, int maxValue)
+            {
+                if (minValue != 0 || maxValue != 100)
+                    return minValue;
+                return ++run % 4 == 0 ? 1 : 99;
+            }
         }
 
         [Fact]
@@ -49,6 +66,20 @@ namespace Game.Tests
             Assert.Equal(2, pad.Get<int>("highest_level"));
         }
     
+        [Fact]
+        public void AGemBonusRaisesTheGemDropChance()
+        {
+            using var pad = Pad.WithSave(s => s.Save_Data.my_equipment[0].flavor = "+Space Gems");
+            pad.ToHub();
+            pad.StartMission(1);
+            pad.Set("R", new GemRollOne());
+            Enemy grub = pad.Get<Enemy[]>("enemy").First(e => e.active && e.type == "Grub");
+            pad.Axis(Pad.RightX, 32767);
+            pad.Axis(Pad.RightTrigger, 32767);
+            pad.Until(() => !grub.active);
+            Assert.Contains(pad.Get<Pickup[]>("pickups"), p => p.active && p.which == "Gem");
+        }
+
         /// <summary>Aims right and holds the trigger until the mission is won.</summary>
         static void ShootUntilWon(Pad pad) => pad.Fight(() => pad.Get<bool>("you_win"));
 
@@ -125,6 +156,21 @@ namespace Game.Tests
                 return spawned || pad.Get<int>("flag_timer") < timer - pad.Get<int>("flag_spawn_minimum");
             }, 100000);
             Assert.True(spawned && pad.Get<int>("flag_timer") > 0);
+            // A longlegs turns its own sprite as it walks (below 300; it climbs from there), never
+            // the standing player's: wait for a frame in which longlegs walk only toward the side
+            // the player does not face.
+            SpriteEffects facing = pad.Get<SpriteEffects>("reverse");
+            int away = facing == SpriteEffects.None ? 1 : -1;
+            Vector2[] at = enemies.Select(e => e.pos).ToArray();
+            bool seen = false;
+            pad.Until(() =>
+            {
+                int[] walked = enemies.Select((e, i) => e.active && e.life > 0 && e.type == "longlegs" && e.decision_time < 300 ? Math.Sign(e.pos.X - at[i].X) : 0).ToArray();
+                seen = seen || (walked.Contains(away) && !walked.Contains(-away));
+                at = enemies.Select(e => e.pos).ToArray();
+                return seen;
+            }, 100000);
+            Assert.Equal(facing, pad.Get<SpriteEffects>("reverse"));
             pad.Fight(() => pad.Get<bool>("you_win"), 180);
             Assert.Equal(0, pad.Get<int>("flag_timer"));
             Assert.Equal(7, pad.Get<int>("highest_level"));
