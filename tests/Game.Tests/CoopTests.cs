@@ -186,6 +186,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnAClientAnEnemyAtTheFlagAndThePlayerHitsOnce()
+        {
+            using var bought = new Bought();
+            using var pad = Pad.WithSave(s => s.Save_Data.highest_level = 6);
+            using var tester = Host(6, 0);
+            pad.ToHub();
+            ToJoinKiosk(pad);
+            pad.Press(Pad.A);
+            pad.Until(() => pad.Buttons().Contains("Join Mission"));
+            pad.Choose("Join Mission");
+            pad.Until(() => pad.Get<int>("current_level") == 6 && pad.Get<bool>("flag_bar"));
+            // A Grub (43 wide) moved in at the flag zone's edge, which the player's box reaches
+            // too, then beside the player (knocked back off the zone); each time the life lost
+            // is counted and the Grub sent off again.
+            int Hit(float x)
+            {
+                pad.Until(() => pad.Get<float>("myblink") == 1f);
+                int life = pad.Get<int>("life");
+                SendPlayer(tester, 200, 470, 6, w => WriteEnemy(w, 0, 0, x, 1));
+                pad.Frames(3);
+                SendPlayer(tester, 200, 470, 6, w => WriteEnemy(w, 0, 0, 1500, 1));
+                return life - pad.Get<int>("life");
+            }
+            float flag = pad.Get<Vector2>("flagpos").X;
+            int both = Hit(flag - 40);
+            float me = pad.Get<Vector2>("bodypos").X;
+            Assert.True(me - 40 + 21 < flag - 40);
+            Assert.Equal(Hit(me - 40), both);
+        }
+
+        [Fact]
         public void HostingAPatrolSendsItsProgressUpToTheWin()
         {
             using var bought = new Bought();

@@ -120,6 +120,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheThirdBossSwarmSendsALeachLunging()
+        {
+            using var pad = Pad.WithSave(s => { s.Save_Data.highest_level = 13; s.Save_Data.planet_selector = 2; });
+            pad.ToHub();
+            pad.StartMission(13);
+            for (int level = 14; level <= 16; level++)
+            {
+                pad.WalkTo(1750);
+                pad.Press(Pad.A);
+                Assert.Equal(level, pad.Get<int>("current_level"));
+            }
+            // The lowest roll is the attack it used last (0), so it moves on to the swarm (1).
+            pad.Set("R", new LowestRandom());
+            Enemy[] enemies = pad.Get<Enemy[]>("enemy");
+            Enemy boss = enemies.Single(e => e.active && e.type == "boss3");
+            pad.Until(() => enemies.Any(e => e.active && e.type == "leach"));
+            Enemy leach = enemies.First(e => e.active && e.type == "leach");
+            Assert.Equal(8f, leach.xspeed);
+            Assert.True(boss.decision_time >= 149);
+        }
+
+        [Fact]
         public void PatrolSpawnsFromItsSpawnsUntilTheCountIsKilled()
         {
             using var pad = Pad.WithSave(s => s.Save_Data.highest_level = 5);
