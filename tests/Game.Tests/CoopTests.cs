@@ -68,6 +68,16 @@ namespace Game.Tests
             pad.Until(() => pad.Get<Vector2>("bodypos").Y > 950);
         }
 
+        /// <summary>From the hub, joins the one session there is, the tester's, at its level.</summary>
+        static void JoinTheTester(Pad pad, int level)
+        {
+            ToJoinKiosk(pad);
+            pad.Press(Pad.A);
+            pad.Until(() => pad.Buttons().Contains("Join Mission"));
+            pad.Choose("Join Mission");
+            pad.Until(() => pad.Get<int>("current_level") == level);
+        }
+
         static string[] Messages(Pad pad) => pad.Get<string[]>("mpmessages");
 
         [Fact]
@@ -135,11 +145,7 @@ namespace Game.Tests
             using var pad = Pad.WithSave();
             using var tester = Host(1, 0);
             pad.ToHub();
-            ToJoinKiosk(pad);
-            pad.Press(Pad.A);
-            pad.Until(() => pad.Buttons().Contains("Join Mission"));
-            pad.Choose("Join Mission");
-            pad.Until(() => pad.Get<int>("current_level") == 1);
+            JoinTheTester(pad, 1);
 
             SendPlayer(tester, 400, 470, 1, w => WriteEnemy(w, 0, 0, 900, 1));
             tester.Update();
@@ -192,11 +198,8 @@ namespace Game.Tests
             using var pad = Pad.WithSave(s => s.Save_Data.highest_level = 6);
             using var tester = Host(6, 0);
             pad.ToHub();
-            ToJoinKiosk(pad);
-            pad.Press(Pad.A);
-            pad.Until(() => pad.Buttons().Contains("Join Mission"));
-            pad.Choose("Join Mission");
-            pad.Until(() => pad.Get<int>("current_level") == 6 && pad.Get<bool>("flag_bar"));
+            JoinTheTester(pad, 6);
+            pad.Until(() => pad.Get<bool>("flag_bar"));
             // A Grub (43 wide) moved in at the flag zone's edge, which the player's box reaches
             // too, then beside the player (knocked back off the zone); each time the life lost
             // is counted and the Grub sent off again.

@@ -80,6 +80,17 @@ namespace Game.Tests
             Assert.Contains(pad.Get<Pickup[]>("pickups"), p => p.active && p.which == "Gem");
         }
 
+        /// <summary>Walks to each strike level's door (x 1700) and through it, up to the last level.</summary>
+        static void ThroughTheDoorsTo(Pad pad, int last)
+        {
+            for (int level = pad.Get<int>("current_level") + 1; level <= last; level++)
+            {
+                pad.WalkTo(1750);
+                pad.Press(Pad.A);
+                Assert.Equal(level, pad.Get<int>("current_level"));
+            }
+        }
+
         /// <summary>Aims right and holds the trigger until the mission is won.</summary>
         static void ShootUntilWon(Pad pad) => pad.Fight(() => pad.Get<bool>("you_win"));
 
@@ -102,12 +113,7 @@ namespace Game.Tests
             using var pad = Pad.WithSave();
             pad.ToHub();
             pad.StartMission(1);
-            for (int level = 2; level <= 4; level++)
-            {
-                pad.WalkTo(1750);
-                pad.Press(Pad.A);
-                Assert.Equal(level, pad.Get<int>("current_level"));
-            }
+            ThroughTheDoorsTo(pad, 4);
             pad.Frames(5);
             Assert.True(pad.Get<bool>("boss_bar"));
             int items = pad.Items("my_inventory");
@@ -125,12 +131,7 @@ namespace Game.Tests
             using var pad = Pad.WithSave(s => { s.Save_Data.highest_level = 13; s.Save_Data.planet_selector = 2; });
             pad.ToHub();
             pad.StartMission(13);
-            for (int level = 14; level <= 16; level++)
-            {
-                pad.WalkTo(1750);
-                pad.Press(Pad.A);
-                Assert.Equal(level, pad.Get<int>("current_level"));
-            }
+            ThroughTheDoorsTo(pad, 16);
             // The lowest roll is the attack it used last (0), so it moves on to the swarm (1).
             pad.Set("R", new LowestRandom());
             Enemy[] enemies = pad.Get<Enemy[]>("enemy");
