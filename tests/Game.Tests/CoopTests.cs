@@ -200,7 +200,7 @@ namespace Game.Tests
             pad.ToHub();
             JoinTheTester(pad, 6);
             pad.Until(() => pad.Get<bool>("flag_bar"));
-            // A Grub (43 wide) moved in at the flag zone's edge, which the player's box reaches
+            // A Grub moved in at the flag zone's edge, which the player's box reaches
             // too, then beside the player (knocked back off the zone); each time the life lost
             // is counted and the Grub sent off again.
             int Hit(float x)
@@ -215,7 +215,7 @@ namespace Game.Tests
             float flag = pad.Get<Vector2>("flagpos").X;
             int both = Hit(flag - 40);
             float me = pad.Get<Vector2>("bodypos").X;
-            Assert.True(me - 40 + 21 < flag - 40);
+            Assert.True(me - 40 + pad.Get<Rectangle[]>("enemies_rectangles")[0].Width / 2 < flag - 40);
             Assert.Equal(Hit(me - 40), both);
         }
 
