@@ -41,10 +41,9 @@ namespace LootorDie2
                 back_to_main_menu = false;
                 exiting_game = 0;
             }
-            // legcost doubles as the message lifetime in frames. Every legcost frames the
-            // five-line chat buffer scrolls up one slot.
+            // Every 50 frames the five-line chat buffer scrolls up one slot.
             mpmessage_life++;
-            if (mpmessage_life >= legcost)
+            if (mpmessage_life >= 50)
             {
                 mpmessage_life = 0;
                 // The oldest line in slot 0 is overwritten and slot 4 is emptied. The buffer
@@ -92,9 +91,9 @@ namespace LootorDie2
             {
                 if (debris[debri].active)
                 {
-                    // Debris whose rectangle index equals legcost heals the player. Every fifth
+                    // Debris whose rectangle index equals 50 heals the player. Every fifth
                     // fading tick it gives life to a living player within 250 units.
-                    if (debris[debri].myrectangle == legcost)
+                    if (debris[debri].myrectangle == 50)
                     {
                         if (debris[debri].fading % 5 == 0)
                         {
@@ -118,7 +117,7 @@ namespace LootorDie2
                             }
                         }
                     }
-                    else if (debris[debri].myrectangle != dustcost)
+                    else if (debris[debri].myrectangle != 15)
                     {
                         // debris_wall reports blocked directions through these shared flags, so
                         // they are reset to true before each piece.
@@ -165,9 +164,9 @@ namespace LootorDie2
                                 // map values above 0 are solid tiles.
                                 if (map[gox, goy] > 0)
                                 {
-                                    // Bullet type 51 and type legcost pass through walls. All
+                                    // Bullet type 51 and type 50 pass through walls. All
                                     // other types are stopped by any overlapping solid tile.
-                                    if (bullet[debri].type != 51 && bullet[debri].type != legcost)
+                                    if (bullet[debri].type != 51 && bullet[debri].type != 50)
                                     {
                                         // This is an axis-aligned overlap test of the bullet's
                                         // box, centred on pos, against the 100x100 tile. Touching
@@ -335,8 +334,8 @@ namespace LootorDie2
                                             }
                                             play_sound_nearby(9, bodypos);
                                             // got_hit starts the blink timer counted down below,
-                                            // lasting legcost frames.
-                                            got_hit = legcost;
+                                            // lasting 50 frames.
+                                            got_hit = 50;
                                             // A hit closes the inventory and drops any dragged
                                             // item.
                                             if (inventory)
@@ -432,11 +431,11 @@ namespace LootorDie2
                                                             }
                                                         }
                                                     }
-                                                    // A legcost-type bullet bursts into eight type-14
+                                                    // A type-50 bullet bursts into eight type-14
                                                     // bullets on impact, spaced 45 degrees apart
                                                     // (radians about 0.785), each with a sixth of the
                                                     // damage.
-                                                    if (bullet[bumba].type == legcost)
+                                                    if (bullet[bumba].type == 50)
                                                     {
                                                         Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), 0, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
                                                         Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), 1.57f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
@@ -666,7 +665,7 @@ namespace LootorDie2
                                                                 // diepos keeps its last value from earlier blocks
                                                                 // here, but both coordinates are overwritten before
                                                                 // use.
-                                                                for (int soup = 0; soup < gemcost; soup++)
+                                                                for (int soup = 0; soup < 40; soup++)
                                                                 {
                                                                     diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
                                                                     diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
@@ -691,7 +690,7 @@ namespace LootorDie2
                                                                     diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
                                                                     Add_Debris(29, diepos);
                                                                 }
-                                                                Add_Debris(modcost, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y - 15));
+                                                                Add_Debris(30, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y - 15));
                                                                 Add_Debris(31, new Vector2(enemy[sol].pos.X + 10, enemy[sol].pos.Y - 15));
                                                             }
                                                             if (enemy[sol].type == "leach")
@@ -759,7 +758,7 @@ namespace LootorDie2
                                                             }
                                                             if (enemy[sol].type == "plant")
                                                             {
-                                                                Add_Debris(gemcost, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 40));
+                                                                Add_Debris(40, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 40));
                                                                 Add_Debris(41, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 30));
                                                                 for (int soup = 0; soup < 4; soup++)
                                                                 {

@@ -202,8 +202,7 @@ namespace LootorDie2
                         missionoptions[0].level = 25;
                         missionoptions[0].pos = new Vector2(450, 250);
                         missionoptions[0].text = "Xamarian Stronghold";
-                        // This level is taken from modcost rather than a fixed number.
-                        missionoptions[1].level = modcost;
+                        missionoptions[1].level = 30;
                         missionoptions[1].pos = new Vector2(350, 350);
                         missionoptions[1].text = "Defend";
                         missionoptions[2].level = 29;
@@ -231,7 +230,7 @@ namespace LootorDie2
         /// </summary>
         public bool forward_check(Vector2 future)
         {
-            int width_of_person = dustcost;
+            int width_of_person = 15;
             int height_of_person = 22;
             Vector2 Current_Location = new Vector2(0, 0);
             // Floors the coordinate to a tile index, e.g. X = 357 gives (357 - 57) / 100 = 3. For

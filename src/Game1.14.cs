@@ -225,9 +225,9 @@ namespace LootorDie2
 
 				if (mouseitem != -1)
 				{ 
-					// mouseitem values below gemcost address inventory slots. Values at or above
-					// it address the vault or equipment slot mouseitem - gemcost.
-					if (mouseitem < gemcost)
+					// mouseitem values below 40 address inventory slots. Values at or above
+					// it address the vault or equipment slot mouseitem - 40.
+					if (mouseitem < 40)
 					{ // swap item from inventory to vault, and vice versa!
 						if (my_inventory[mouseitem].name != "")
 						{
@@ -245,7 +245,7 @@ namespace LootorDie2
 					}
 					else //vault to inventory
 					{
-						if (my_vault[mouseitem - gemcost].name != "")
+						if (my_vault[mouseitem - 40].name != "")
 						{
 							// An item returns to the first empty inventory slot. If the inventory
 							// is full, nothing moves.
@@ -253,7 +253,7 @@ namespace LootorDie2
 							{
 								if (my_inventory[i].name == "")
 								{ // first empty! lets put it there...
-									transfer_vault(i, mouseitem - gemcost);
+									transfer_vault(i, mouseitem - 40);
 									break;
 								}
 							}
@@ -378,34 +378,34 @@ namespace LootorDie2
 							dust -= 25;
 							// The upgrade replaces the equipment's flavor with the chosen entry
 							// and does not add to it.
-							my_equipment[mouseitem - gemcost].flavor = flavor_dictionary[4];
+							my_equipment[mouseitem - 40].flavor = flavor_dictionary[4];
 						}
 						if (decision == "+Legendaries")
 						{
 							dust -= legcost;
-							my_equipment[mouseitem - gemcost].flavor = flavor_dictionary[1];
+							my_equipment[mouseitem - 40].flavor = flavor_dictionary[1];
 						}
 						if (decision == "+Gems")
 						{
 							dust -= gemcost;
-							my_equipment[mouseitem - gemcost].flavor = flavor_dictionary[3];
+							my_equipment[mouseitem - 40].flavor = flavor_dictionary[3];
 						}
 						if (decision == "+Mods")
 						{
 							dust -= modcost;
-							my_equipment[mouseitem - gemcost].flavor = flavor_dictionary[2];
+							my_equipment[mouseitem - 40].flavor = flavor_dictionary[2];
 						}
 						if (decision == "+Dust")
 						{
 							dust -= dustcost;
-							my_equipment[mouseitem - gemcost].flavor = flavor_dictionary[0];
+							my_equipment[mouseitem - 40].flavor = flavor_dictionary[0];
 						}
 						// Rank rises only for items that already have a passive, and stops at 10.
 						// A gem is spent only when the rank actually rises.
-						if (decision == "Boost Rank" && my_equipment[mouseitem - gemcost].passive_amount > 0 && my_equipment[mouseitem - gemcost].passive_amount < 10)
+						if (decision == "Boost Rank" && my_equipment[mouseitem - 40].passive_amount > 0 && my_equipment[mouseitem - 40].passive_amount < 10)
 						{
 							gems -= 1;
-							my_equipment[mouseitem - gemcost].passive_amount += 1;
+							my_equipment[mouseitem - 40].passive_amount += 1;
 						}
 						decision = "";
 						SetupMenu("Upgrade");
@@ -736,17 +736,17 @@ namespace LootorDie2
 					if (amdragging > -1)
 					{
 						//dropitem!
-						if (mouseitem < gemcost)
+						if (mouseitem < 40)
 						{ // then its in our inventory screen!
 							transfer_inventory(amdragging, mouseitem);
 						}
 						else
 						{
-							if (amdragging < gemcost)
+							if (amdragging < 40)
 							{ // but not in an equipment place already, since we can't just pop any old place!
-								if (my_equipment[mouseitem - gemcost].name != "" && my_equipment[mouseitem - gemcost].type == my_inventory[amdragging].type)
+								if (my_equipment[mouseitem - 40].name != "" && my_equipment[mouseitem - 40].type == my_inventory[amdragging].type)
 								{
-									swap_items(amdragging, mouseitem - gemcost);
+									swap_items(amdragging, mouseitem - 40);
 								}
 							}
 						}
@@ -755,7 +755,7 @@ namespace LootorDie2
 					}
 					else
 					{
-						if (mouseitem < gemcost)
+						if (mouseitem < 40)
 						{
 							if (my_inventory[mouseitem].name != "")
 							{

@@ -303,7 +303,7 @@ namespace LootorDie2
                     else if (this.levelsmap[a] == "14")
                         this.map[x, y] = 14;
                     else if (this.levelsmap[a] == "15")
-                        this.map[x, y] = dustcost;
+                        this.map[x, y] = 15;
                     else if (this.levelsmap[a] == "16")
                         this.map[x, y] = 16;
                     else if (this.levelsmap[a] == "17")
@@ -333,7 +333,7 @@ namespace LootorDie2
                     else if (this.levelsmap[a] == "29")
                         this.map[x, y] = 29;
                     else if (this.levelsmap[a] == "30")
-                        this.map[x, y] = modcost;
+                        this.map[x, y] = 30;
                     else if (this.levelsmap[a] == "31")
                         this.map[x, y] = 31;
                     else if (this.levelsmap[a] == "32")
@@ -353,7 +353,7 @@ namespace LootorDie2
                     else if (this.levelsmap[a] == "39")
                         this.map[x, y] = 39;
                     else if (this.levelsmap[a] == "40")
-                        this.map[x, y] = gemcost;
+                        this.map[x, y] = 40;
                     else if (this.levelsmap[a] == "41")
                         this.map[x, y] = 41;
                     else if (this.levelsmap[a] == "42")
@@ -373,7 +373,7 @@ namespace LootorDie2
                     else if (this.levelsmap[a] == "49")
                         this.map[x, y] = 49;
                     else if (this.levelsmap[a] == "50")
-                        this.map[x, y] = legcost;
+                        this.map[x, y] = 50;
                     else if (this.levelsmap[a] == "51")
                         this.map[x, y] = 51;
                     else if (this.levelsmap[a] == "52")
@@ -406,67 +406,67 @@ namespace LootorDie2
                         // machine, so all players share the same terrain whether or not they
                         // spawned the enemy.
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 58), "tank");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 58), "tank");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "U")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "ufo");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "ufo");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "Q")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 57), "squid");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 57), "squid");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "SN")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 52), "sniper");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 52), "sniper");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "M")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 10), "mine");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 10), "mine");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "X")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 27), "xamarin");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 27), "xamarin");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "E")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "eyeball");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "eyeball");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "P")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 38), "plant");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 38), "plant");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "SH")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 69), "shark");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 69), "shark");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "D")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 29), "dillo");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 29), "dillo");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "A")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 64), "ant");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 64), "ant");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "SP")
@@ -474,92 +474,92 @@ namespace LootorDie2
                         // Spider and leach use no vertical offset, so they are placed at the top
                         // edge of their tile.
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100), "spider");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100), "spider");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "L")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100), "leach");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100), "leach");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "FR")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 35), "flyrolly");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 35), "flyrolly");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "S")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 35), "standy");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 35), "standy");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "R")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "rolly");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "rolly");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "B1")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "boss1");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "boss1");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "B2")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "boss2");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "boss2");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "B3")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + dustcost), "boss3");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 15), "boss3");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "B4")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 27), "boss4");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 27), "boss4");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "B5")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "boss5");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "boss5");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "LL")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "longlegs");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "longlegs");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "GF")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + legcost), "GrubFly");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 50), "GrubFly");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "GR")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 71), "Grub");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 71), "Grub");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "G2")
                     {
                         if (ishost)
-                            this.Add_Enemy(new Vector2(x * 100 + legcost, y * 100 + 29), "Grub2");
+                            this.Add_Enemy(new Vector2(x * 100 + 50, y * 100 + 29), "Grub2");
                         this.map[x, y] = 0;
                     }
                     else if (this.levelsmap[a] == "C")
                     {
                         // Chests are added on every machine, not just the host, so each player
                         // gets their own pickups.
-                        this.Add_Pickup(new Vector2(x * 100 + legcost, y * 100 + legcost), "Chest");
+                        this.Add_Pickup(new Vector2(x * 100 + 50, y * 100 + 50), "Chest");
                         this.map[x, y] = 0;
                     }
                     // The background map is read from the same index a as the foreground. A cell
@@ -596,7 +596,7 @@ namespace LootorDie2
                     else if (this.levelsbackmap[a] == "14")
                         this.backmap[x, y] = 14;
                     else if (this.levelsbackmap[a] == "15")
-                        this.backmap[x, y] = dustcost;
+                        this.backmap[x, y] = 15;
                     else if (this.levelsbackmap[a] == "16")
                         this.backmap[x, y] = 16;
                     else if (this.levelsbackmap[a] == "17")
@@ -626,7 +626,7 @@ namespace LootorDie2
                     else if (this.levelsbackmap[a] == "29")
                         this.backmap[x, y] = 29;
                     else if (this.levelsbackmap[a] == "30")
-                        this.backmap[x, y] = modcost;
+                        this.backmap[x, y] = 30;
                     else if (this.levelsbackmap[a] == "31")
                         this.backmap[x, y] = 31;
                     else if (this.levelsbackmap[a] == "32")
@@ -646,7 +646,7 @@ namespace LootorDie2
                     else if (this.levelsbackmap[a] == "39")
                         this.backmap[x, y] = 39;
                     else if (this.levelsbackmap[a] == "40")
-                        this.backmap[x, y] = gemcost;
+                        this.backmap[x, y] = 40;
                     else if (this.levelsbackmap[a] == "41")
                         this.backmap[x, y] = 41;
                     else if (this.levelsbackmap[a] == "42")
@@ -666,7 +666,7 @@ namespace LootorDie2
                     else if (this.levelsbackmap[a] == "49")
                         this.backmap[x, y] = 49;
                     else if (this.levelsbackmap[a] == "50")
-                        this.backmap[x, y] = legcost;
+                        this.backmap[x, y] = 50;
                     else if (this.levelsbackmap[a] == "51")
                         this.backmap[x, y] = 51;
                     else if (this.levelsbackmap[a] == "52")

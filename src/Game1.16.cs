@@ -115,12 +115,12 @@ namespace LootorDie2
                 case ("Inventory"):
                     // This is an 8x5 grid of 44-pixel cells, with slot index x + y*8 covering
                     // 0..39. Each stored value is the cell centre, so slot 9 (x=1, y=1) sits at
-                    // (166, legcost + 66).
+                    // (166, 116).
                     for (int x = 0; x < 8; x++)
                     {
                         for (int y = 0; y < 5; y++)
                         {
-                            itembuttons[x + y * 8] = new Vector2(100 + x * 44 + 22, legcost + y * 44 + 22);
+                            itembuttons[x + y * 8] = new Vector2(100 + x * 44 + 22, 50 + y * 44 + 22);
                         }
                     }
                     // Slots 40..44 are fixed positions outside the grid and follow straight on
@@ -136,7 +136,7 @@ namespace LootorDie2
                     {
                         for (int y = 0; y < 5; y++)
                         {
-                            itembuttons[x + y * 8] = new Vector2(100 + x * 44 + 22, legcost + y * 44 + 22);
+                            itembuttons[x + y * 8] = new Vector2(100 + x * 44 + 22, 50 + y * 44 + 22);
                         }
                     }
                     buttons[0].text = "Cancel Salvage";
@@ -174,7 +174,7 @@ namespace LootorDie2
                     {
                         for (int y = 0; y < 5; y++)
                         {
-                            itembuttons[x + y * 8] = new Vector2(100 + x * 44 + 22, legcost + y * 44 + 22);
+                            itembuttons[x + y * 8] = new Vector2(100 + x * 44 + 22, 50 + y * 44 + 22);
                         }
                     }
                     // The second 5x5 grid carries on at index 40, so it takes slots 40..64 and
@@ -183,7 +183,7 @@ namespace LootorDie2
                     {
                         for (int y = 0; y < 5; y++)
                         {
-                            itembuttons[40 + x + y * 5] = new Vector2(475 + x * 44 + 22, legcost + y * 44 + 22);
+                            itembuttons[40 + x + y * 5] = new Vector2(475 + x * 44 + 22, 50 + y * 44 + 22);
                         }
                     }
                     break;

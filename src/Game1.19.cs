@@ -106,7 +106,7 @@ namespace LootorDie2
                        else if (enemy[i].myrectangle == 24 && enemy[i].type != "flyrolly") { enemy[i].Reset(enemy[i].pos, "flyrolly"); enemy[i].old_pos = enemy[i].pos; }
                        else if (enemy[i].myrectangle == 25 && enemy[i].type != "boss2") { enemy[i].Reset(enemy[i].pos, "boss2"); enemy[i].old_pos = enemy[i].pos; }
                        else if (enemy[i].myrectangle <= 27 && enemy[i].type != "ant") { enemy[i].Reset(enemy[i].pos, "ant"); enemy[i].old_pos = enemy[i].pos; }
-                       else if (enemy[i].myrectangle <= modcost && enemy[i].type != "dillo") { enemy[i].Reset(enemy[i].pos, "dillo"); enemy[i].old_pos = enemy[i].pos; }
+                       else if (enemy[i].myrectangle <= 30 && enemy[i].type != "dillo") { enemy[i].Reset(enemy[i].pos, "dillo"); enemy[i].old_pos = enemy[i].pos; }
                        else if (enemy[i].myrectangle <= 34 && enemy[i].type != "spider") { enemy[i].Reset(enemy[i].pos, "spider"); enemy[i].old_pos = enemy[i].pos; }
                        else if (enemy[i].myrectangle <= 38 && enemy[i].type != "leach") { enemy[i].Reset(enemy[i].pos, "leach"); enemy[i].old_pos = enemy[i].pos; }
                        else if (enemy[i].myrectangle <= 42 && enemy[i].type != "boss3") { enemy[i].Reset(enemy[i].pos, "boss3"); enemy[i].old_pos = enemy[i].pos; }
@@ -162,7 +162,7 @@ namespace LootorDie2
                                            prompt_me = false;
                                        }
                                        play_sound_nearby(9, bodypos);
-                                       got_hit = legcost;
+                                       got_hit = 50;
                                        // Taking a hit closes the inventory and drops any item
                                        // being dragged.
                                        if (inventory) { inventory = false; amdragging = -1; }
@@ -235,7 +235,7 @@ namespace LootorDie2
                                        prompt_me = false;
                                    }
                                    play_sound_nearby(9, bodypos);
-                                   got_hit = legcost;
+                                   got_hit = 50;
                                    if (inventory) { inventory = false; amdragging = -1; }
                                    Vector2 ninpos = new Vector2(0, 0);
                                    for (int k = 0; k < 3; k++)

@@ -121,7 +121,7 @@ namespace LootorDie2
 
                                                 Add_Popup(new Vector2(otherPlayers[index].bodypos.X - bodies_rectangles[otherPlayers[index].mybody].Width, otherPlayers[index].bodypos.Y), 100, "-" + (otherPlayers[index].life - tp.life), Color.Red);
                                                 play_sound_nearby(9, otherPlayers[index].bodypos);
-                                                otherPlayers[index].got_hit = legcost;
+                                                otherPlayers[index].got_hit = 50;
                                             }
                                         }
 
@@ -135,7 +135,7 @@ namespace LootorDie2
                                         if (otherPlayers[index].life > 0 && tp.life <= 0)
                                         {
                                             Vector2 blood = new Vector2(0, 0);
-                                            for (int b = 0; b < modcost; b++)
+                                            for (int b = 0; b < 30; b++)
                                             {
                                                 blood.X = R.Next((int)(otherPlayers[index].old_position.X - bodies_rectangles[otherPlayers[index].mybody].Width / 2), (int)(otherPlayers[index].old_position.X + bodies_rectangles[otherPlayers[index].mybody].Width / 2));
                                                 blood.Y = R.Next((int)(otherPlayers[index].old_position.Y - bodies_rectangles[otherPlayers[index].mybody].Height / 2), (int)(otherPlayers[index].old_position.Y + bodies_rectangles[otherPlayers[index].mybody].Height / 2));
@@ -217,7 +217,7 @@ namespace LootorDie2
                                                 Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                                 Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
-                                            else if (otherPlayers[tempIndex].mygun == 4 || otherPlayers[tempIndex].mygun == 6 || otherPlayers[tempIndex].mygun == 7 || otherPlayers[tempIndex].mygun == dustcost || otherPlayers[tempIndex].mygun == 18 || otherPlayers[tempIndex].mygun == 28)
+                                            else if (otherPlayers[tempIndex].mygun == 4 || otherPlayers[tempIndex].mygun == 6 || otherPlayers[tempIndex].mygun == 7 || otherPlayers[tempIndex].mygun == 15 || otherPlayers[tempIndex].mygun == 18 || otherPlayers[tempIndex].mygun == 28)
                                             {
                                                 play_sound_nearby(5, bodypos);
                                                 Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
@@ -273,7 +273,7 @@ namespace LootorDie2
                                                 Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                                 Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
-                                            else if (otherPlayers[tempIndex].mygun == 4 || otherPlayers[tempIndex].mygun == 6 || otherPlayers[tempIndex].mygun == 7 || otherPlayers[tempIndex].mygun == dustcost || otherPlayers[tempIndex].mygun == 18 || otherPlayers[tempIndex].mygun == 28)
+                                            else if (otherPlayers[tempIndex].mygun == 4 || otherPlayers[tempIndex].mygun == 6 || otherPlayers[tempIndex].mygun == 7 || otherPlayers[tempIndex].mygun == 15 || otherPlayers[tempIndex].mygun == 18 || otherPlayers[tempIndex].mygun == 28)
                                             {
                                                 play_sound_nearby(5, bodypos);
                                                 Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
@@ -396,7 +396,7 @@ namespace LootorDie2
                                             enemy[index].Reset(enemy[index].pos, "ant");
                                             enemy[index].old_pos = enemy[index].pos;
                                         }
-                                        else if (enemy[index].myrectangle <= modcost && enemy[index].type != "dillo")
+                                        else if (enemy[index].myrectangle <= 30 && enemy[index].type != "dillo")
                                         {
                                             enemy[index].Reset(enemy[index].pos, "dillo");
                                             enemy[index].old_pos = enemy[index].pos;
@@ -662,7 +662,7 @@ namespace LootorDie2
                                             Add_Debris(18, new Vector2(enemy[index].pos.X + 25, enemy[index].pos.Y + 25));
                                             Add_Debris(18, new Vector2(enemy[index].pos.X - 25, enemy[index].pos.Y + 25));
                                             Vector2 level = new Vector2(0, 0);
-                                            for (int b = 0; b < gemcost; b++) //Ring of blood
+                                            for (int b = 0; b < 40; b++) //Ring of blood
                                             {
                                                 level.X = R.Next((int)(enemy[index].pos.X - enemies_rectangles[enemy[index].myrectangle].Width / 2), (int)(enemy[index].pos.X + enemies_rectangles[enemy[index].myrectangle].Width / 2));
                                                 level.Y = R.Next((int)(enemy[index].pos.Y - enemies_rectangles[enemy[index].myrectangle].Height / 2), (int)(enemy[index].pos.Y + enemies_rectangles[enemy[index].myrectangle].Height / 2));
@@ -689,7 +689,7 @@ namespace LootorDie2
                                                 level.Y = R.Next((int)(enemy[index].pos.Y - enemies_rectangles[enemy[index].myrectangle].Height / 2), (int)(enemy[index].pos.Y + enemies_rectangles[enemy[index].myrectangle].Height / 2));
                                                 Add_Debris(29, level);
                                             }
-                                            Add_Debris(modcost, new Vector2(enemy[index].pos.X - 10, enemy[index].pos.Y - 15));
+                                            Add_Debris(30, new Vector2(enemy[index].pos.X - 10, enemy[index].pos.Y - 15));
                                             Add_Debris(31, new Vector2(enemy[index].pos.X + 10, enemy[index].pos.Y - 15));
                                         }
                                         if (enemy[index].type == "leach")
@@ -762,7 +762,7 @@ namespace LootorDie2
                                         }
                                         if (enemy[index].type == "plant")
                                         {
-                                            Add_Debris(gemcost, new Vector2(enemy[index].pos.X, enemy[index].pos.Y - 40));
+                                            Add_Debris(40, new Vector2(enemy[index].pos.X, enemy[index].pos.Y - 40));
                                             Add_Debris(41, new Vector2(enemy[index].pos.X, enemy[index].pos.Y - 30));
                                             Vector2 level = new Vector2(0, 0);
                                             for (int b = 0; b < 4; b++)
@@ -963,7 +963,7 @@ namespace LootorDie2
                                     }
                                     if (item == 11)
                                     {
-                                        Add_Debris(legcost, otherPlayers[spot].bodypos);
+                                        Add_Debris(50, otherPlayers[spot].bodypos);
                                         for (int a = 0; a < 10; a++)
                                         {
                                             Vector2 blood = new Vector2(0, 0);
@@ -1005,7 +1005,7 @@ namespace LootorDie2
                                         }
                                     }
 
-                                    if (item == dustcost)
+                                    if (item == 15)
                                     {
                                         if (life > 0)
                                         {
@@ -1165,7 +1165,7 @@ namespace LootorDie2
                                     {
                                         effect.X = R.Next((int)(patrol_spawns[bonus_spawn].X - 40), (int)(patrol_spawns[bonus_spawn].X + 40));
                                         effect.Y = R.Next((int)(patrol_spawns[bonus_spawn].Y - 40), (int)(patrol_spawns[bonus_spawn].Y + 40));
-                                        Add_Debris(dustcost, effect);
+                                        Add_Debris(15, effect);
                                     }
                                 }
 
@@ -1176,7 +1176,7 @@ namespace LootorDie2
                                     {
                                         effect.X = R.Next((int)(flag_spawn_locations[bonus_spawn].X - 40), (int)(flag_spawn_locations[bonus_spawn].X + 40));
                                         effect.Y = R.Next((int)(flag_spawn_locations[bonus_spawn].Y - 40), (int)(flag_spawn_locations[bonus_spawn].Y + 40));
-                                        Add_Debris(dustcost, effect);
+                                        Add_Debris(15, effect);
                                     }
                                 }
                                 break;
@@ -1312,7 +1312,7 @@ namespace LootorDie2
 
                                 if (temp_sh12 > -1)
                                 {
-                                    Add_Bullet(legcost, new Vector2(otherPlayers[temp_sh12].gunpos.X + otherPlayers[temp_sh12].bodypos.X - 50, otherPlayers[temp_sh12].gunpos.Y + otherPlayers[temp_sh12].bodypos.Y), 0, 0, SpriteEffects.None, tempIn12, sender.Gamertag.ToString(), -2);
+                                    Add_Bullet(50, new Vector2(otherPlayers[temp_sh12].gunpos.X + otherPlayers[temp_sh12].bodypos.X - 50, otherPlayers[temp_sh12].gunpos.Y + otherPlayers[temp_sh12].bodypos.Y), 0, 0, SpriteEffects.None, tempIn12, sender.Gamertag.ToString(), -2);
                                 }
                                 break;
 
@@ -1513,7 +1513,7 @@ namespace LootorDie2
                                     enemy[index_ad].Reset(enemy[index_ad].pos, "ant");
                                     enemy[index_ad].old_pos = enemy[index_ad].pos;
                                 }
-                                else if (enemy[index_ad].myrectangle <= modcost)
+                                else if (enemy[index_ad].myrectangle <= 30)
                                 {
                                     enemy[index_ad].Reset(enemy[index_ad].pos, "dillo");
                                     enemy[index_ad].old_pos = enemy[index_ad].pos;

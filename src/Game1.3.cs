@@ -31,9 +31,7 @@ namespace LootorDie2
             // ok turns true only when Add_Enemy returns something other than -1. Debris and the
             // network message depend on it, so a failed spawn leaves no trace.
             bool ok = false;
-            // This level is compared against modcost rather than a literal, so it follows whatever
-            // modcost holds at the time of the call.
-            if (l == modcost)
+            if (l == 30)
             {
                 if (Add_Enemy(new Vector2(flag_spawn_locations[q].X + 50, flag_spawn_locations[q].Y + 27), "xamarin") != -1) ok = true;
                 
@@ -79,7 +77,7 @@ namespace LootorDie2
                 {
                     debris_spot.X=R.Next((int)(flag_spawn_locations[q].X-40),(int)(flag_spawn_locations[q].X+40));
                     debris_spot.Y=R.Next((int)(flag_spawn_locations[q].Y-40),(int)(flag_spawn_locations[q].Y+40));
-                    Add_Debris(dustcost,debris_spot);
+                    Add_Debris(15,debris_spot);
                 }
                 // The spawn is broadcast only when there is a local gamer who is signed in to
                 // Live, may join online sessions, and is not playing the trial.
@@ -196,7 +194,7 @@ namespace LootorDie2
                 {
                     debris_spot.X=R.Next((int)(patrol_spawns[q].X-40),(int)(patrol_spawns[q].X+40));
                     debris_spot.Y=R.Next((int)(patrol_spawns[q].Y-40),(int)(patrol_spawns[q].Y+40));
-                    Add_Debris(dustcost,debris_spot);
+                    Add_Debris(15,debris_spot);
                 }
                 if (myGamer != null)
                     if((SignedInGamer.SignedInGamers[myIndex].IsSignedInToLive)&& (SignedInGamer.SignedInGamers[myIndex].Privileges.AllowOnlineSessions)&&(istrial==false))

@@ -51,11 +51,11 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = gemcost;
+                            this.ring1cooldown = 40;
                         }
                         else
                         {
-                            this.ring2cooldown = gemcost;
+                            this.ring2cooldown = 40;
                         }
                         // The heal adds half of lifemax and the clamp comes after it. The popup
                         // always shows the full half, even when the clamp trims the real gain.
@@ -101,17 +101,17 @@ namespace LootorDie2
                     break;
                 case "Rune: Evasion":
                     {
-                        // Evasion sets got_hit to legcost together with the dash force. Charge,
+                        // Evasion sets got_hit to 50 together with the dash force. Charge,
                         // Flank Shot and Ground Slam do the same.
-                        this.got_hit = legcost;
+                        this.got_hit = 50;
 
                         if (which == 2)
                         {
-                            this.ring1cooldown = dustcost;
+                            this.ring1cooldown = 15;
                         }
                         else
                         {
-                            this.ring2cooldown = dustcost;
+                            this.ring2cooldown = 15;
                         }
 
                         // The dash goes against the facing. A FlipHorizontally sprite dashes to
@@ -186,7 +186,7 @@ namespace LootorDie2
                     break;
                 case "Rune: Charge":
                     {
-                        this.got_hit = legcost;
+                        this.got_hit = 50;
                         if (which == 2)
                         {
                             this.ring1cooldown = 25;
@@ -289,11 +289,11 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = modcost;
+                            this.ring1cooldown = 30;
                         }
                         else
                         {
-                            this.ring2cooldown = modcost;
+                            this.ring2cooldown = 30;
                         }
                         // Barrier, Fire Shield and Steal Armor load a counter of 12. Shield loads
                         // 6.
@@ -311,11 +311,11 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = modcost;
+                            this.ring1cooldown = 30;
                         }
                         else
                         {
-                            this.ring2cooldown = modcost;
+                            this.ring2cooldown = 30;
                         }
                         this.fire_shield = 12;
                         for (int i = 0; i < 10; i++)
@@ -368,13 +368,13 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = dustcost;
+                            this.ring1cooldown = 15;
                         }
                         else
                         {
-                            this.ring2cooldown = dustcost;
+                            this.ring2cooldown = 15;
                         }
-                        this.got_hit = legcost;
+                        this.got_hit = 50;
                         // Unlike Charge, this reads reverse and not gun_reverse. It shoots behind
                         // the sprite's facing and recoils the player forward.
                         if (this.reverse == SpriteEffects.None)
@@ -426,13 +426,13 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = dustcost;
+                            this.ring1cooldown = 15;
                         }
                         else
                         {
-                            this.ring2cooldown = dustcost;
+                            this.ring2cooldown = 15;
                         }
-                        this.got_hit = legcost;
+                        this.got_hit = 50;
                         this.ground_slaming = true;
                         // A positive Y force pushes the player down, since Y grows downward on
                         // screen.
@@ -450,14 +450,14 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = gemcost;
+                            this.ring1cooldown = 40;
                         }
                         else
                         {
-                            this.ring2cooldown = gemcost;
+                            this.ring2cooldown = 40;
                         }
-                        // Healing Aura uses legcost as a debris type, not as a cooldown.
-                        Add_Debris(legcost, bodypos);
+                        // Healing Aura uses 50 as a debris type, not as a cooldown.
+                        Add_Debris(50, bodypos);
                         for (int i = 0; i < 10; i++)
                         {
                             Vector2 tsdebrispos = new Vector2(0, 0);
@@ -491,11 +491,11 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = dustcost;
+                            this.ring1cooldown = 15;
                         }
                         else
                         {
-                            this.ring2cooldown = dustcost;
+                            this.ring2cooldown = 15;
                         }
                         for (int i = 0; i < 10; i++)
                         {
@@ -555,11 +555,11 @@ namespace LootorDie2
                     {
                         if (which == 2)
                         {
-                            this.ring1cooldown = modcost;
+                            this.ring1cooldown = 30;
                         }
                         else
                         {
-                            this.ring2cooldown = modcost;
+                            this.ring2cooldown = 30;
                         }
                         // A dead player (life 0 or less) is not healed. The debris and the
                         // cooldown still apply.

@@ -98,8 +98,7 @@ namespace LootorDie2
                                         }
                                         take_hit = true;
                                         play_sound_nearby(9, bodypos); //hits
-                                        // got_hit is loaded with legcost.
-                                        got_hit = legcost;
+                                        got_hit = 50;
                                         // A hit closes the inventory and drops any item being
                                         // dragged (-1 means nothing is dragged).
                                         if (inventory == true)
@@ -163,7 +162,7 @@ namespace LootorDie2
                                     }
                                     take_hit = true;
                                     play_sound_nearby(9, bodypos); //hits
-                                    got_hit = legcost;
+                                    got_hit = 50;
                                     if (inventory == true)
                                     {
                                         inventory = false;
@@ -207,7 +206,7 @@ namespace LootorDie2
 
                         #endregion
 
-                        // GrubFly cycle: from 0 up to legcost it drifts down, then drifts up until
+                        // GrubFly cycle: from 0 up to 50 it drifts down, then drifts up until
                         // 100. At 100 it looks for an ally within 600. If one is found, it chases
                         // through 101 to 319; 320 to 350 is a pause; from 351 it strafes and fires
                         // every 5th frame, and 380 ends the run.
@@ -228,7 +227,7 @@ namespace LootorDie2
                                 }
                                 if (enemy[iiii].decision_time <= 100)
                                 {
-                                    if (enemy[iiii].decision_time < legcost)
+                                    if (enemy[iiii].decision_time < 50)
                                     {
                                         if (enemy[iiii].decision_time % 5 == 0)
                                         {
@@ -523,15 +522,15 @@ namespace LootorDie2
                                     if (enemy[iiii].decision_time > 100 && enemy[iiii].decision_time < 200)
                                     {
 
-                                        if (enemy[iiii].decision_time % gemcost < 10)
+                                        if (enemy[iiii].decision_time % 40 < 10)
                                         {
                                             enemy[iiii].myrectangle = 2;
                                         }
-                                        else if (enemy[iiii].decision_time % gemcost < 20)
+                                        else if (enemy[iiii].decision_time % 40 < 20)
                                         {
                                             enemy[iiii].myrectangle = 3;
                                         }
-                                        else if (enemy[iiii].decision_time % gemcost < modcost)
+                                        else if (enemy[iiii].decision_time % 40 < 30)
                                         {
                                             enemy[iiii].myrectangle = 2;
                                         }
@@ -759,15 +758,15 @@ namespace LootorDie2
                                     if (enemy[iiii].decision_time > 100 && enemy[iiii].decision_time < 200)
                                     {
 
-                                        if (enemy[iiii].decision_time % gemcost < 10)
+                                        if (enemy[iiii].decision_time % 40 < 10)
                                         {
                                             enemy[iiii].myrectangle = 7;
                                         }
-                                        else if (enemy[iiii].decision_time % gemcost < 20)
+                                        else if (enemy[iiii].decision_time % 40 < 20)
                                         {
                                             enemy[iiii].myrectangle = 8;
                                         }
-                                        else if (enemy[iiii].decision_time % gemcost < modcost)
+                                        else if (enemy[iiii].decision_time % 40 < 30)
                                         {
                                             enemy[iiii].myrectangle = 7;
                                         }
@@ -925,19 +924,19 @@ namespace LootorDie2
                                             if (enemy[iiii].can_right)
                                             {
                                                 // These are separate ifs, so only the last if/else
-                                                // decides the sprite: dustcost below modcost,
+                                                // decides the sprite: 15 below 30,
                                                 // otherwise 16.
-                                                if (enemy[iiii].decision_time % gemcost < 10)
+                                                if (enemy[iiii].decision_time % 40 < 10)
                                                 {
                                                     enemy[iiii].myrectangle = 13; //longlegs1
                                                 }
-                                                if (enemy[iiii].decision_time % gemcost < 20)
+                                                if (enemy[iiii].decision_time % 40 < 20)
                                                 {
                                                     enemy[iiii].myrectangle = 14; //longlegs2
                                                 }
-                                                if (enemy[iiii].decision_time % gemcost < modcost)
+                                                if (enemy[iiii].decision_time % 40 < 30)
                                                 {
-                                                    enemy[iiii].myrectangle = dustcost; //longlegs3
+                                                    enemy[iiii].myrectangle = 15; //longlegs3
                                                 }
                                                 else
                                                 {
@@ -958,17 +957,17 @@ namespace LootorDie2
                                         {
                                             if (enemy[iiii].can_left)
                                             {
-                                                if (enemy[iiii].decision_time % gemcost < 10)
+                                                if (enemy[iiii].decision_time % 40 < 10)
                                                 {
                                                     enemy[iiii].myrectangle = 13; //longlegs1
                                                 }
-                                                if (enemy[iiii].decision_time % gemcost < 20)
+                                                if (enemy[iiii].decision_time % 40 < 20)
                                                 {
                                                     enemy[iiii].myrectangle = 14; //longlegs2
                                                 }
-                                                if (enemy[iiii].decision_time % gemcost < modcost)
+                                                if (enemy[iiii].decision_time % 40 < 30)
                                                 {
-                                                    enemy[iiii].myrectangle = dustcost; //longlegs3
+                                                    enemy[iiii].myrectangle = 15; //longlegs3
                                                 }
                                                 else
                                                 {
@@ -1081,9 +1080,9 @@ namespace LootorDie2
                                 enemy[iiii].myrectangle = 18; //kyll2
                             }
 
-                            // Until legcost it hovers in the band Y 550 to 600, then a coin flip
+                            // Until 50 it hovers in the band Y 550 to 600, then a coin flip
                             // picks a movement leg (100) or the climb to an attack run (130).
-                            if (enemy[iiii].decision_time < legcost)
+                            if (enemy[iiii].decision_time < 50)
                             {
                                 if (enemy[iiii].pos.Y > 600)
                                 {
@@ -1094,7 +1093,7 @@ namespace LootorDie2
                                     enemy[iiii].pos.Y += enemy[iiii].yspeed;
                                 }
                             }
-                            else if (enemy[iiii].decision_time == legcost)
+                            else if (enemy[iiii].decision_time == 50)
                             {
                                 if (R.Next(0, 2) == 0)
                                 {
@@ -1398,12 +1397,12 @@ namespace LootorDie2
                         {
                             enemy[iiii].decision_time++;
 
-                            // Idle as sprite 20. After modcost frames it checks for an ally within
-                            // 600; if one is found, it faces it and jumps the counter to legcost.
+                            // Idle as sprite 20. After 30 frames it checks for an ally within
+                            // 600; if one is found, it faces it and jumps the counter to 50.
                             if (enemy[iiii].decision_helper == false)
                             {
                                 enemy[iiii].myrectangle = 20;
-                                if (enemy[iiii].decision_time > modcost)
+                                if (enemy[iiii].decision_time > 30)
                                 {
                                     enemy[iiii].decision_time = 0;
                                     if (return_nearest_ally(iiii, 600) != new Vector2(-100, -100))
@@ -1417,7 +1416,7 @@ namespace LootorDie2
                                             enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
                                         }
                                         enemy[iiii].decision_helper = true;
-                                        enemy[iiii].decision_time = 0 + legcost;
+                                        enemy[iiii].decision_time = 0 + 50;
                                     }
                                 }
                             }
@@ -1609,7 +1608,7 @@ namespace LootorDie2
                                     }
                                 }
 
-                                // Shots at 180 and 185. The muzzle sits -50 to the left or legcost
+                                // Shots at 180 and 185. The muzzle sits -50 to the left or 50
                                 // to the right.
                                 if (enemy[iiii].decision_time == 0 + 180 || enemy[iiii].decision_time == 0 + 185)
                                 {
@@ -1627,7 +1626,7 @@ namespace LootorDie2
                                         else
                                         {
                                             enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
-                                            mmmm = legcost;
+                                            mmmm = 50;
                                         }
                                         float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + mmmm));
                                         Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 10), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
@@ -1805,7 +1804,7 @@ namespace LootorDie2
                                             // The jump rises for up to 60 frames.
                                             enemy[iiii].decision_helper2 = 60;
                                             enemy[iiii].decision_helper = false;
-                                            enemy[iiii].decision_time = 0 + legcost;
+                                            enemy[iiii].decision_time = 0 + 50;
                                         }
                                     }
                                     else
@@ -1815,13 +1814,13 @@ namespace LootorDie2
                                     }
                                 }
                             }
-                            else if (enemy[iiii].decision_time >= legcost && enemy[iiii].decision_time <= 55) // go up
+                            else if (enemy[iiii].decision_time >= 50 && enemy[iiii].decision_time <= 55) // go up
                             {
                                 enemy[iiii].decision_helper2--;
-                                // Held at legcost so the rise lasts until helper2 runs out or a
+                                // Held at 50 so the rise lasts until helper2 runs out or a
                                 // ceiling blocks it.
-                                enemy[iiii].decision_time = legcost;
-                                enemy[iiii].myrectangle = modcost;
+                                enemy[iiii].decision_time = 50;
+                                enemy[iiii].myrectangle = 30;
                                 if (enemy[iiii].decision_helper2 <= 0 || enemy[iiii].can_up == false)
                                 {
                                     enemy[iiii].decision_helper = false;
@@ -1845,7 +1844,7 @@ namespace LootorDie2
                             else if (enemy[iiii].decision_time >= 100 && enemy[iiii].decision_time <= 105) //down
                             {
                                 enemy[iiii].decision_time = 0 + 100;
-                                enemy[iiii].myrectangle = modcost;
+                                enemy[iiii].myrectangle = 30;
                                 if (enemy[iiii].can_down == false)
                                 {
                                     enemy[iiii].decision_time = 0;
@@ -1923,7 +1922,7 @@ namespace LootorDie2
                                 enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
                             }
                             // Idle ants check for an ally within 300 every 20 frames.
-                            if (enemy[iiii].decision_time < legcost && enemy[iiii].decision_helper == false)
+                            if (enemy[iiii].decision_time < 50 && enemy[iiii].decision_helper == false)
                             {
                                 enemy[iiii].myrectangle = 26;
                                 if (enemy[iiii].decision_time > 0 + 19)
@@ -1940,7 +1939,7 @@ namespace LootorDie2
                                         {
                                             enemy[iiii].direction = "right";
                                         }
-                                        enemy[iiii].decision_time = 0 + legcost;
+                                        enemy[iiii].decision_time = 0 + 50;
                                     }
                                 }
                             }
@@ -1955,10 +1954,10 @@ namespace LootorDie2
                                     enemy[iiii].myrectangle = 26;
                                 }
 
-                                // The walk loop wraps past 69 back to legcost.
+                                // The walk loop wraps past 69 back to 50.
                                 if (enemy[iiii].decision_time > 69)
                                 {
-                                    enemy[iiii].decision_time = 0 + legcost;
+                                    enemy[iiii].decision_time = 0 + 50;
                                 }
 
                                 // can_down false means it stands on ground. Open space below makes
@@ -2006,9 +2005,9 @@ namespace LootorDie2
                         if (enemy[iiii].type == "leach") // leach
                         {
                             enemy[iiii].decision_time++;
-                            // Up to modcost is the ground phase; after that it does an airborne
+                            // Up to 30 is the ground phase; after that it does an airborne
                             // lunge.
-                            if (enemy[iiii].decision_time <= modcost)
+                            if (enemy[iiii].decision_time <= 30)
                             {
                                 if (enemy[iiii].can_down == false)
                                 {
@@ -2124,7 +2123,7 @@ namespace LootorDie2
                                         }
                                     }
                                 }
-                                if (enemy[iiii].decision_time == modcost)
+                                if (enemy[iiii].decision_time == 30)
                                 {
                                     enemy[iiii].decision_time = 0;
                                 }
@@ -2182,7 +2181,7 @@ namespace LootorDie2
                                         }
                                         if (enemy[iiii].yspeed != 4f)
                                         {
-                                            if (enemy[iiii].decision_helper2 > 0 && enemy[iiii].decision_helper2 < modcost)
+                                            if (enemy[iiii].decision_helper2 > 0 && enemy[iiii].decision_helper2 < 30)
                                             {
                                                 enemy[iiii].yspeed = 2f;
                                             }
@@ -2235,11 +2234,11 @@ namespace LootorDie2
                             {
                                 enemy[iiii].decision_time = 0;
                             }
-                            if (enemy[iiii].decision_time < gemcost)
+                            if (enemy[iiii].decision_time < 40)
                             {
                                 enemy[iiii].myrectangle = 31;
                             }
-                            if (enemy[iiii].decision_time >= gemcost && enemy[iiii].decision_time < 60)
+                            if (enemy[iiii].decision_time >= 40 && enemy[iiii].decision_time < 60)
                             {
                                 enemy[iiii].myrectangle = 33;
                             }
@@ -2269,7 +2268,7 @@ namespace LootorDie2
 
                             if (enemy[iiii].decision_time < 100) // pin two balls
                             {
-                                if (enemy[iiii].decision_time % modcost < dustcost)
+                                if (enemy[iiii].decision_time % 30 < 15)
                                 {
                                     enemy[iiii].myrectangle = 41;
                                 }
@@ -2284,7 +2283,7 @@ namespace LootorDie2
                             }
                             else if (enemy[iiii].decision_time < 150) // decision
                             {
-                                enemy[iiii].myrectangle = gemcost;
+                                enemy[iiii].myrectangle = 40;
                                 if (enemy[iiii].decision_time == 149)
                                 {
                                     int ryy = R.Next(0, 3);
@@ -2323,7 +2322,7 @@ namespace LootorDie2
                                         {
                                             enemy[num].direction = "left";
                                             enemy[num].reverse = SpriteEffects.None;
-                                            enemy[num].decision_time = modcost;
+                                            enemy[num].decision_time = 30;
                                             enemy[num].yspeed = 2f;
                                             enemy[num].xspeed = 8f;
                                             enemy[num].decision_time = 0 + 31;
@@ -2369,13 +2368,13 @@ namespace LootorDie2
                         if (enemy[iiii].type == "eyeball") // eyeball
                         {
                             // A hit during the idle bob skips straight to the attack.
-                            if (enemy[iiii].decision_helper == true && enemy[iiii].decision_time < legcost)
+                            if (enemy[iiii].decision_helper == true && enemy[iiii].decision_time < 50)
                             {
-                                enemy[iiii].decision_time = legcost;
+                                enemy[iiii].decision_time = 50;
                                 enemy[iiii].decision_helper = false;
                             }
                             enemy[iiii].decision_time++;
-                            if (enemy[iiii].decision_time < legcost)
+                            if (enemy[iiii].decision_time < 50)
                             {
                                 if (enemy[iiii].decision_time < 10)
                                 {
@@ -2385,7 +2384,7 @@ namespace LootorDie2
                                         enemy[iiii].myrectangle = 43;
                                     }
                                 }
-                                else if (enemy[iiii].decision_time > gemcost && enemy[iiii].decision_time < legcost)
+                                else if (enemy[iiii].decision_time > 40 && enemy[iiii].decision_time < 50)
                                 {
                                     if (enemy[iiii].can_up == true)
                                     {
@@ -2394,7 +2393,7 @@ namespace LootorDie2
                                     }
                                 }
                             }
-                            else if (enemy[iiii].decision_time == legcost)
+                            else if (enemy[iiii].decision_time == 50)
                             {
                                 if (return_nearest_ally(iiii, 600) == new Vector2(-100, -100))
                                 {
@@ -2556,7 +2555,7 @@ namespace LootorDie2
                             }
                             else if (enemy[iiii].decision_time == 0 + 222)
                             {
-                                enemy[iiii].myrectangle = legcost;
+                                enemy[iiii].myrectangle = 50;
                             }
                             else if (enemy[iiii].decision_time == 0 + 225)
                             {
@@ -2668,8 +2667,8 @@ namespace LootorDie2
                             {
                                 if (enemy[iiii].decision_time > 300)
                                 {
-                                    // After 300 it fires horizontally every dustcost frames.
-                                    if (enemy[iiii].decision_time % dustcost == 0)
+                                    // After 300 it fires horizontally every 15 frames.
+                                    if (enemy[iiii].decision_time % 15 == 0)
                                     {
                                         if (enemy[iiii].reverse == SpriteEffects.None)
                                         {
@@ -2733,7 +2732,7 @@ namespace LootorDie2
                                     {
                                         enemy[iiii].reverse = SpriteEffects.None;
                                     }
-                                    if (enemy[iiii].decision_time % dustcost == 0)
+                                    if (enemy[iiii].decision_time % 15 == 0)
                                     {
                                         Add_Bullet(20, new Vector2(enemy[iiii].pos.X - 45, enemy[iiii].pos.Y + 50), 2.355f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                     }
@@ -2748,7 +2747,7 @@ namespace LootorDie2
                                     {
                                         enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
                                     }
-                                    if (enemy[iiii].decision_time % dustcost == 0)
+                                    if (enemy[iiii].decision_time % 15 == 0)
                                     {
                                         Add_Bullet(20, new Vector2(enemy[iiii].pos.X + 45, enemy[iiii].pos.Y + 50), 0.785f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                     }
@@ -2794,8 +2793,8 @@ namespace LootorDie2
                                 else if (enemy[iiii].decision_time < 0 + 900)
                                 {
                                     // While hunting, it re-faces the ally whenever the remainder
-                                    // by modcost is 20.
-                                    if (enemy[iiii].decision_time % modcost == 20)
+                                    // by 30 is 20.
+                                    if (enemy[iiii].decision_time % 30 == 20)
                                     {
                                         return_nearest_ally(iiii, 5000);
                                         if (enemy[iiii].pos.X < enemy[iiii].target.X)
@@ -3158,9 +3157,9 @@ namespace LootorDie2
                             }
                             // Falls until grounded, then picks a random attack at 0: 100,
                             // DROPOUT_MAX_ALLOWED or 1000.
-                            if (enemy[iiii].decision_time <= legcost)
+                            if (enemy[iiii].decision_time <= 50)
                             {
-                                if (enemy[iiii].decision_time == legcost)
+                                if (enemy[iiii].decision_time == 50)
                                 {
                                     enemy[iiii].decision_time = 0;
                                 }
@@ -3543,7 +3542,7 @@ namespace LootorDie2
                             boss_life = enemy[0].life + enemy[1].life + enemy[2].life;
 
                             enemy[iiii].decision_time++;
-                            if (enemy[iiii].decision_time == legcost)
+                            if (enemy[iiii].decision_time == 50)
                             {
                                 return_nearest_ally(iiii, 5000);
                                 if (enemy[iiii].target.X < enemy[iiii].pos.X)
@@ -3667,11 +3666,11 @@ namespace LootorDie2
                             }
                             boss_life = enemy[0].life + enemy[1].life + enemy[2].life;
                             enemy[iiii].decision_time++;
-                            if (enemy[iiii].decision_time % modcost < 10)
+                            if (enemy[iiii].decision_time % 30 < 10)
                             {
                                 enemy[iiii].myrectangle = 74;
                             }
-                            else if (enemy[iiii].decision_time % modcost < 20)
+                            else if (enemy[iiii].decision_time % 30 < 20)
                             {
                                 enemy[iiii].myrectangle = 75;
                             }
@@ -3680,7 +3679,7 @@ namespace LootorDie2
                                 enemy[iiii].myrectangle = 76;
                             }
                             // Drops a shot straight down (1.57 rad) every 60 frames. The reset at
-                            // 60 also bounds the modcost animation.
+                            // 60 also bounds the animation.
                             if (enemy[iiii].decision_time == 60)
                             {
                                 enemy[iiii].decision_time = 0;

@@ -85,8 +85,8 @@ namespace LootorDie2
                     legpos.Y = bodypos.Y + 25;
                 }
                 Vector2 pos = new Vector2(0, 0);
-                // The number of blood splats is legcost, scattered inside the body rectangle.
-                for (int i = 0; i < legcost; i++)
+                // The number of blood splats is 50, scattered inside the body rectangle.
+                for (int i = 0; i < 50; i++)
                 {
                     pos.X = R.Next((int)(bodypos.X - bodies_rectangles[mybody].Width / 2), (int)(bodypos.X + bodies_rectangles[mybody].Width / 2));
                     pos.Y = R.Next((int)(bodypos.Y - bodies_rectangles[mybody].Height / 2), (int)(bodypos.Y + bodies_rectangles[mybody].Height / 2));
@@ -122,9 +122,9 @@ namespace LootorDie2
                                 {
                                     try
                                     {
-                                        // dustcost is written as a byte and damage_ as a ushort.
+                                        // 15 is written as a byte and damage_ as a ushort.
                                         // Values outside 0 to 255 and 0 to 65535 wrap.
-                                        packetWriter.Write((byte)dustcost);
+                                        packetWriter.Write((byte)15);
                                         packetWriter.Write((ushort)damage_);
                                     }
                                     catch
@@ -236,8 +236,8 @@ namespace LootorDie2
             }
             if (enemy[index].type == "boss1")
             {
-                monwidth = legcost;
-                monheight = legcost;
+                monwidth = 50;
+                monheight = 50;
             }
             if (enemy[index].type == "boss2")
             {
@@ -287,7 +287,7 @@ namespace LootorDie2
             if (enemy[index].type == "shark")
             {
                 monwidth = 21;
-                monheight = modcost;
+                monheight = 30;
             }
 
             // Converts world position to a tile index, with tiles 100 units wide. For example, X

@@ -159,15 +159,14 @@ namespace LootorDie2
 
             // initialize the blood rectangles
             bloods_rectangles[0] = new Rectangle(0, 0, 12, 9);
-            // Odd slots 1, 3, 5 and 7 take their x offset from dustcost, while the even slots
-            // start at x = 0. Changing dustcost moves these source rectangles on the blood sheet.
-            bloods_rectangles[1] = new Rectangle(dustcost, 0, 19, 19);
+            // Odd slots 1, 3, 5 and 7 start at x = 15, the even slots at x = 0.
+            bloods_rectangles[1] = new Rectangle(15, 0, 19, 19);
             bloods_rectangles[2] = new Rectangle(0, 22, 12, 8);
-            bloods_rectangles[3] = new Rectangle(dustcost, 22, 19, 19);
+            bloods_rectangles[3] = new Rectangle(15, 22, 19, 19);
             bloods_rectangles[4] = new Rectangle(0, 45, 12, 8);
-            bloods_rectangles[5] = new Rectangle(dustcost, 45, 19, 19);
+            bloods_rectangles[5] = new Rectangle(15, 45, 19, 19);
             bloods_rectangles[6] = new Rectangle(0, 67, 12, 11);
-            bloods_rectangles[7] = new Rectangle(dustcost, 67, 19, 19);
+            bloods_rectangles[7] = new Rectangle(15, 67, 19, 19);
             bloods_rectangles[8] = new Rectangle(0, 89, 5, 5);
             // Slots 9 and 10 repeat the sizes of slots 0 and 1 (12x9 and 19x19) at another x, so
             // they read from a second column of the same sheet.
@@ -181,11 +180,9 @@ namespace LootorDie2
             debris_rectangles[3] = new Rectangle(47, 3, 28, 28);//earth2
             debris_rectangles[4] = new Rectangle(86, 7, 22, 23);//moon
             debris_rectangles[5] = new Rectangle(117, 6, 9, 33);//rings
-            // Width and height here come from dustcost and modcost. Changing either value resizes
-            // this sprite region.
-            debris_rectangles[6] = new Rectangle(135, 7, dustcost, modcost);//probe
+            debris_rectangles[6] = new Rectangle(135, 7, 15, 30);//probe
             debris_rectangles[7] = new Rectangle(202, 0, 21, 29);//alien1
-            debris_rectangles[8] = new Rectangle(230, 0, dustcost, 21);//alien2
+            debris_rectangles[8] = new Rectangle(230, 0, 15, 21);//alien2
             // The blood drops are 8x7 cells with a 13 px x step (254, 267). Each colour uses one
             // row: green y = 0, purple 11, orange 22, blue 33, red 44.
             debris_rectangles[9] = new Rectangle(254, 0, 8, 7);//greenblood
@@ -194,14 +191,10 @@ namespace LootorDie2
             debris_rectangles[12] = new Rectangle(254, 11, 8, 7);//purpleblood
             debris_rectangles[13] = new Rectangle(267, 11, 8, 7);//purpleblood
             debris_rectangles[14] = new Rectangle(300, 0, 36, 28);//catpart
-            // This slot is indexed by dustcost rather than a literal, so changing dustcost moves
-            // the entry. It can then leave a gap or overwrite another entry in this table. The
-            // same holds for every index written as dustcost, modcost, gemcost or legcost in the
-            // tables below.
-            debris_rectangles[dustcost] = new Rectangle(344, 0, 6, 26);//walkingstick
+            debris_rectangles[15] = new Rectangle(344, 0, 6, 26);//walkingstick
             debris_rectangles[16] = new Rectangle(359, 0, 53, 47);//blueghost
-            debris_rectangles[17] = new Rectangle(428, 0, 38, legcost);//snake
-            debris_rectangles[18] = new Rectangle(477, 0, gemcost, 28);//spider
+            debris_rectangles[17] = new Rectangle(428, 0, 38, 50);//snake
+            debris_rectangles[18] = new Rectangle(477, 0, 40, 28);//spider
             debris_rectangles[19] = new Rectangle(254, 22, 8, 7);//orangeblood
             debris_rectangles[20] = new Rectangle(267, 22, 8, 7);//orangeblood
             debris_rectangles[21] = new Rectangle(254, 33, 8, 7);//blueblood
@@ -213,7 +206,7 @@ namespace LootorDie2
             debris_rectangles[27] = new Rectangle(540, 0, 31, 18);//sky5
             debris_rectangles[28] = new Rectangle(574, 0, 21, 14);//sky6
             debris_rectangles[29] = new Rectangle(774, 0, 38, 27);//sky7
-            debris_rectangles[modcost] = new Rectangle(831, 0, 118, 35);//sky8
+            debris_rectangles[30] = new Rectangle(831, 0, 118, 35);//sky8
             debris_rectangles[31] = new Rectangle(975, 0, 114, 48);//sky9
             debris_rectangles[32] = new Rectangle(697, 0, 56, 34);//sky10
             debris_rectangles[33] = new Rectangle(90, 59, 52, 73);//sky11
@@ -223,11 +216,11 @@ namespace LootorDie2
             debris_rectangles[37] = new Rectangle(355, 65, 33, 39);//sky3
             debris_rectangles[38] = new Rectangle(415, 64, 49, 44);//sky4
             debris_rectangles[39] = new Rectangle(484, 63, 33, 38);//sky15
-            debris_rectangles[gemcost] = new Rectangle(537, 64, 57, 32);//sky16
+            debris_rectangles[40] = new Rectangle(537, 64, 57, 32);//sky16
             debris_rectangles[41] = new Rectangle(610, 67, 45, 31);//sky17
             debris_rectangles[42] = new Rectangle(684, 65, 35, 53);//sky18
             debris_rectangles[43] = new Rectangle(741, 64, 21, 36);//sky19
-            debris_rectangles[44] = new Rectangle(795, 64, 23, modcost);//sky20
+            debris_rectangles[44] = new Rectangle(795, 64, 23, 30);//sky20
             debris_rectangles[45] = new Rectangle(834, 74, 14, 19);//sky21
             debris_rectangles[46] = new Rectangle(254, 44, 8, 7);//redblood
             debris_rectangles[47] = new Rectangle(267, 44, 8, 7);//redblood
@@ -235,7 +228,7 @@ namespace LootorDie2
             debris_rectangles[49] = new Rectangle(291, 44, 8, 7);//redblood
             // The sun is the largest debris region at 193x193, and it sits lower on the sheet (y =
             // 130) than most debris.
-            debris_rectangles[legcost] = new Rectangle(884, 130, 193, 193);//sky22 the sun
+            debris_rectangles[50] = new Rectangle(884, 130, 193, 193);//sky22 the sun
             debris_rectangles[51] = new Rectangle(1102, 0, 42, 48);//niceship1
             debris_rectangles[52] = new Rectangle(1155, 0, 35, 39);//niceship2
             debris_rectangles[53] = new Rectangle(1204, 0, 36, 11);//niceship3
@@ -251,7 +244,7 @@ namespace LootorDie2
             debris_rectangles[61] = new Rectangle(1193, 141, 33, 143);//bigprobe
             debris_rectangles[62] = new Rectangle(0, 138, 42, 38);//debrishull1
             debris_rectangles[63] = new Rectangle(72, 143, 37, 54);//debrishull2
-            debris_rectangles[64] = new Rectangle(115, 143, gemcost, 36);//debrishull3
+            debris_rectangles[64] = new Rectangle(115, 143, 40, 36);//debrishull3
             debris_rectangles[65] = new Rectangle(164, 143, 32, 51);//debrishull4
             debris_rectangles[66] = new Rectangle(207, 143, 26, 21);//debrishull5
             debris_rectangles[67] = new Rectangle(253, 143, 36, 18);//debrishull6
@@ -269,14 +262,12 @@ namespace LootorDie2
 
             // initialize the enemies_rectangles with walking poses
             enemies_rectangles[0] = new Rectangle(0, 0, 43, 56);
-            // The x of the second frame in each walking row comes from legcost, so these frames
-            // depend on that value as well as the literals.
-            enemies_rectangles[1] = new Rectangle(legcost, 0, 43, 56);
+            enemies_rectangles[1] = new Rectangle(50, 0, 43, 56);
             enemies_rectangles[2] = new Rectangle(102, 0, 43, 56);
             enemies_rectangles[3] = new Rectangle(151, 0, 43, 56);
             enemies_rectangles[4] = new Rectangle(206, 0, 43, 56);
             enemies_rectangles[5] = new Rectangle(0, 66, 43, 56);
-            enemies_rectangles[6] = new Rectangle(legcost, 66, 43, 56);
+            enemies_rectangles[6] = new Rectangle(50, 66, 43, 56);
             enemies_rectangles[7] = new Rectangle(102, 66, 43, 56);
             enemies_rectangles[8] = new Rectangle(151, 66, 43, 56);
             enemies_rectangles[9] = new Rectangle(206, 66, 43, 56);
@@ -288,7 +279,7 @@ namespace LootorDie2
             enemies_rectangles[12] = new Rectangle(358, 0, 35, 117);
             enemies_rectangles[13] = new Rectangle(400, 0, 43, 117);
             enemies_rectangles[14] = new Rectangle(456, 0, 43, 117);
-            enemies_rectangles[dustcost] = new Rectangle(511, 0, 43, 117);
+            enemies_rectangles[15] = new Rectangle(511, 0, 43, 117);
             enemies_rectangles[16] = new Rectangle(562, 0, 43, 117);
             enemies_rectangles[17] = new Rectangle(634, 0, 99, 99);
             enemies_rectangles[18] = new Rectangle(748, 0, 99, 99);
@@ -303,10 +294,10 @@ namespace LootorDie2
             enemies_rectangles[27] = new Rectangle(316, 313, 141, 70);
             enemies_rectangles[28] = new Rectangle(0, 608, 277, 141);
             enemies_rectangles[29] = new Rectangle(0, 766, 279, 141);
-            enemies_rectangles[modcost] = new Rectangle(320, 608, 278, 143);
+            enemies_rectangles[30] = new Rectangle(320, 608, 278, 143);
             // attacking
             enemies_rectangles[31] = new Rectangle(164, 514, 53, 48);
-            enemies_rectangles[32] = new Rectangle(222, 514, 53, legcost);
+            enemies_rectangles[32] = new Rectangle(222, 514, 53, 50);
             enemies_rectangles[33] = new Rectangle(281, 514, 62, 48);
             enemies_rectangles[34] = new Rectangle(350, 514, 62, 49);
             enemies_rectangles[35] = new Rectangle(162, 410, 89, 77);
@@ -314,7 +305,7 @@ namespace LootorDie2
             enemies_rectangles[37] = new Rectangle(377, 410, 126, 52);
             enemies_rectangles[38] = new Rectangle(517, 410, 126, 52);
             enemies_rectangles[39] = new Rectangle(886, 0, 299, 171);
-            enemies_rectangles[gemcost] = new Rectangle(886, 175, 299, 177);
+            enemies_rectangles[40] = new Rectangle(886, 175, 299, 177);
             enemies_rectangles[41] = new Rectangle(886, 362, 299, 171);
             enemies_rectangles[42] = new Rectangle(886, 553, 299, 171);
             enemies_rectangles[43] = new Rectangle(654, 140, 98, 84);
@@ -324,7 +315,7 @@ namespace LootorDie2
             enemies_rectangles[47] = new Rectangle(337, 800, 43, 59);
             enemies_rectangles[48] = new Rectangle(397, 800, 96, 59);
             enemies_rectangles[49] = new Rectangle(514, 800, 96, 59);
-            enemies_rectangles[legcost] = new Rectangle(622, 800, 98, 59);
+            enemies_rectangles[50] = new Rectangle(622, 800, 98, 59);
             enemies_rectangles[51] = new Rectangle(730, 800, 54, 59);
             enemies_rectangles[52] = new Rectangle(0, 934, 91, 145);
             enemies_rectangles[53] = new Rectangle(104, 934, 91, 145);
@@ -360,8 +351,8 @@ namespace LootorDie2
             bullets_rectangles[1] = new Rectangle(16, 0, 12, 9);
             bullets_rectangles[2] = new Rectangle(33, 0, 12, 9);
             bullets_rectangles[3] = new Rectangle(49, 0, 12, 9);
-            bullets_rectangles[4] = new Rectangle(66, 0, dustcost, 13);
-            bullets_rectangles[5] = new Rectangle(86, 0, dustcost, 13);
+            bullets_rectangles[4] = new Rectangle(66, 0, 15, 13);
+            bullets_rectangles[5] = new Rectangle(86, 0, 15, 13);
             bullets_rectangles[6] = new Rectangle(160, 0, 17, 12);
             bullets_rectangles[7] = new Rectangle(182, 0, 17, 12);
             bullets_rectangles[8] = new Rectangle(207, 0, 19, 11);
@@ -373,23 +364,23 @@ namespace LootorDie2
             bullets_rectangles[14] = new Rectangle(283, 0, 12, 11);
             // This slot copies slot 9's rectangle exactly (108, 0, 22, 16), and slot 17 copies
             // slot 14. Two bullet types draw the same sprite.
-            bullets_rectangles[dustcost] = new Rectangle(108, 0, 22, 16);
+            bullets_rectangles[15] = new Rectangle(108, 0, 22, 16);
             bullets_rectangles[16] = new Rectangle(300, 0, 10, 13);
             bullets_rectangles[17] = new Rectangle(283, 0, 12, 11);
-            bullets_rectangles[18] = new Rectangle(315, 0, dustcost, 13);
+            bullets_rectangles[18] = new Rectangle(315, 0, 15, 13);
             bullets_rectangles[19] = new Rectangle(336, 0, 19, 11);
-            bullets_rectangles[20] = new Rectangle(360, 0, dustcost, 17);
+            bullets_rectangles[20] = new Rectangle(360, 0, 15, 17);
             bullets_rectangles[21] = new Rectangle(381, 0, 22, 16);
             bullets_rectangles[22] = new Rectangle(410, 0, 12, 11);
-            bullets_rectangles[23] = new Rectangle(426, 0, dustcost, 17);
+            bullets_rectangles[23] = new Rectangle(426, 0, 15, 17);
             bullets_rectangles[24] = new Rectangle(639, 0, 35, 21);// saw interation one
             bullets_rectangles[25] = new Rectangle(686, 0, 16, 12);
             bullets_rectangles[26] = new Rectangle(709, 0, 24, 16);
             bullets_rectangles[27] = new Rectangle(741, 0, 12, 9);
             bullets_rectangles[28] = new Rectangle(758, 0, 17, 12);
-            // Only slots 0 to 28, the legcost slot, 51 and 52 get a rectangle here. Any other
+            // Only slots 0 to 28, 50, 51 and 52 get a rectangle here. Any other
             // index keeps the default empty Rectangle.
-            bullets_rectangles[legcost] = new Rectangle(0, 20, 37, 37);// circle spinny thing
+            bullets_rectangles[50] = new Rectangle(0, 20, 37, 37);// circle spinny thing
             bullets_rectangles[51] = new Rectangle(459, 0, 133, 42);
             bullets_rectangles[52] = new Rectangle(601, 0, 27, 16);
         
@@ -412,7 +403,7 @@ namespace LootorDie2
             terrains_rectangles[12] = new Rectangle(510, 102, 100, 100);
             terrains_rectangles[13] = new Rectangle(612, 102, 100, 100);
             terrains_rectangles[14] = new Rectangle(0, 204, 100, 100);
-            terrains_rectangles[dustcost] = new Rectangle(102, 204, 100, 100);
+            terrains_rectangles[15] = new Rectangle(102, 204, 100, 100);
             terrains_rectangles[16] = new Rectangle(204, 204, 100, 100);
             terrains_rectangles[17] = new Rectangle(306, 204, 100, 100);
             terrains_rectangles[18] = new Rectangle(408, 204, 100, 100);
@@ -427,7 +418,7 @@ namespace LootorDie2
             terrains_rectangles[27] = new Rectangle(612, 306, 100, 100);
             terrains_rectangles[28] = new Rectangle(0, 408, 100, 100);
             terrains_rectangles[29] = new Rectangle(102, 408, 100, 100);
-            terrains_rectangles[modcost] = new Rectangle(204, 408, 100, 100);
+            terrains_rectangles[30] = new Rectangle(204, 408, 100, 100);
             terrains_rectangles[31] = new Rectangle(306, 408, 100, 100);
             terrains_rectangles[32] = new Rectangle(408, 408, 100, 100);
             terrains_rectangles[33] = new Rectangle(510, 408, 100, 100);
@@ -437,7 +428,7 @@ namespace LootorDie2
             terrains_rectangles[37] = new Rectangle(204, 510, 100, 100);
             terrains_rectangles[38] = new Rectangle(306, 510, 100, 100);
             terrains_rectangles[39] = new Rectangle(408, 510, 100, 100);
-            terrains_rectangles[gemcost] = new Rectangle(510, 510, 100, 100);
+            terrains_rectangles[40] = new Rectangle(510, 510, 100, 100);
             terrains_rectangles[41] = new Rectangle(612, 510, 100, 100);
             terrains_rectangles[42] = new Rectangle(0, 612, 100, 100);
             terrains_rectangles[43] = new Rectangle(102, 612, 100, 100);
@@ -447,7 +438,7 @@ namespace LootorDie2
             terrains_rectangles[47] = new Rectangle(510, 612, 100, 100);
             terrains_rectangles[48] = new Rectangle(612, 612, 100, 100);
             terrains_rectangles[49] = new Rectangle(0, 714, 100, 100);
-            terrains_rectangles[legcost] = new Rectangle(102, 714, 100, 100);
+            terrains_rectangles[50] = new Rectangle(102, 714, 100, 100);
             terrains_rectangles[51] = new Rectangle(204, 714, 100, 100);
             terrains_rectangles[52] = new Rectangle(306, 714, 100, 100);
             terrains_rectangles[53] = new Rectangle(408, 714, 100, 100);
@@ -479,9 +470,8 @@ namespace LootorDie2
 
             // initialize the bodies_rectangles
             bodies_rectangles[0] = new Rectangle(1, 1, 47, 47);//a suit
-            // Body cells are 47x47 on a 49 px step starting at 1, with 13 per row. The second
-            // row's y and the second column's x come from legcost.
-            bodies_rectangles[1] = new Rectangle(legcost, 1, 47, 47);
+            // Body cells are 47x47 on a 49 px step starting at 1, with 13 per row.
+            bodies_rectangles[1] = new Rectangle(50, 1, 47, 47);
             bodies_rectangles[2] = new Rectangle(99, 1, 47, 47);
             bodies_rectangles[3] = new Rectangle(148, 1, 47, 47);
             bodies_rectangles[4] = new Rectangle(197, 1, 47, 47);
@@ -493,21 +483,21 @@ namespace LootorDie2
             bodies_rectangles[10] = new Rectangle(491, 1, 47, 47);
             bodies_rectangles[11] = new Rectangle(540, 1, 47, 47);
             bodies_rectangles[12] = new Rectangle(589, 1, 47, 47);
-            bodies_rectangles[13] = new Rectangle(1, legcost, 47, 47);
-            bodies_rectangles[14] = new Rectangle(legcost, legcost, 47, 47);
-            bodies_rectangles[dustcost] = new Rectangle(99, legcost, 47, 47);
-            bodies_rectangles[16] = new Rectangle(148, legcost, 47, 47);
-            bodies_rectangles[17] = new Rectangle(197, legcost, 47, 47);
-            bodies_rectangles[18] = new Rectangle(246, legcost, 47, 47);
-            bodies_rectangles[19] = new Rectangle(295, legcost, 47, 47);
-            bodies_rectangles[20] = new Rectangle(344, legcost, 47, 47);
-            bodies_rectangles[21] = new Rectangle(393, legcost, 47, 47);
-            bodies_rectangles[22] = new Rectangle(442, legcost, 47, 47);
-            bodies_rectangles[23] = new Rectangle(491, legcost, 47, 47);
-            bodies_rectangles[24] = new Rectangle(540, legcost, 47, 47);
-            bodies_rectangles[25] = new Rectangle(589, legcost, 47, 47);
+            bodies_rectangles[13] = new Rectangle(1, 50, 47, 47);
+            bodies_rectangles[14] = new Rectangle(50, 50, 47, 47);
+            bodies_rectangles[15] = new Rectangle(99, 50, 47, 47);
+            bodies_rectangles[16] = new Rectangle(148, 50, 47, 47);
+            bodies_rectangles[17] = new Rectangle(197, 50, 47, 47);
+            bodies_rectangles[18] = new Rectangle(246, 50, 47, 47);
+            bodies_rectangles[19] = new Rectangle(295, 50, 47, 47);
+            bodies_rectangles[20] = new Rectangle(344, 50, 47, 47);
+            bodies_rectangles[21] = new Rectangle(393, 50, 47, 47);
+            bodies_rectangles[22] = new Rectangle(442, 50, 47, 47);
+            bodies_rectangles[23] = new Rectangle(491, 50, 47, 47);
+            bodies_rectangles[24] = new Rectangle(540, 50, 47, 47);
+            bodies_rectangles[25] = new Rectangle(589, 50, 47, 47);
             bodies_rectangles[26] = new Rectangle(1, 99, 47, 47);
-            bodies_rectangles[27] = new Rectangle(legcost, 99, 47, 47);
+            bodies_rectangles[27] = new Rectangle(50, 99, 47, 47);
             bodies_rectangles[28] = new Rectangle(99, 99, 47, 47);
             bodies_rectangles[29] = new Rectangle(148, 99, 47, 47);// a blank shirt and sweater
 
@@ -527,7 +517,7 @@ namespace LootorDie2
             heads_rectangles[12] = new Rectangle(1189, 1, 97, 97);
             heads_rectangles[13] = new Rectangle(1288, 1, 97, 97);
             heads_rectangles[14] = new Rectangle(1, 100, 97, 97);
-            heads_rectangles[dustcost] = new Rectangle(100, 100, 97, 97);
+            heads_rectangles[15] = new Rectangle(100, 100, 97, 97);
             heads_rectangles[16] = new Rectangle(199, 100, 97, 97);
             heads_rectangles[17] = new Rectangle(298, 100, 97, 97);
             heads_rectangles[18] = new Rectangle(397, 100, 97, 97);
@@ -542,39 +532,39 @@ namespace LootorDie2
             heads_rectangles[27] = new Rectangle(1288, 100, 97, 97);
             heads_rectangles[28] = new Rectangle(1387, 100, 97, 97);
             heads_rectangles[29] = new Rectangle(1, 199, 97, 97);
-            heads_rectangles[modcost] = new Rectangle(100, 199, 97, 97);
+            heads_rectangles[30] = new Rectangle(100, 199, 97, 97);
             heads_rectangles[31] = new Rectangle(199, 199, 97, 97);
 
             // initialize the guns_rectangles
-            guns_rectangles[0] = new Rectangle(1, 1, 100, legcost);
-            guns_rectangles[1] = new Rectangle(103, 1, 100, legcost);
-            guns_rectangles[2] = new Rectangle(205, 1, 100, legcost);
-            guns_rectangles[3] = new Rectangle(307, 1, 100, legcost);
-            guns_rectangles[4] = new Rectangle(409, 1, 100, legcost);
-            guns_rectangles[5] = new Rectangle(511, 1, 100, legcost);
-            guns_rectangles[6] = new Rectangle(613, 1, 100, legcost);
-            guns_rectangles[7] = new Rectangle(715, 1, 100, legcost);
-            guns_rectangles[8] = new Rectangle(817, 1, 100, legcost);
-            guns_rectangles[9] = new Rectangle(919, 1, 100, legcost);
-            guns_rectangles[10] = new Rectangle(1021, 1, 100, legcost);
-            guns_rectangles[11] = new Rectangle(1123, 1, 100, legcost);
-            guns_rectangles[12] = new Rectangle(1, 53, 100, legcost);
-            guns_rectangles[13] = new Rectangle(103, 53, 100, legcost);
-            guns_rectangles[14] = new Rectangle(205, 53, 100, legcost);
-            guns_rectangles[dustcost] = new Rectangle(307, 53, 100, legcost);
-            guns_rectangles[16] = new Rectangle(409, 53, 100, legcost);
-            guns_rectangles[17] = new Rectangle(511, 53, 100, legcost);
-            guns_rectangles[18] = new Rectangle(613, 53, 100, legcost);
-            guns_rectangles[19] = new Rectangle(715, 53, 100, legcost);
-            guns_rectangles[20] = new Rectangle(817, 53, 100, legcost);
-            guns_rectangles[21] = new Rectangle(919, 53, 100, legcost);
-            guns_rectangles[22] = new Rectangle(1021, 53, 100, legcost);
-            guns_rectangles[23] = new Rectangle(1123, 53, 100, legcost);
-            guns_rectangles[24] = new Rectangle(1, 105, 100, legcost);
-            guns_rectangles[25] = new Rectangle(103, 105, 100, legcost);
-            guns_rectangles[26] = new Rectangle(205, 105, 100, legcost);
-            guns_rectangles[27] = new Rectangle(307, 105, 100, legcost);
-            guns_rectangles[28] = new Rectangle(409, 105, 100, legcost);
+            guns_rectangles[0] = new Rectangle(1, 1, 100, 50);
+            guns_rectangles[1] = new Rectangle(103, 1, 100, 50);
+            guns_rectangles[2] = new Rectangle(205, 1, 100, 50);
+            guns_rectangles[3] = new Rectangle(307, 1, 100, 50);
+            guns_rectangles[4] = new Rectangle(409, 1, 100, 50);
+            guns_rectangles[5] = new Rectangle(511, 1, 100, 50);
+            guns_rectangles[6] = new Rectangle(613, 1, 100, 50);
+            guns_rectangles[7] = new Rectangle(715, 1, 100, 50);
+            guns_rectangles[8] = new Rectangle(817, 1, 100, 50);
+            guns_rectangles[9] = new Rectangle(919, 1, 100, 50);
+            guns_rectangles[10] = new Rectangle(1021, 1, 100, 50);
+            guns_rectangles[11] = new Rectangle(1123, 1, 100, 50);
+            guns_rectangles[12] = new Rectangle(1, 53, 100, 50);
+            guns_rectangles[13] = new Rectangle(103, 53, 100, 50);
+            guns_rectangles[14] = new Rectangle(205, 53, 100, 50);
+            guns_rectangles[15] = new Rectangle(307, 53, 100, 50);
+            guns_rectangles[16] = new Rectangle(409, 53, 100, 50);
+            guns_rectangles[17] = new Rectangle(511, 53, 100, 50);
+            guns_rectangles[18] = new Rectangle(613, 53, 100, 50);
+            guns_rectangles[19] = new Rectangle(715, 53, 100, 50);
+            guns_rectangles[20] = new Rectangle(817, 53, 100, 50);
+            guns_rectangles[21] = new Rectangle(919, 53, 100, 50);
+            guns_rectangles[22] = new Rectangle(1021, 53, 100, 50);
+            guns_rectangles[23] = new Rectangle(1123, 53, 100, 50);
+            guns_rectangles[24] = new Rectangle(1, 105, 100, 50);
+            guns_rectangles[25] = new Rectangle(103, 105, 100, 50);
+            guns_rectangles[26] = new Rectangle(205, 105, 100, 50);
+            guns_rectangles[27] = new Rectangle(307, 105, 100, 50);
+            guns_rectangles[28] = new Rectangle(409, 105, 100, 50);
 
             // initialize the runes_rectangles
             runes_rectangles[0] = new Rectangle(0, 0, 99, 99);// speed rune ZLQG
@@ -592,7 +582,7 @@ namespace LootorDie2
             runes_rectangles[12] = new Rectangle(1308, 0, 99, 99);// axe rune
             runes_rectangles[13] = new Rectangle(1417, 0, 99, 99);//questionmark
             runes_rectangles[14] = new Rectangle(1526, 0, 99, 99);//hex
-            runes_rectangles[dustcost] = new Rectangle(1635, 0, 99, 99);//r4ndom rune
+            runes_rectangles[15] = new Rectangle(1635, 0, 99, 99);//r4ndom rune
 
             // initialize title rectangles
             title_rectangles[0] = new Rectangle(0, 0, 49, 49);//rune sword title

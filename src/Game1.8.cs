@@ -43,9 +43,8 @@ namespace LootorDie2
 						blood[d].direction = "right";
 						blood[d].reverse = SpriteEffects.None;
 					}
-					// legcost is used here as the top of the random range, so the height falls
-					// between 0 and legcost minus 1.
-					blood[d].height = R.Next(0, legcost);
+					// The height falls between 0 and 49.
+					blood[d].height = R.Next(0, 50);
 					blood[d].rot = 0;
 					blood[d].xspeed = R.Next(1, 4);
 
@@ -76,7 +75,7 @@ namespace LootorDie2
 						debris[d].direction = "right";
 						debris[d].reverse = SpriteEffects.None;
 					}
-					debris[d].height = R.Next(0, legcost);
+					debris[d].height = R.Next(0, 50);
 					// Here Reset runs before rot, rot_speed and xspeed are set, so these three
 					// always win over Reset. Direction and height are set before it and may be
 					// changed by Reset.
@@ -88,8 +87,8 @@ namespace LootorDie2
 					// to 8 instead of 1 to 3.
 					if (myDebris == 1)
 						debris[d].xspeed = debris[d].xspeed + 5;
-					// Debris of type legcost does not move at all.
-					if (myDebris == legcost)
+					// Debris of type 50 does not move at all.
+					if (myDebris == 50)
 					{
 						debris[d].xspeed = 0;
 						debris[d].yspeed = 0;
@@ -125,7 +124,7 @@ namespace LootorDie2
 					if (bullet[d].type == 6 && bullet[d].good == "bad") { bullet[d].timer = 150; }
 					// These timers override whatever Reset gave these bullet types. A type that
 					// matches none of them keeps Reset's value.
-					if (bullet[d].type == legcost) { bullet[d].timer = 1000; }
+					if (bullet[d].type == 50) { bullet[d].timer = 1000; }
 
 					if (networkSession != null)
 					{
@@ -374,28 +373,26 @@ namespace LootorDie2
 				case 15: item.name = "Rune: Steal Armor"; item.flavor = ""; item.which = 12; item.type = "rune"; break;
 				case 16: item.name = "Rune: Ice Shot"; item.flavor = ""; item.which = 13; item.type = "rune"; break;
 				case 17: item.name = "Rune: Shield"; item.flavor = ""; item.which = 14; item.type = "rune"; break;
-				// Some entries use the fields dustcost, legcost, gemcost and modcost as stats or
-				// indexes, so those entries change whenever those fields change.
-				case 18: item.name = "Rune: Heal Party"; item.flavor = ""; item.which = dustcost; item.type = "rune"; break;
+				case 18: item.name = "Rune: Heal Party"; item.flavor = ""; item.which = 15; item.type = "rune"; break;
 				//Acc
 				case 19: item.name = "Ruby Helmet"; item.flavor = ""; item.life = 100; item.armor = 5; item.damage = 22; item.which = 1; item.type = "head"; break;
 				case 20: item.name = "Orange Helmet"; item.flavor = ""; item.life = 90; item.armor = 8; item.damage = 19; item.which = 2; item.type = "head"; break;
 				case 21: item.name = "Blue Helmet"; item.flavor = ""; item.life = 110; item.armor = 8; item.damage = 16; item.which = 3; item.type = "head"; break;
-				case 22: item.name = "Green Helmet"; item.flavor = ""; item.life = 120; item.armor = 7; item.damage = dustcost; item.which = 4; item.type = "head"; break;
+				case 22: item.name = "Green Helmet"; item.flavor = ""; item.life = 120; item.armor = 7; item.damage = 15; item.which = 4; item.type = "head"; break;
 				case 23: item.name = "Gold Helmet"; item.flavor = ""; item.life = 95; item.armor = 5; item.damage = 25; item.which = 5; item.type = "head"; break;
-				case 24: item.name = "Pulsing Helm"; item.flavor = ""; item.life = 100; item.armor = 10; item.damage = dustcost; item.which = 6; item.type = "head"; break;
+				case 24: item.name = "Pulsing Helm"; item.flavor = ""; item.life = 100; item.armor = 10; item.damage = 15; item.which = 6; item.type = "head"; break;
 				case 25: item.name = "Alien Mask"; item.flavor = ""; item.life = 105; item.armor = 8; item.damage = 23; item.which = 7; item.type = "head"; break;
 				//armors
-				case 26: item.name = "Ruby Chestpiece"; item.flavor = ""; item.life = 100; item.armor = 8; item.damage = legcost; item.which = 1; item.type = "body"; break;
+				case 26: item.name = "Ruby Chestpiece"; item.flavor = ""; item.life = 100; item.armor = 8; item.damage = 50; item.which = 1; item.type = "body"; break;
 				case 27: item.name = "Orange Chestpiece"; item.flavor = ""; item.life = 110; item.armor = 10; item.damage = 45; item.which = 2; item.type = "body"; break;
-				case 28: item.name = "Blue Chestpiece"; item.flavor = ""; item.life = 120; item.armor = 11; item.damage = gemcost; item.which = 3; item.type = "body"; break;
+				case 28: item.name = "Blue Chestpiece"; item.flavor = ""; item.life = 120; item.armor = 11; item.damage = 40; item.which = 3; item.type = "body"; break;
 				case 29: item.name = "Green Chestpiece"; item.flavor = ""; item.life = 130; item.armor = 12; item.damage = 35; item.which = 4; item.type = "body"; break;
-				case 30: item.name = "Gold Chestpiece"; item.flavor = ""; item.life = 100; item.armor = 9; item.damage = legcost; item.which = 5; item.type = "body"; break;
+				case 30: item.name = "Gold Chestpiece"; item.flavor = ""; item.life = 100; item.armor = 9; item.damage = 50; item.which = 5; item.type = "body"; break;
 				case 31: item.name = "Pulsing Chestpiece"; item.flavor = ""; item.life = 115; item.armor = 13; item.damage = 32; item.which = 6; item.type = "body"; break;
 				// Guns
 				case 32: item.name = "Salvaged Shotgun"; item.flavor = ""; item.life = 70; item.armor = 7; item.damage = 100; item.which = 1; item.type = "gun"; break;
 				case 33: item.name = "Plasma Rifle"; item.flavor = ""; item.life = 85; item.armor = 9; item.damage = 90; item.which = 2; item.type = "gun"; break;
-				case 34: item.name = "Plasma Cannon"; item.flavor = ""; item.life = 100; item.armor = 10; item.damage = legcost; item.which = 3; item.type = "gun"; break;
+				case 34: item.name = "Plasma Cannon"; item.flavor = ""; item.life = 100; item.armor = 10; item.damage = 50; item.which = 3; item.type = "gun"; break;
 				case 35: item.name = "Tri Blaster"; item.flavor = ""; item.life = 95; item.armor = 6; item.damage = 75; item.which = 4; item.type = "gun"; break;
 				case 36: item.name = "Camoflaged Shotgun"; item.flavor = ""; item.life = 95; item.armor = 10; item.damage = 85; item.which = 5; item.type = "gun"; break;
 				//Acc
@@ -411,7 +408,7 @@ namespace LootorDie2
 				case 45: item.name = "Cold Armor"; item.flavor = ""; item.life = 137; item.armor = 14; item.damage = 42; item.which = 9; item.type = "body"; break;
 				case 46: item.name = "Warm Armor"; item.flavor = ""; item.life = 110; item.armor = 10; item.damage = 47; item.which = 10; item.type = "body"; break;
 				case 47: item.name = "Rock Barrier"; item.flavor = ""; item.life = 130; item.armor = 12; item.damage = 41; item.which = 11; item.type = "body"; break;
-				case 48: item.name = "Body Shield"; item.flavor = ""; item.life = 137; item.armor = 13; item.damage = gemcost; item.which = 12; item.type = "body"; break;
+				case 48: item.name = "Body Shield"; item.flavor = ""; item.life = 137; item.armor = 13; item.damage = 40; item.which = 12; item.type = "body"; break;
 				//Guns
 				case 49: item.name = "Alien Blaster"; item.flavor = ""; item.life = 100; item.armor = 8; item.damage = 85; item.which = 6; item.type = "gun"; break;
 				case 50: item.name = "Alien Blaster 2.0"; item.flavor = ""; item.life = 75; item.armor = 6; item.damage = 95; item.which = 7; item.type = "gun"; break;
@@ -421,23 +418,23 @@ namespace LootorDie2
 				case 54: item.name = "Molten Rifle"; item.flavor = ""; item.life = 85; item.armor = 11; item.damage = 105; item.which = 11; item.type = "gun"; break;
 				//Acc
 				case 55: item.name = "Sentinel's Helm"; item.flavor = ""; item.life = 105; item.armor = 7; item.damage = 24; item.which = 14; item.type = "head"; break;
-				case 56: item.name = "Legion's Helm"; item.flavor = ""; item.life = 115; item.armor = 9; item.damage = 26; item.which = dustcost; item.type = "head"; break;
+				case 56: item.name = "Legion's Helm"; item.flavor = ""; item.life = 115; item.armor = 9; item.damage = 26; item.which = 15; item.type = "head"; break;
 				case 57: item.name = "Commander's Helm"; item.flavor = ""; item.life = 100; item.armor = 6; item.damage = 28; item.which = 16; item.type = "head"; break;
 				case 58: item.name = "Sentry's Helm"; item.flavor = ""; item.life = 133; item.armor = 9; item.damage = 18; item.which = 17; item.type = "head"; break;
 				case 59: item.name = "Stalker's Faceguard"; item.flavor = ""; item.life = 120; item.armor = 12; item.damage = 20; item.which = 18; item.type = "head"; break;
 				case 60: item.name = "Leach Hide"; item.flavor = ""; item.life = 116; item.armor = 7; item.damage = 22; item.which = 19; item.type = "head"; break;
 				//armors
-				case 61: item.name = "Stalker's Chestplate"; item.flavor = ""; item.life = 138; item.armor = 11; item.damage = gemcost; item.which = 13; item.type = "body"; break;
+				case 61: item.name = "Stalker's Chestplate"; item.flavor = ""; item.life = 138; item.armor = 11; item.damage = 40; item.which = 13; item.type = "body"; break;
 				case 62: item.name = "Commander's Armor"; item.flavor = ""; item.life = 111; item.armor = 9; item.damage = 56; item.which = 14; item.type = "body"; break;
-				case 63: item.name = "Sentinel's Armor"; item.flavor = ""; item.life = 132; item.armor = 10; item.damage = 45; item.which = dustcost; item.type = "body"; break;
+				case 63: item.name = "Sentinel's Armor"; item.flavor = ""; item.life = 132; item.armor = 10; item.damage = 45; item.which = 15; item.type = "body"; break;
 				case 64: item.name = "Legion's Armor"; item.flavor = ""; item.life = 120; item.armor = 11; item.damage = 47; item.which = 16; item.type = "body"; break;
 				case 65: item.name = "Sentry's Armor"; item.flavor = ""; item.life = 144; item.armor = 14; item.damage = 28; item.which = 17; item.type = "body"; break;
-				case 66: item.name = "Leach Intestine"; item.flavor = ""; item.life = 120; item.armor = 10; item.damage = legcost; item.which = 18; item.type = "body"; break;
+				case 66: item.name = "Leach Intestine"; item.flavor = ""; item.life = 120; item.armor = 10; item.damage = 50; item.which = 18; item.type = "body"; break;
 				//Guns
 				case 67: item.name = "Amethyst Cannon"; item.flavor = ""; item.life = 111; item.armor = 12; item.damage = 56; item.which = 12; item.type = "gun"; break;
 				case 68: item.name = "Antimatter Cannon"; item.flavor = ""; item.life = 80; item.armor = 10; item.damage = 62; item.which = 13; item.type = "gun"; break;
 				case 69: item.name = "Amethyst Shotgun"; item.flavor = ""; item.life = 87; item.armor = 6; item.damage = 106; item.which = 14; item.type = "gun"; break;
-				case 70: item.name = "Jaws of Death"; item.flavor = ""; item.life = 85; item.armor = 10; item.damage = 97; item.which = dustcost; item.type = "gun"; break;
+				case 70: item.name = "Jaws of Death"; item.flavor = ""; item.life = 85; item.armor = 10; item.damage = 97; item.which = 15; item.type = "gun"; break;
 				case 71: item.name = "Amethyst Rifle"; item.flavor = ""; item.life = 105; item.armor = 10; item.damage = 106; item.which = 16; item.type = "gun"; break;
 				case 72: item.name = "Antimatter Shotgun"; item.flavor = ""; item.life = 100; item.armor = 6; item.damage = 111; item.which = 17; item.type = "gun"; break;
 				//Acc
@@ -448,7 +445,7 @@ namespace LootorDie2
 				case 77: item.name = "Spiked Orange Helm"; item.flavor = ""; item.life = 135; item.armor = 11; item.damage = 21; item.which = 24; item.type = "head"; break;
 				case 78: item.name = "Brush Headpiece"; item.flavor = ""; item.life = 139; item.armor = 12; item.damage = 19; item.which = 25; item.type = "head"; break;
 				//armors
-				case 79: item.name = "Adam's Belt"; item.flavor = ""; item.life = 130; item.armor = 14; item.damage = legcost; item.which = 19; item.type = "body"; break;
+				case 79: item.name = "Adam's Belt"; item.flavor = ""; item.life = 130; item.armor = 14; item.damage = 50; item.which = 19; item.type = "body"; break;
 				case 80: item.name = "Brush Chestpiece"; item.flavor = ""; item.life = 151; item.armor = 16; item.damage = 32; item.which = 20; item.type = "body"; break;
 				case 81: item.name = "Spiked Gold Armor"; item.flavor = ""; item.life = 120; item.armor = 10; item.damage = 58; item.which = 21; item.type = "body"; break;
 				case 82: item.name = "Purple Flameguard"; item.flavor = ""; item.life = 132; item.armor = 11; item.damage = 53; item.which = 22; item.type = "body"; break;
@@ -466,13 +463,13 @@ namespace LootorDie2
 				case 92: item.name = "Quarantine Mask"; item.flavor = ""; item.life = 156; item.armor = 13; item.damage = 19; item.which = 27; item.type = "head"; break;
 				case 93: item.name = "Titanguard"; item.flavor = ""; item.life = 140; item.armor = 10; item.damage = 25; item.which = 28; item.type = "head"; break;
 				case 94: item.name = "Pro Face"; item.flavor = ""; item.life = 130; item.armor = 11; item.damage = 27; item.which = 29; item.type = "head"; break;
-				case 95: item.name = "Reckless Dps"; item.flavor = ""; item.life = 110; item.armor = 7; item.damage = 31; item.which = modcost; item.type = "head"; break;
+				case 95: item.name = "Reckless Dps"; item.flavor = ""; item.life = 110; item.armor = 7; item.damage = 31; item.which = 30; item.type = "head"; break;
 				case 96: item.name = "Viking Helm"; item.flavor = ""; item.life = 120; item.armor = 8; item.damage = 27; item.which = 31; item.type = "head"; break;
 				//armors
 				case 97: item.name = "Red Spaceguard"; item.flavor = ""; item.life = 122; item.armor = 10; item.damage = 61; item.which = 25; item.type = "body"; break;
 				case 98: item.name = "Orange Spaceguard"; item.flavor = ""; item.life = 130; item.armor = 11; item.damage = 54; item.which = 26; item.type = "body"; break;
 				case 99: item.name = "Blue Spaceguard"; item.flavor = ""; item.life = 138; item.armor = 12; item.damage = 52; item.which = 27; item.type = "body"; break;
-				case 100: item.name = "Tesla Armor"; item.flavor = ""; item.life = 145; item.armor = 13; item.damage = legcost; item.which = 28; item.type = "body"; break;
+				case 100: item.name = "Tesla Armor"; item.flavor = ""; item.life = 145; item.armor = 13; item.damage = 50; item.which = 28; item.type = "body"; break;
 				case 101: item.name = "Bone Suit"; item.flavor = ""; item.life = 135; item.armor = 16; item.damage = 45; item.which = 29; item.type = "body"; break;
 				//Guns
 				case 102: item.name = "Tesla Cannon"; item.flavor = ""; item.life = 122; item.armor = 13; item.damage = 61; item.which = 24; item.type = "gun"; break;

@@ -195,8 +195,7 @@ namespace LootorDie2 {
 				reload_time = 18;
 				break;
 			case 8: // rock thrower
-				// Takes the value of dustcost, which is 15.
-				reload_time = dustcost;
+				reload_time = 15;
 				break;
 			case 9: // speed gun
 				reload_time = 10;
@@ -229,8 +228,7 @@ namespace LootorDie2 {
 				reload_time = 18;
 				break;
 			case 19: // snowball
-				// Takes the value of dustcost, which is 15.
-				reload_time = dustcost;
+				reload_time = 15;
 				break;
 			case 20: // rock cannon
 				reload_time = 35;
@@ -254,8 +252,7 @@ namespace LootorDie2 {
 				reload_time = 35;
 				break;
 			case 27: // icicle
-				// Takes the value of dustcost, which is 15.
-				reload_time = dustcost;
+				reload_time = 15;
 				break;
 			case 28: // ammo light
 				reload_time = 18;
@@ -797,8 +794,7 @@ namespace LootorDie2 {
 			sounds[12] = loadThread.sounds[12];
 			sounds[13] = loadThread.sounds[13];
 			sounds[14] = loadThread.sounds[14];
-			// dustcost is 15, so this copies sound 15, following on from index 14.
-			sounds[dustcost] = loadThread.sounds[dustcost];
+			sounds[15] = loadThread.sounds[15];
 		}
 	}
 }
