@@ -106,35 +106,35 @@ namespace LootorDie2
                                             inventory = false;
                                             amdragging = -1;
                                         }
-                                        Vector2 blooh = new Vector2(0, 0);
+                                        Vector2 bloodpos = new Vector2(0, 0);
                                         // Three blood splats land at random points inside the
                                         // player's body rectangle.
                                         for (int iiiii = 0; iiiii < 3; iiiii++)
                                         {
-                                            blooh.X = R.Next((int)(bodypos.X - (bodies_rectangles[mybody].Width / 2)), (int)(bodypos.X + (bodies_rectangles[mybody].Width / 2)));
-                                            blooh.Y = R.Next((int)(bodypos.Y - (bodies_rectangles[mybody].Height / 2)), (int)(bodypos.Y + (bodies_rectangles[mybody].Height / 2)));
-                                            Add_Blood(2, blooh);
+                                            bloodpos.X = R.Next((int)(bodypos.X - (bodies_rectangles[mybody].Width / 2)), (int)(bodypos.X + (bodies_rectangles[mybody].Width / 2)));
+                                            bloodpos.Y = R.Next((int)(bodypos.Y - (bodies_rectangles[mybody].Height / 2)), (int)(bodypos.Y + (bodies_rectangles[mybody].Height / 2)));
+                                            Add_Blood(2, bloodpos);
                                         }
-                                        int dammy = enemy[iiii].damage;
+                                        int hit_damage = enemy[iiii].damage;
                                         // With stealarmor active, damage is halved and then 1 is
                                         // added, so 10 becomes 6 and 1 becomes 1.
                                         if (stealarmor > 0)
                                         {
-                                            dammy = (int)(dammy / 2) + 1;
+                                            hit_damage = (int)(hit_damage / 2) + 1;
                                         }
                                         // Armor rule with integer division: if half the damage is
                                         // no more than armor, the player takes half; otherwise the
                                         // player takes damage minus armor. Damage 10 with armor 7
                                         // gives 5 (5 <= 7); damage 10 with armor 3 gives 7.
-                                        if (dammy / 2 <= armor)
+                                        if (hit_damage / 2 <= armor)
                                         {
-                                            life -= dammy / 2;
-                                            Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (dammy / 2), Color.Red);
+                                            life -= hit_damage / 2;
+                                            Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (hit_damage / 2), Color.Red);
                                         }
                                         else
                                         {
-                                            life -= dammy - armor;
-                                            Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (dammy - armor), Color.Red);
+                                            life -= hit_damage - armor;
+                                            Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (hit_damage - armor), Color.Red);
                                         }
                                         ground_slaming = false;
                                         // Knockback always pushes up and away from the enemy's X.
@@ -168,27 +168,27 @@ namespace LootorDie2
                                         inventory = false;
                                         amdragging = -1;
                                     }
-                                    Vector2 blooh = new Vector2(0, 0);
+                                    Vector2 bloodpos = new Vector2(0, 0);
                                     for (int iiiii = 0; iiiii < 3; iiiii++)
                                     {
-                                        blooh.X = R.Next((int)(bodypos.X - (bodies_rectangles[mybody].Width / 2)), (int)(bodypos.X + (bodies_rectangles[mybody].Width / 2)));
-                                        blooh.Y = R.Next((int)(bodypos.Y - (bodies_rectangles[mybody].Height / 2)), (int)(bodypos.Y + (bodies_rectangles[mybody].Height / 2)));
-                                        Add_Blood(2, blooh);
+                                        bloodpos.X = R.Next((int)(bodypos.X - (bodies_rectangles[mybody].Width / 2)), (int)(bodypos.X + (bodies_rectangles[mybody].Width / 2)));
+                                        bloodpos.Y = R.Next((int)(bodypos.Y - (bodies_rectangles[mybody].Height / 2)), (int)(bodypos.Y + (bodies_rectangles[mybody].Height / 2)));
+                                        Add_Blood(2, bloodpos);
                                     }
-                                    int dammy = enemy[iiii].damage;
+                                    int hit_damage = enemy[iiii].damage;
                                     if (stealarmor > 0)
                                     {
-                                        dammy = (int)(dammy / 2) + 1;
+                                        hit_damage = (int)(hit_damage / 2) + 1;
                                     }
-                                    if (dammy / 2 <= armor)
+                                    if (hit_damage / 2 <= armor)
                                     {
-                                        life -= dammy / 2;
-                                        Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (dammy / 2), Color.Red);
+                                        life -= hit_damage / 2;
+                                        Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (hit_damage / 2), Color.Red);
                                     }
                                     else
                                     {
-                                        life -= dammy - armor;
-                                        Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (dammy - armor), Color.Red);
+                                        life -= hit_damage - armor;
+                                        Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (hit_damage - armor), Color.Red);
                                     }
                                     ground_slaming = false;
                                     if (bodypos.X < enemy[iiii].pos.X)
@@ -382,13 +382,13 @@ namespace LootorDie2
                                             }
                                             if (enemy[iiii].target != new Vector2(-100, -100))
                                             {
-                                                int mmmm = -25;
+                                                int muzzle_x = -25;
                                                 if (enemy[iiii].reverse == SpriteEffects.FlipHorizontally)
                                                 {
-                                                    mmmm = 25;
+                                                    muzzle_x = 25;
                                                 }
-                                                float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + mmmm));
-                                                Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                                float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + muzzle_x));
+                                                Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                             }
 
                                         }
@@ -650,16 +650,16 @@ namespace LootorDie2
                                         {
                                             enemy[iiii].myrectangle = 1;
                                             // The muzzle sits 25 to the side the sprite faces.
-                                            int mmmm = -25;
+                                            int muzzle_x = -25;
                                             if (enemy[iiii].reverse == SpriteEffects.FlipHorizontally)
                                             {
-                                                mmmm = 25;
+                                                muzzle_x = 25;
                                             }
 
                                             // R.Next(-25, 25) gives -25..24, so the aim point is
                                             // scattered by about 25 units on each axis.
-                                            float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + mmmm));
-                                            Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                            float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + muzzle_x));
+                                            Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                         }
                                     }
                                     // Past 300 it wraps to 0, so the engaged cycle repeats every
@@ -884,14 +884,14 @@ namespace LootorDie2
                                         if (enemy[iiii].decision_time == 250 || enemy[iiii].decision_time == 275)
                                         {
                                             enemy[iiii].myrectangle = 6;
-                                            int mmmm = -25;
+                                            int muzzle_x = -25;
                                             if (enemy[iiii].reverse == SpriteEffects.FlipHorizontally)
                                             {
-                                                mmmm = 25;
+                                                muzzle_x = 25;
                                             }
 
-                                            float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + mmmm));
-                                            Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                            float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + muzzle_x));
+                                            Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                         }
                                     }
                                     if (enemy[iiii].decision_time > 300)
@@ -1618,7 +1618,7 @@ namespace LootorDie2
                                     }
                                     else
                                     {
-                                        int mmmm = -50;
+                                        int muzzle_x = -50;
                                         if (enemy[iiii].pos.X > enemy[iiii].target.X)
                                         {
                                             enemy[iiii].reverse = SpriteEffects.None;
@@ -1626,10 +1626,10 @@ namespace LootorDie2
                                         else
                                         {
                                             enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
-                                            mmmm = 50;
+                                            muzzle_x = 50;
                                         }
-                                        float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + mmmm));
-                                        Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 10), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                        float range = (float)Math.Atan2((enemy[iiii].target.Y - R.Next(-25, 25)) - enemy[iiii].pos.Y, (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + muzzle_x));
+                                        Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 10), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                     }
                                 }
                             }
@@ -1693,16 +1693,16 @@ namespace LootorDie2
                                 // left (-25) covering 3.14 and the negative angles.
                                 if (enemy[iiii].decision_time % 33 == 0)
                                 {
-                                    int mmmm = 25;
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), 0, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), 1.57f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), 0.785f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), 2.355f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
-                                    mmmm = -25;
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), 3.14f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), -1.57f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), -0.785f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
-                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 60), -2.355f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    int muzzle_x = 25;
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), 0, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), 1.57f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), 0.785f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), 2.355f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    muzzle_x = -25;
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), 3.14f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), -1.57f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), -0.785f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    Add_Bullet(4, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 60), -2.355f, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                 }
                                 if (enemy[iiii].decision_helper2 == 0)
                                 {
@@ -2286,20 +2286,20 @@ namespace LootorDie2
                                 enemy[iiii].myrectangle = 40;
                                 if (enemy[iiii].decision_time == 149)
                                 {
-                                    int ryy = R.Next(0, 3);
+                                    int attack = R.Next(0, 3);
                                     // This avoids using the same attack twice in a row: a repeat
                                     // roll moves to the next value, wrapping from 3 to 0. Previous
                                     // 1 with roll 1 gives 2.
-                                    if (ryy == enemy[iiii].decision_helper2)
+                                    if (attack == enemy[iiii].decision_helper2)
                                     {
-                                        ryy++;
-                                        if (ryy == 3)
+                                        attack++;
+                                        if (attack == 3)
                                         {
-                                            ryy = 0;
+                                            attack = 0;
                                         }
                                     }
-                                    enemy[iiii].decision_helper2 = ryy;
-                                    if (ryy == 0) // shotgun
+                                    enemy[iiii].decision_helper2 = attack;
+                                    if (attack == 0) // shotgun
                                     {
                                         // Only the side effect is used here: the target is
                                         // refreshed.
@@ -2312,7 +2312,7 @@ namespace LootorDie2
                                         range += 0.15f;
                                         Add_Bullet(6, new Vector2(enemy[iiii].pos.X - 80, enemy[iiii].pos.Y + 25), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                     }
-                                    if (ryy == 1)//swarm
+                                    if (attack == 1)//swarm
                                     {
                                         int num = Add_Enemy(new Vector2(enemy[iiii].pos.X - 90, enemy[iiii].pos.Y), "leach");
                                         // Add_Enemy returns -1 when no slot is free. The new leach
@@ -2329,7 +2329,7 @@ namespace LootorDie2
                                             enemy[num].decision_helper2 = 60;
                                         }
                                     }
-                                    if (ryy == 2) // carry mine and go to location
+                                    if (attack == 2) // carry mine and go to location
                                     {
                                         return_nearest_ally(iiii, 3000);
                                         // 165 means the next frame is 166, which starts the shots
@@ -3123,14 +3123,14 @@ namespace LootorDie2
                             }
                             else if (enemy[iiii].decision_time == 120)
                             {
-                                int mmmm = 35;
+                                int muzzle_x = 35;
                                 if (enemy[iiii].reverse == SpriteEffects.None)
                                 {
-                                    mmmm = -35;
+                                    muzzle_x = -35;
                                 }
 
-                                float range = (float)Math.Atan2((enemy[iiii].target.Y + R.Next(-25, 25)) - (enemy[iiii].pos.Y + 25), (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + mmmm));
-                                Add_Bullet(23, new Vector2(enemy[iiii].pos.X + mmmm, enemy[iiii].pos.Y + 25), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                float range = (float)Math.Atan2((enemy[iiii].target.Y + R.Next(-25, 25)) - (enemy[iiii].pos.Y + 25), (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + muzzle_x));
+                                Add_Bullet(23, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y + 25), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
 
                             }
                             else if (enemy[iiii].decision_time >= 200)
@@ -3173,16 +3173,16 @@ namespace LootorDie2
                                     enemy[iiii].myrectangle = 68;
                                     if (enemy[iiii].decision_time == 0)
                                     {
-                                        int srjg = R.Next(0, 3);
-                                        if (srjg == 0)
+                                        int choice = R.Next(0, 3);
+                                        if (choice == 0)
                                         {
                                             enemy[iiii].decision_time = 100;
                                         }
-                                        if (srjg == 1)
+                                        if (choice == 1)
                                         {
                                             enemy[iiii].decision_time = DROPOUT_MAX_ALLOWED;
                                         }
-                                        if (srjg == 2)
+                                        if (choice == 2)
                                         {
                                             enemy[iiii].decision_time = 1000;
                                         }
@@ -3492,13 +3492,13 @@ namespace LootorDie2
                                 return_nearest_ally(iiii, 5000);
                                 if (Vector2.Distance(enemy[iiii].target, enemy[iiii].pos) < 400)
                                 {
-                                    int yrt = 20;
+                                    int muzzle_x = 20;
                                     if (enemy[iiii].reverse == SpriteEffects.None)
                                     {
-                                        yrt = -20;
+                                        muzzle_x = -20;
                                     }
-                                    float range = (float)Math.Atan2((enemy[iiii].target.Y + R.Next(-25, 25)) - (enemy[iiii].pos.Y + 25), (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + yrt));
-                                    Add_Bullet(23, new Vector2(enemy[iiii].pos.X + yrt, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
+                                    float range = (float)Math.Atan2((enemy[iiii].target.Y + R.Next(-25, 25)) - (enemy[iiii].pos.Y + 25), (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X + muzzle_x));
+                                    Add_Bullet(23, new Vector2(enemy[iiii].pos.X + muzzle_x, enemy[iiii].pos.Y), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                 }
 
                                 if (enemy[iiii].target.X < enemy[iiii].pos.X)

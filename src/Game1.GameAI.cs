@@ -56,48 +56,48 @@ namespace LootorDie2
             }
             // Each peer's counter counts frames since its last packet. Something outside this
             // method must reset it to keep the peer alive.
-            for (int debri = 0; debri < otherPlayers.Count(); debri++)//ML
+            for (int p = 0; p < otherPlayers.Count(); p++)//ML
             {
-                if (otherPlayers[debri] != null)
+                if (otherPlayers[p] != null)
                 {
-                    otherPlayers[debri].lastMessageReceived++;
+                    otherPlayers[p].lastMessageReceived++;
                     // Past DROPOUT_MAX_ALLOWED silent frames the peer is announced as quit,
                     // disposed, and its slot nulled. Every later loop over otherPlayers skips null
                     // slots for this reason.
-                    if (otherPlayers[debri].lastMessageReceived > DROPOUT_MAX_ALLOWED)
+                    if (otherPlayers[p].lastMessageReceived > DROPOUT_MAX_ALLOWED)
                     {
                         // The gamertag is read before Dispose and the null assignment. Moving this
                         // line below them would read from a disposed or null entry.
-                        Add_Message(otherPlayers[debri].theGamer.Gamertag + " quit.");
-                        otherPlayers[debri].lastMessageReceived = 0;
-                        otherPlayers[debri].Dispose();
-                        otherPlayers[debri] = null;
+                        Add_Message(otherPlayers[p].theGamer.Gamertag + " quit.");
+                        otherPlayers[p].lastMessageReceived = 0;
+                        otherPlayers[p].Dispose();
+                        otherPlayers[p] = null;
                     }
                 }
             }
-            for (int debri = 0; debri < blood.Count(); debri++)
+            for (int b = 0; b < blood.Count(); b++)
             {
-                if (blood[debri].active)
+                if (blood[b].active)
                 {
                     // blood_wall is only checked while fading is exactly 100.
-                    if (blood[debri].fading == 100)
+                    if (blood[b].fading == 100)
                     {
-                        blood_wall(blood[debri]);
+                        blood_wall(blood[b]);
                     }
-                    blood[debri].Update();
+                    blood[b].Update();
                 }
             }
-            for (int debri = 0; debri < debris.Count(); debri++)
+            for (int d = 0; d < debris.Count(); d++)
             {
-                if (debris[debri].active)
+                if (debris[d].active)
                 {
                     // Debris whose rectangle index equals 50 heals the player. Every fifth
                     // fading tick it gives life to a living player within 250 units.
-                    if (debris[debri].myrectangle == 50)
+                    if (debris[d].myrectangle == 50)
                     {
-                        if (debris[debri].fading % 5 == 0)
+                        if (debris[d].fading % 5 == 0)
                         {
-                            if ((Vector2.Distance(debris[debri].pos, bodypos) < 250) && (life > 0))
+                            if ((Vector2.Distance(debris[d].pos, bodypos) < 250) && (life > 0))
                             {
                                 // The heal is at least 1. Once 4% of lifemax truncates above 1,
                                 // the heal becomes 3% of lifemax. Example: lifemax 100 gives 4, so
@@ -117,42 +117,42 @@ namespace LootorDie2
                             }
                         }
                     }
-                    else if (debris[debri].myrectangle != 15)
+                    else if (debris[d].myrectangle != 15)
                     {
                         // debris_wall reports blocked directions through these shared flags, so
                         // they are reset to true before each piece.
                         can_up_check = can_down_check = can_right_check = can_left_check = true;
-                        if (debris[debri].xspeed > 0)
+                        if (debris[d].xspeed > 0)
                         {
-                            debris_wall(debris[debri]);
+                            debris_wall(debris[d]);
                         }
                         else
                         {
-                            debris_wall(debris[debri]);
+                            debris_wall(debris[d]);
                             can_left_check = false;
                             can_up_check = false;
                             can_right_check = false;
                         }
-                        debris[debri].can_up = can_up_check;
-                        debris[debri].can_down = can_down_check;
-                        debris[debri].can_right = can_right_check;
-                        debris[debri].can_left = can_left_check;
+                        debris[d].can_up = can_up_check;
+                        debris[d].can_down = can_down_check;
+                        debris[d].can_right = can_right_check;
+                        debris[d].can_left = can_left_check;
                     }
-                    debris[debri].Update();
+                    debris[d].Update();
                 }
             }
             // tx holds the bullet's grid cell. Tiles are 100 units wide.
             Vector2 tx = Vector2.Zero;
-            for (int debri = 0; debri < bullet.Count(); debri++)
+            for (int shot = 0; shot < bullet.Count(); shot++)
             {
-                if (bullet[debri].active)
+                if (bullet[shot].active)
                 {
-                    bullet[debri].Update();
+                    bullet[shot].Update();
                     // This subtracts the remainder and divides by 100, giving the tile index.
                     // Example: X = 457 gives (457 - 57) / 100 = 4. Negative positions truncate
                     // toward zero.
-                    tx.X = (int)(bullet[debri].pos.X - (bullet[debri].pos.X % 100f)) / 100;
-                    tx.Y = (int)(bullet[debri].pos.Y - (bullet[debri].pos.Y % 100f)) / 100;
+                    tx.X = (int)(bullet[shot].pos.X - (bullet[shot].pos.X % 100f)) / 100;
+                    tx.Y = (int)(bullet[shot].pos.Y - (bullet[shot].pos.Y % 100f)) / 100;
                     // The loop scans a 5x5 tile block centred on the bullet's tile (index -2 to
                     // +2), clipped to 0..max_x-1 and 0..max_y-1 before map is indexed.
                     for (int gox = (int)tx.X - 2; gox < (int)tx.X + 3; gox++)
@@ -166,20 +166,20 @@ namespace LootorDie2
                                 {
                                     // Bullet type 51 and type 50 pass through walls. All
                                     // other types are stopped by any overlapping solid tile.
-                                    if (bullet[debri].type != 51 && bullet[debri].type != 50)
+                                    if (bullet[shot].type != 51 && bullet[shot].type != 50)
                                     {
                                         // This is an axis-aligned overlap test of the bullet's
                                         // box, centred on pos, against the 100x100 tile. Touching
                                         // edges count as a hit.
-                                        if (bullet[debri].pos.X + bullets_rectangles[bullet[debri].type].Width / 2 >= gox * 100 && bullet[debri].pos.X - bullets_rectangles[bullet[debri].type].Width / 2 <= gox * 100 + 100)
+                                        if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= gox * 100 && bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= gox * 100 + 100)
                                         {
-                                            if (bullet[debri].pos.Y + bullets_rectangles[bullet[debri].type].Height / 2 >= goy * 100 && bullet[debri].pos.Y - bullets_rectangles[bullet[debri].type].Height / 2 <= goy * 100 + 100)
+                                            if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= goy * 100 && bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= goy * 100 + 100)
                                             {
                                                 // A deactivated bullet is skipped by the hit loop
                                                 // below in the same frame.
-                                                bullet[debri].active = false;
-                                                Add_Blood(8, bullet[debri].pos);
-                                                Add_Debris(0, bullet[debri].pos);
+                                                bullet[shot].active = false;
+                                                Add_Blood(8, bullet[shot].pos);
+                                                Add_Debris(0, bullet[shot].pos);
                                             }
                                         }
                                     }
@@ -218,11 +218,11 @@ namespace LootorDie2
             }
             // Bullets marked "bad" are tested against shields and players. Every other owner value
             // is tested against enemies.
-            for (int bumba = 0; bumba < bullet.Count(); bumba++)
+            for (int shot = 0; shot < bullet.Count(); shot++)
             {
-                if (bullet[bumba].active)
+                if (bullet[shot].active)
                 {
-                    if (bullet[bumba].good == "bad")
+                    if (bullet[shot].good == "bad")
                     {
                         // An active shield is a box with the size of debris rectangle 61, centred
                         // 60 units in front of the body. It sits at +60 facing right
@@ -231,21 +231,21 @@ namespace LootorDie2
                         {
                             if (gun_reverse == SpriteEffects.None)
                             {
-                                if (bullet[bumba].pos.X + bullets_rectangles[bullet[bumba].type].Width / 2 >= bodypos.X + 60 - debris_rectangles[61].Width / 2 && bullet[bumba].pos.X - bullets_rectangles[bullet[bumba].type].Width / 2 <= bodypos.X + 60 + debris_rectangles[61].Width / 2)
+                                if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= bodypos.X + 60 - debris_rectangles[61].Width / 2 && bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= bodypos.X + 60 + debris_rectangles[61].Width / 2)
                                 {
-                                    if (bullet[bumba].pos.Y + bullets_rectangles[bullet[bumba].type].Height / 2 >= bodypos.Y - debris_rectangles[61].Height / 2 && bullet[bumba].pos.Y - bullets_rectangles[bullet[bumba].type].Height / 2 <= bodypos.Y + debris_rectangles[61].Height / 2)
+                                    if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= bodypos.Y - debris_rectangles[61].Height / 2 && bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= bodypos.Y + debris_rectangles[61].Height / 2)
                                     {
-                                        bullet[bumba].active = false;
+                                        bullet[shot].active = false;
                                     }
                                 }
                             }
                             else
                             {
-                                if (bullet[bumba].pos.X + bullets_rectangles[bullet[bumba].type].Width / 2 >= bodypos.X - 60 - debris_rectangles[61].Width / 2 && bullet[bumba].pos.X - bullets_rectangles[bullet[bumba].type].Width / 2 <= bodypos.X - 60 + debris_rectangles[61].Width / 2)
+                                if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= bodypos.X - 60 - debris_rectangles[61].Width / 2 && bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= bodypos.X - 60 + debris_rectangles[61].Width / 2)
                                 {
-                                    if (bullet[bumba].pos.Y + bullets_rectangles[bullet[bumba].type].Height / 2 >= bodypos.Y - debris_rectangles[61].Height / 2 && bullet[bumba].pos.Y - bullets_rectangles[bullet[bumba].type].Height / 2 <= bodypos.Y + debris_rectangles[61].Height / 2)
+                                    if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= bodypos.Y - debris_rectangles[61].Height / 2 && bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= bodypos.Y + debris_rectangles[61].Height / 2)
                                     {
-                                        bullet[bumba].active = false;
+                                        bullet[shot].active = false;
                                     }
                                 }
                             }
@@ -253,54 +253,54 @@ namespace LootorDie2
                         // Enemy bullets are also absorbed by remote players' shields and bodies so
                         // they do not pass through allies. Damage to remote players is not applied
                         // here.
-                        for (int debri = 0; debri < otherPlayers.Count(); debri++)//ML
+                        for (int p = 0; p < otherPlayers.Count(); p++)//ML
                         {
-                            if (otherPlayers[debri] != null)
+                            if (otherPlayers[p] != null)
                             {
-                                if (otherPlayers[debri].life > 0)
+                                if (otherPlayers[p].life > 0)
                                 {
                                     // Remote bodies are hit-tested at the interpolated position,
                                     // matching what is drawn this frame, not at the raw network
                                     // position.
-                                    Vector2 newpos = Vector2.Lerp(otherPlayers[debri].old_position, otherPlayers[debri].bodypos, lerp_amount);
-                                    if (otherPlayers[debri].shield > 0)
+                                    Vector2 newpos = Vector2.Lerp(otherPlayers[p].old_position, otherPlayers[p].bodypos, lerp_amount);
+                                    if (otherPlayers[p].shield > 0)
                                     {
-                                        if (otherPlayers[debri].gun_reverse == SpriteEffects.None)
+                                        if (otherPlayers[p].gun_reverse == SpriteEffects.None)
                                         {
-                                            if (bullet[bumba].pos.X + bullets_rectangles[bullet[bumba].type].Width / 2 >= otherPlayers[debri].bodypos.X + 60 - debris_rectangles[61].Width / 2 && bullet[bumba].pos.X - bullets_rectangles[bullet[bumba].type].Width / 2 <= otherPlayers[debri].bodypos.X + 60 + debris_rectangles[61].Width / 2)
+                                            if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= otherPlayers[p].bodypos.X + 60 - debris_rectangles[61].Width / 2 && bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= otherPlayers[p].bodypos.X + 60 + debris_rectangles[61].Width / 2)
                                             {
-                                                if (bullet[bumba].pos.Y + bullets_rectangles[bullet[bumba].type].Height / 2 >= otherPlayers[debri].bodypos.Y - debris_rectangles[61].Height / 2 && bullet[bumba].pos.Y - bullets_rectangles[bullet[bumba].type].Height / 2 <= otherPlayers[debri].bodypos.Y + debris_rectangles[61].Height / 2)
+                                                if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= otherPlayers[p].bodypos.Y - debris_rectangles[61].Height / 2 && bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= otherPlayers[p].bodypos.Y + debris_rectangles[61].Height / 2)
                                                 {
-                                                    bullet[bumba].active = false;
+                                                    bullet[shot].active = false;
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            if (bullet[bumba].pos.X + bullets_rectangles[bullet[bumba].type].Width / 2 >= otherPlayers[debri].bodypos.X - 60 - debris_rectangles[61].Width / 2 && bullet[bumba].pos.X - bullets_rectangles[bullet[bumba].type].Width / 2 <= otherPlayers[debri].bodypos.X - 60 + debris_rectangles[61].Width / 2)
+                                            if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= otherPlayers[p].bodypos.X - 60 - debris_rectangles[61].Width / 2 && bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= otherPlayers[p].bodypos.X - 60 + debris_rectangles[61].Width / 2)
                                             {
-                                                if (bullet[bumba].pos.Y + bullets_rectangles[bullet[bumba].type].Height / 2 >= otherPlayers[debri].bodypos.Y - debris_rectangles[61].Height / 2 && bullet[bumba].pos.Y - bullets_rectangles[bullet[bumba].type].Height / 2 <= otherPlayers[debri].bodypos.Y + debris_rectangles[61].Height / 2)
+                                                if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= otherPlayers[p].bodypos.Y - debris_rectangles[61].Height / 2 && bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= otherPlayers[p].bodypos.Y + debris_rectangles[61].Height / 2)
                                                 {
-                                                    bullet[bumba].active = false;
+                                                    bullet[shot].active = false;
                                                 }
                                             }
                                         }
                                     }
                                     // Remote players can only be hit when myblink is exactly 1,
                                     // that is, not blinking after a hit.
-                                    if (otherPlayers[debri].myblink == 1f)
+                                    if (otherPlayers[p].myblink == 1f)
                                     {
-                                        if (bullet[bumba].pos.X + bullets_rectangles[bullet[bumba].type].Width / 2 >= newpos.X - bodies_rectangles[otherPlayers[debri].mybody].Width / 2)
+                                        if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= newpos.X - bodies_rectangles[otherPlayers[p].mybody].Width / 2)
                                         {
-                                            if (bullet[bumba].pos.X - bullets_rectangles[bullet[bumba].type].Width / 2 <= newpos.X + bodies_rectangles[otherPlayers[debri].mybody].Width / 2)
+                                            if (bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= newpos.X + bodies_rectangles[otherPlayers[p].mybody].Width / 2)
                                             {
                                                 // The vertical extent adds half the head rectangle's
                                                 // height above and below the body box.
-                                                if (bullet[bumba].pos.Y + bullets_rectangles[bullet[bumba].type].Height / 2 >= (newpos.Y - bodies_rectangles[otherPlayers[debri].mybody].Height / 2) - bodies_rectangles[otherPlayers[debri].myhead].Height / 2)
+                                                if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= (newpos.Y - bodies_rectangles[otherPlayers[p].mybody].Height / 2) - bodies_rectangles[otherPlayers[p].myhead].Height / 2)
                                                 {
-                                                    if (bullet[bumba].pos.Y - bullets_rectangles[bullet[bumba].type].Height / 2 <= (newpos.Y + bodies_rectangles[otherPlayers[debri].mybody].Height / 2) + bodies_rectangles[otherPlayers[debri].myhead].Height / 2)
+                                                    if (bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= (newpos.Y + bodies_rectangles[otherPlayers[p].mybody].Height / 2) + bodies_rectangles[otherPlayers[p].myhead].Height / 2)
                                                     {
-                                                        bullet[bumba].active = false;
+                                                        bullet[shot].active = false;
                                                     }
                                                 }
                                             }
@@ -312,20 +312,20 @@ namespace LootorDie2
                         // The local player takes damage only while alive, not blinking, and only
                         // from bullets still active after the shield and ally checks above. One
                         // bullet hits one target.
-                        if (life > 0 && myblink == 1f && bullet[bumba].active)
+                        if (life > 0 && myblink == 1f && bullet[shot].active)
                         {
-                            if (bullet[bumba].pos.X + bullets_rectangles[bullet[bumba].type].Width / 2 >= bodypos.X - bodies_rectangles[mybody].Width / 2)
+                            if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= bodypos.X - bodies_rectangles[mybody].Width / 2)
                             {
-                                if (bullet[bumba].pos.X - bullets_rectangles[bullet[bumba].type].Width / 2 <= bodypos.X + bodies_rectangles[mybody].Width / 2)
+                                if (bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= bodypos.X + bodies_rectangles[mybody].Width / 2)
                                 {
                                     // The vertical range for the local player extends by a full
                                     // body height, half above and half below. It uses mybody, not
                                     // myhead, unlike the remote check.
-                                    if (bullet[bumba].pos.Y + bullets_rectangles[bullet[bumba].type].Height / 2 >= (bodypos.Y - bodies_rectangles[mybody].Height / 2) - bodies_rectangles[mybody].Height / 2)
+                                    if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= (bodypos.Y - bodies_rectangles[mybody].Height / 2) - bodies_rectangles[mybody].Height / 2)
                                     {
-                                        if (bullet[bumba].pos.Y - bullets_rectangles[bullet[bumba].type].Height / 2 <= (bodypos.Y + bodies_rectangles[mybody].Height / 2) + bodies_rectangles[mybody].Height / 2)
+                                        if (bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= (bodypos.Y + bodies_rectangles[mybody].Height / 2) + bodies_rectangles[mybody].Height / 2)
                                         {
-                                            bullet[bumba].active = false;
+                                            bullet[shot].active = false;
                                             // Taking a hit cancels a pending return to the main
                                             // menu.
                                             if (back_to_main_menu)
@@ -343,8 +343,8 @@ namespace LootorDie2
                                                 inventory = false;
                                                 amdragging = -1;
                                             }
-                                            Add_Blood(2, bullet[bumba].pos);
-                                            int dam = bullet[bumba].damage;
+                                            Add_Blood(2, bullet[shot].pos);
+                                            int dam = bullet[shot].damage;
                                             // With stealarmor, damage is roughly halved plus one
                                             // before armor applies. Example: 20 becomes 11.
                                             if (stealarmor > 0)
@@ -359,17 +359,17 @@ namespace LootorDie2
                                             if (dam / 2 > armor)
                                             {
                                                 life -= dam - armor;
-                                                Add_Popup(bullet[bumba].pos, 100, (dam - armor).ToString(), Color.Red);
+                                                Add_Popup(bullet[shot].pos, 100, (dam - armor).ToString(), Color.Red);
                                             }
                                             else
                                             {
                                                 life -= (int)dam / 2;
-                                                Add_Popup(bullet[bumba].pos, 100, ((int)dam / 2).ToString(), Color.Red);
+                                                Add_Popup(bullet[shot].pos, 100, ((int)dam / 2).ToString(), Color.Red);
                                             }
                                             ground_slaming = false;
                                             // Knockback pushes the player up and away from the
                                             // bullet's side.
-                                            if (bodypos.X < bullet[bumba].pos.X)
+                                            if (bodypos.X < bullet[shot].pos.X)
                                             {
                                                 force = new Vector2(-6, -6);
                                             }
@@ -390,39 +390,39 @@ namespace LootorDie2
                     {
                         // A friendly bullet hits at most one living enemy. The break below stops
                         // the scan after the first overlap.
-                        for (int sol = 0; sol < enemy.Count(); sol++)
+                        for (int e = 0; e < enemy.Count(); e++)
                         {
-                            if (enemy[sol].active)
+                            if (enemy[e].active)
                             {
-                                if (enemy[sol].life > 0)
+                                if (enemy[e].life > 0)
                                 {
-                                    if (bullet[bumba].pos.X + bullets_rectangles[bullet[bumba].type].Width / 2 >= enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2)
+                                    if (bullet[shot].pos.X + bullets_rectangles[bullet[shot].type].Width / 2 >= enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2)
                                     {
-                                        if (bullet[bumba].pos.X - bullets_rectangles[bullet[bumba].type].Width / 2 <= enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2)
+                                        if (bullet[shot].pos.X - bullets_rectangles[bullet[shot].type].Width / 2 <= enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2)
                                         {
-                                            if (bullet[bumba].pos.Y + bullets_rectangles[bullet[bumba].type].Height / 2 >= enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2)
+                                            if (bullet[shot].pos.Y + bullets_rectangles[bullet[shot].type].Height / 2 >= enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2)
                                             {
-                                                if (bullet[bumba].pos.Y - bullets_rectangles[bullet[bumba].type].Height / 2 <= enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2)
+                                                if (bullet[shot].pos.Y - bullets_rectangles[bullet[shot].type].Height / 2 <= enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2)
                                                 {
                                                     // Only "player" bullets trigger passive_amounts[1]
                                                     // lifesteal: a 33-in-101 roll (0..100 <= 33) heals
                                                     // passive_amounts[1] percent of the damage, minimum
                                                     // 1. Example: damage 50 at 10 gives 5.
-                                                    if (bullet[bumba].good == "player")
+                                                    if (bullet[shot].good == "player")
                                                     {
                                                         if (passive_amounts[1] > 0 && life > 0)
                                                         {
                                                             if (R.Next(0, 101) <= 33)
                                                             {
-                                                                if ((int)(bullet[bumba].damage * (passive_amounts[1] * .01f)) <= 1)
+                                                                if ((int)(bullet[shot].damage * (passive_amounts[1] * .01f)) <= 1)
                                                                 {
                                                                     life++;
                                                                     Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "1", Color.Green);
                                                                 }
                                                                 else
                                                                 {
-                                                                    life += (int)(bullet[bumba].damage * (passive_amounts[1] * .01f));
-                                                                    Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, ((int)(bullet[bumba].damage * (passive_amounts[1] * .01f))).ToString(), Color.Green);
+                                                                    life += (int)(bullet[shot].damage * (passive_amounts[1] * .01f));
+                                                                    Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, ((int)(bullet[shot].damage * (passive_amounts[1] * .01f))).ToString(), Color.Green);
                                                                 }
                                                                 if (life > lifemax)
                                                                 {
@@ -435,199 +435,199 @@ namespace LootorDie2
                                                     // bullets on impact, spaced 45 degrees apart
                                                     // (radians about 0.785), each with a sixth of the
                                                     // damage.
-                                                    if (bullet[bumba].type == 50)
+                                                    if (bullet[shot].type == 50)
                                                     {
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), 0, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), 1.57f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), 0.785f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), 2.355f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), 3.14f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), -1.57f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), -0.785f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[bumba].pos.X, bullet[bumba].pos.Y), -2.355f, 8, SpriteEffects.None, (int)(bullet[bumba].damage / 6), bullet[bumba].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 0, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 1.57f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 0.785f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 2.355f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 3.14f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -1.57f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -0.785f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -2.355f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
 
                                                     }
-                                                    play_sound_nearby(6, bullet[bumba].pos);
-                                                    enemy[sol].flashing = 50;
+                                                    play_sound_nearby(6, bullet[shot].pos);
+                                                    enemy[e].flashing = 50;
                                                     // Only the host applies enemy damage and death.
                                                     // Other machines still show the flash, sound, popup
                                                     // and blood, so hits look the same everywhere.
                                                     if (ishost)
                                                     {
-                                                        enemy[sol].life -= bullet[bumba].damage;
+                                                        enemy[e].life -= bullet[shot].damage;
                                                     }
-                                                    Add_Popup(bullet[bumba].pos, 100, bullet[bumba].damage.ToString(), Color.Red);
-                                                    bullet[bumba].active = false;
-                                                    Add_Blood(enemy[sol].myblood, bullet[bumba].pos);
+                                                    Add_Popup(bullet[shot].pos, 100, bullet[shot].damage.ToString(), Color.Red);
+                                                    bullet[shot].active = false;
+                                                    Add_Blood(enemy[e].myblood, bullet[shot].pos);
                                                     if (ishost)
                                                     {
                                                         // Life is clamped to 0 and decision_time is reset so
                                                         // the enemy update sees a fresh dead state.
-                                                        if (enemy[sol].life <= 0)
+                                                        if (enemy[e].life <= 0)
                                                         {
-                                                            enemy[sol].life = 0;
-                                                            enemy[sol].decision_time = 0;
-                                                            enemy[sol].flashing = 100;
-                                                            play_sound_nearby(3, enemy[sol].pos);
+                                                            enemy[e].life = 0;
+                                                            enemy[e].decision_time = 0;
+                                                            enemy[e].flashing = 100;
+                                                            play_sound_nearby(3, enemy[e].pos);
                                                             Vector2 diepos = new Vector2(0, 0);
                                                             // Scatter positions use R.Next across the enemy's
                                                             // rectangle. R.Next's upper bound is exclusive, so
                                                             // points stay inside the box.
-                                                            for (int soup = 0; soup < 10; soup++)
+                                                            for (int n = 0; n < 10; n++)
                                                             {
-                                                                diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
-                                                                Add_Blood(enemy[sol].myblood, diepos);
+                                                                diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
+                                                                Add_Blood(enemy[e].myblood, diepos);
                                                             }
                                                             // Each type-specific block below spawns that enemy's
                                                             // gore and debris. The indexes refer to
                                                             // debris_rectangles entries.
-                                                            if (enemy[sol].type == "mine" || enemy[sol].type == "ufo")
+                                                            if (enemy[e].type == "mine" || enemy[e].type == "ufo")
                                                             {
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 6; soup++)
+                                                                for (int n = 0; n < 6; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(67, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "boss5")
+                                                            if (enemy[e].type == "boss5")
                                                             {
-                                                                Add_Debris(69, new Vector2(enemy[sol].pos.X - 45, enemy[sol].pos.Y - 80));
-                                                                Add_Debris(69, new Vector2(enemy[sol].pos.X + 45, enemy[sol].pos.Y - 80));
-                                                                Add_Debris(68, new Vector2(enemy[sol].pos.X - 45, enemy[sol].pos.Y + 80));
-                                                                Add_Debris(68, new Vector2(enemy[sol].pos.X + 45, enemy[sol].pos.Y + 80));
-                                                                Add_Debris(63, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 60));
+                                                                Add_Debris(69, new Vector2(enemy[e].pos.X - 45, enemy[e].pos.Y - 80));
+                                                                Add_Debris(69, new Vector2(enemy[e].pos.X + 45, enemy[e].pos.Y - 80));
+                                                                Add_Debris(68, new Vector2(enemy[e].pos.X - 45, enemy[e].pos.Y + 80));
+                                                                Add_Debris(68, new Vector2(enemy[e].pos.X + 45, enemy[e].pos.Y + 80));
+                                                                Add_Debris(63, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 60));
                                                             }
-                                                            if (enemy[sol].type == "tank")
+                                                            if (enemy[e].type == "tank")
                                                             {
-                                                                Add_Debris(70, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y));
-                                                                Add_Debris(71, new Vector2(enemy[sol].pos.X - 20, enemy[sol].pos.Y + 20));
-                                                                Add_Debris(71, new Vector2(enemy[sol].pos.X - 20, enemy[sol].pos.Y + 20));
-                                                                Add_Debris(72, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 30));
+                                                                Add_Debris(70, new Vector2(enemy[e].pos.X, enemy[e].pos.Y));
+                                                                Add_Debris(71, new Vector2(enemy[e].pos.X - 20, enemy[e].pos.Y + 20));
+                                                                Add_Debris(71, new Vector2(enemy[e].pos.X - 20, enemy[e].pos.Y + 20));
+                                                                Add_Debris(72, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 30));
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(73, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "squid")
+                                                            if (enemy[e].type == "squid")
                                                             {
-                                                                Add_Debris(74, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 30));
+                                                                Add_Debris(74, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 30));
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 3; soup++)
+                                                                for (int n = 0; n < 3; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(75, diepos);
                                                                 }
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 3; soup++)
+                                                                for (int n = 0; n < 3; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(76, diepos);
                                                                 }
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 3; soup++)
+                                                                for (int n = 0; n < 3; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(77, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "xamarin")
+                                                            if (enemy[e].type == "xamarin")
                                                             {
-                                                                Add_Debris(63, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 60));
-                                                                Add_Debris(64, new Vector2(enemy[sol].pos.X - 30, enemy[sol].pos.Y));
-                                                                Add_Debris(64, new Vector2(enemy[sol].pos.X + 30, enemy[sol].pos.Y));
-                                                                Add_Debris(65, new Vector2(enemy[sol].pos.X - 20, enemy[sol].pos.Y + 30));
-                                                                Add_Debris(65, new Vector2(enemy[sol].pos.X + 20, enemy[sol].pos.Y + 30));
+                                                                Add_Debris(63, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 60));
+                                                                Add_Debris(64, new Vector2(enemy[e].pos.X - 30, enemy[e].pos.Y));
+                                                                Add_Debris(64, new Vector2(enemy[e].pos.X + 30, enemy[e].pos.Y));
+                                                                Add_Debris(65, new Vector2(enemy[e].pos.X - 20, enemy[e].pos.Y + 30));
+                                                                Add_Debris(65, new Vector2(enemy[e].pos.X + 20, enemy[e].pos.Y + 30));
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 5; soup++)
+                                                                for (int n = 0; n < 5; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(66, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "sniper")
+                                                            if (enemy[e].type == "sniper")
                                                             {
-                                                                Add_Debris(63, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 30));
-                                                                Add_Debris(64, new Vector2(enemy[sol].pos.X - 30, enemy[sol].pos.Y));
-                                                                Add_Debris(64, new Vector2(enemy[sol].pos.X + 30, enemy[sol].pos.Y));
+                                                                Add_Debris(63, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 30));
+                                                                Add_Debris(64, new Vector2(enemy[e].pos.X - 30, enemy[e].pos.Y));
+                                                                Add_Debris(64, new Vector2(enemy[e].pos.X + 30, enemy[e].pos.Y));
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 5; soup++)
+                                                                for (int n = 0; n < 5; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(66, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "GrubFly")
+                                                            if (enemy[e].type == "GrubFly")
                                                             {
-                                                                Add_Debris(7, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 18));
+                                                                Add_Debris(7, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 18));
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 5; soup++)
+                                                                for (int n = 0; n < 5; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(8, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "rolly")
+                                                            if (enemy[e].type == "rolly")
                                                             {
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y + 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y + 25));
                                                             }
-                                                            if (enemy[sol].type == "standy")
+                                                            if (enemy[e].type == "standy")
                                                             {
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(17, new Vector2(enemy[sol].pos.X - 5, enemy[sol].pos.Y + 35));
-                                                                Add_Debris(17, new Vector2(enemy[sol].pos.X + 5, enemy[sol].pos.Y + 35));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(17, new Vector2(enemy[e].pos.X - 5, enemy[e].pos.Y + 35));
+                                                                Add_Debris(17, new Vector2(enemy[e].pos.X + 5, enemy[e].pos.Y + 35));
                                                             }
-                                                            if (enemy[sol].type == "flyrolly")
+                                                            if (enemy[e].type == "flyrolly")
                                                             {
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(18, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(18, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y + 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(18, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 25));
+                                                                Add_Debris(18, new Vector2(enemy[e].pos.X, enemy[e].pos.Y + 25));
                                                             }
-                                                            if (enemy[sol].type == "Grub")
+                                                            if (enemy[e].type == "Grub")
                                                             {
-                                                                Add_Debris(2, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 5));
-                                                                Add_Debris(3, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y));
-                                                                Add_Debris(4, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y + 5));
-                                                                Add_Debris(5, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y + 5));
-                                                                Add_Debris(6, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y + 5));
+                                                                Add_Debris(2, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 5));
+                                                                Add_Debris(3, new Vector2(enemy[e].pos.X, enemy[e].pos.Y));
+                                                                Add_Debris(4, new Vector2(enemy[e].pos.X, enemy[e].pos.Y + 5));
+                                                                Add_Debris(5, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y + 5));
+                                                                Add_Debris(6, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y + 5));
                                                             }
-                                                            if (enemy[sol].type == "Grub2")
+                                                            if (enemy[e].type == "Grub2")
                                                             {
-                                                                Add_Debris(2, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y + 5));
-                                                                Add_Debris(3, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y));
-                                                                Add_Debris(4, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 5));
-                                                                Add_Debris(5, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y - 5));
-                                                                Add_Debris(6, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y - 5));
+                                                                Add_Debris(2, new Vector2(enemy[e].pos.X, enemy[e].pos.Y + 5));
+                                                                Add_Debris(3, new Vector2(enemy[e].pos.X, enemy[e].pos.Y));
+                                                                Add_Debris(4, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 5));
+                                                                Add_Debris(5, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y - 5));
+                                                                Add_Debris(6, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y - 5));
                                                             }
                                                             // A dying longlegs spawns a GrubFly on the host.
                                                             // When a patrol bar is active, patrol_max grows only
                                                             // if Add_Enemy succeeded (did not return -1), so the
                                                             // bar stays reachable.
-                                                            if (enemy[sol].type == "longlegs")
+                                                            if (enemy[e].type == "longlegs")
                                                             {
                                                                 if (ishost)
                                                                 {
-                                                                    if (Add_Enemy(new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 35), "GrubFly") != -1)
+                                                                    if (Add_Enemy(new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 35), "GrubFly") != -1)
                                                                     {
                                                                         if (patrol_bar)
                                                                         {
@@ -635,156 +635,156 @@ namespace LootorDie2
                                                                         }
                                                                     }
                                                                 }
-                                                                Add_Debris(11, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y + 15));
-                                                                Add_Debris(11, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(11, new Vector2(enemy[sol].pos.X + 10, enemy[sol].pos.Y + 15));
-                                                                Add_Debris(11, new Vector2(enemy[sol].pos.X + 10, enemy[sol].pos.Y + 25));
+                                                                Add_Debris(11, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y + 15));
+                                                                Add_Debris(11, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y + 25));
+                                                                Add_Debris(11, new Vector2(enemy[e].pos.X + 10, enemy[e].pos.Y + 15));
+                                                                Add_Debris(11, new Vector2(enemy[e].pos.X + 10, enemy[e].pos.Y + 25));
                                                             }
-                                                            if (enemy[sol].type == "boss1")
+                                                            if (enemy[e].type == "boss1")
                                                             {
-                                                                Add_Debris(14, new Vector2(enemy[sol].pos.X - 40, enemy[sol].pos.Y - 40));
-                                                                Add_Debris(14, new Vector2(enemy[sol].pos.X - 40, enemy[sol].pos.Y + 40));
-                                                                Add_Debris(14, new Vector2(enemy[sol].pos.X + 40, enemy[sol].pos.Y - 40));
-                                                                Add_Debris(14, new Vector2(enemy[sol].pos.X + 40, enemy[sol].pos.Y + 40));
+                                                                Add_Debris(14, new Vector2(enemy[e].pos.X - 40, enemy[e].pos.Y - 40));
+                                                                Add_Debris(14, new Vector2(enemy[e].pos.X - 40, enemy[e].pos.Y + 40));
+                                                                Add_Debris(14, new Vector2(enemy[e].pos.X + 40, enemy[e].pos.Y - 40));
+                                                                Add_Debris(14, new Vector2(enemy[e].pos.X + 40, enemy[e].pos.Y + 40));
                                                                 diepos = new Vector2(0, 0);
-                                                                for (int soup = 0; soup < 25; soup++)
+                                                                for (int n = 0; n < 25; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(12, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "boss2")
+                                                            if (enemy[e].type == "boss2")
                                                             {
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(16, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(18, new Vector2(enemy[sol].pos.X + 25, enemy[sol].pos.Y + 25));
-                                                                Add_Debris(18, new Vector2(enemy[sol].pos.X - 25, enemy[sol].pos.Y + 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y - 25));
+                                                                Add_Debris(16, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(18, new Vector2(enemy[e].pos.X + 25, enemy[e].pos.Y + 25));
+                                                                Add_Debris(18, new Vector2(enemy[e].pos.X - 25, enemy[e].pos.Y + 25));
                                                                 // diepos keeps its last value from earlier blocks
                                                                 // here, but both coordinates are overwritten before
                                                                 // use.
-                                                                for (int soup = 0; soup < 40; soup++)
+                                                                for (int n = 0; n < 40; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Blood(6, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "ant")
+                                                            if (enemy[e].type == "ant")
                                                             {
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(25, diepos);
                                                                 }
-                                                                Add_Debris(26, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 10));
+                                                                Add_Debris(26, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 10));
                                                             }
-                                                            if (enemy[sol].type == "dillo")
+                                                            if (enemy[e].type == "dillo")
                                                             {
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(29, diepos);
                                                                 }
-                                                                Add_Debris(30, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y - 15));
-                                                                Add_Debris(31, new Vector2(enemy[sol].pos.X + 10, enemy[sol].pos.Y - 15));
+                                                                Add_Debris(30, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y - 15));
+                                                                Add_Debris(31, new Vector2(enemy[e].pos.X + 10, enemy[e].pos.Y - 15));
                                                             }
-                                                            if (enemy[sol].type == "leach")
+                                                            if (enemy[e].type == "leach")
                                                             {
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(25, diepos);
                                                                 }
-                                                                Add_Debris(32, new Vector2(enemy[sol].pos.X - 5, enemy[sol].pos.Y - 10));
-                                                                Add_Debris(32, new Vector2(enemy[sol].pos.X + 5, enemy[sol].pos.Y - 10));
+                                                                Add_Debris(32, new Vector2(enemy[e].pos.X - 5, enemy[e].pos.Y - 10));
+                                                                Add_Debris(32, new Vector2(enemy[e].pos.X + 5, enemy[e].pos.Y - 10));
                                                             }
-                                                            if (enemy[sol].type == "spider")
+                                                            if (enemy[e].type == "spider")
                                                             {
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(28, diepos);
                                                                 }
-                                                                Add_Debris(27, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y));
+                                                                Add_Debris(27, new Vector2(enemy[e].pos.X, enemy[e].pos.Y));
                                                             }
-                                                            if (enemy[sol].type == "boss3")
+                                                            if (enemy[e].type == "boss3")
                                                             {
-                                                                for (int soup = 0; soup < 12; soup++)
+                                                                for (int n = 0; n < 12; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(36, diepos);
                                                                 }
-                                                                Add_Debris(35, new Vector2(enemy[sol].pos.X - 50, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(35, new Vector2(enemy[sol].pos.X - 55, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(35, new Vector2(enemy[sol].pos.X - 45, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(35, new Vector2(enemy[sol].pos.X - 40, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(35, new Vector2(enemy[sol].pos.X - 35, enemy[sol].pos.Y - 25));
-                                                                Add_Debris(33, new Vector2(enemy[sol].pos.X - 50, enemy[sol].pos.Y - 30));
-                                                                Add_Debris(34, new Vector2(enemy[sol].pos.X - 50, enemy[sol].pos.Y + 30));
+                                                                Add_Debris(35, new Vector2(enemy[e].pos.X - 50, enemy[e].pos.Y - 25));
+                                                                Add_Debris(35, new Vector2(enemy[e].pos.X - 55, enemy[e].pos.Y - 25));
+                                                                Add_Debris(35, new Vector2(enemy[e].pos.X - 45, enemy[e].pos.Y - 25));
+                                                                Add_Debris(35, new Vector2(enemy[e].pos.X - 40, enemy[e].pos.Y - 25));
+                                                                Add_Debris(35, new Vector2(enemy[e].pos.X - 35, enemy[e].pos.Y - 25));
+                                                                Add_Debris(33, new Vector2(enemy[e].pos.X - 50, enemy[e].pos.Y - 30));
+                                                                Add_Debris(34, new Vector2(enemy[e].pos.X - 50, enemy[e].pos.Y + 30));
                                                             }
-                                                            if (enemy[sol].type == "boss4")
+                                                            if (enemy[e].type == "boss4")
                                                             {
-                                                                Add_Debris(51, new Vector2(enemy[sol].pos.X - 30, enemy[sol].pos.Y - 60));
-                                                                Add_Debris(52, new Vector2(enemy[sol].pos.X - 15, enemy[sol].pos.Y - 65));
-                                                                Add_Debris(53, new Vector2(enemy[sol].pos.X - 40, enemy[sol].pos.Y + 10));
-                                                                Add_Debris(54, new Vector2(enemy[sol].pos.X - 10, enemy[sol].pos.Y - 10));
-                                                                Add_Debris(54, new Vector2(enemy[sol].pos.X + 10, enemy[sol].pos.Y - 10));
-                                                                for (int soup = 0; soup < 12; soup++)
+                                                                Add_Debris(51, new Vector2(enemy[e].pos.X - 30, enemy[e].pos.Y - 60));
+                                                                Add_Debris(52, new Vector2(enemy[e].pos.X - 15, enemy[e].pos.Y - 65));
+                                                                Add_Debris(53, new Vector2(enemy[e].pos.X - 40, enemy[e].pos.Y + 10));
+                                                                Add_Debris(54, new Vector2(enemy[e].pos.X - 10, enemy[e].pos.Y - 10));
+                                                                Add_Debris(54, new Vector2(enemy[e].pos.X + 10, enemy[e].pos.Y - 10));
+                                                                for (int n = 0; n < 12; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(55, diepos);
                                                                 }
-                                                                for (int soup = 0; soup < 4; soup++)
+                                                                for (int n = 0; n < 4; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(56, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "shark")
+                                                            if (enemy[e].type == "shark")
                                                             {
-                                                                Add_Debris(37, enemy[sol].pos);
-                                                                Add_Debris(38, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 10));
-                                                                Add_Debris(39, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 5));
+                                                                Add_Debris(37, enemy[e].pos);
+                                                                Add_Debris(38, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 10));
+                                                                Add_Debris(39, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 5));
                                                             }
-                                                            if (enemy[sol].type == "plant")
+                                                            if (enemy[e].type == "plant")
                                                             {
-                                                                Add_Debris(40, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 40));
-                                                                Add_Debris(41, new Vector2(enemy[sol].pos.X, enemy[sol].pos.Y - 30));
-                                                                for (int soup = 0; soup < 4; soup++)
+                                                                Add_Debris(40, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 40));
+                                                                Add_Debris(41, new Vector2(enemy[e].pos.X, enemy[e].pos.Y - 30));
+                                                                for (int n = 0; n < 4; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(42, diepos);
                                                                 }
                                                             }
-                                                            if (enemy[sol].type == "eyeball")
+                                                            if (enemy[e].type == "eyeball")
                                                             {
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = enemy[sol].pos.Y + 30;
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = enemy[e].pos.Y + 30;
                                                                     Add_Debris(43, diepos);
                                                                 }
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(44, diepos);
                                                                 }
-                                                                for (int soup = 0; soup < 8; soup++)
+                                                                for (int n = 0; n < 8; n++)
                                                                 {
-                                                                    diepos.X = R.Next((int)(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2), (int)(enemy[sol].pos.X + enemies_rectangles[enemy[sol].myrectangle].Width / 2));
-                                                                    diepos.Y = R.Next((int)(enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), (int)(enemy[sol].pos.Y + enemies_rectangles[enemy[sol].myrectangle].Height / 2));
+                                                                    diepos.X = R.Next((int)(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2), (int)(enemy[e].pos.X + enemies_rectangles[enemy[e].myrectangle].Width / 2));
+                                                                    diepos.Y = R.Next((int)(enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), (int)(enemy[e].pos.Y + enemies_rectangles[enemy[e].myrectangle].Height / 2));
                                                                     Add_Debris(45, diepos);
                                                                 }
                                                             }
@@ -796,19 +796,19 @@ namespace LootorDie2
                                                             // and Dust is 5 + dustbonus of the rest.
                                                             if (R.Next(0, 100) < 10)
                                                             {
-                                                                Add_Pickup(new Vector2(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2, enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), "Chest");
+                                                                Add_Pickup(new Vector2(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2, enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), "Chest");
                                                             }
                                                             else if (R.Next(0, 100) < 10 + heartbonus)
                                                             {
-                                                                Add_Pickup(new Vector2(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2, enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), "Heart");
+                                                                Add_Pickup(new Vector2(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2, enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), "Heart");
                                                             }
                                                             else if (R.Next(0, 100) < 5 + dustbonus)
                                                             {
-                                                                Add_Pickup(new Vector2(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2, enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), "Dust");
+                                                                Add_Pickup(new Vector2(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2, enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), "Dust");
                                                             }
                                                             else if (R.Next(0, 100) < 1 + gembonus)
                                                             {
-                                                                Add_Pickup(new Vector2(enemy[sol].pos.X - enemies_rectangles[enemy[sol].myrectangle].Width / 2, enemy[sol].pos.Y - enemies_rectangles[enemy[sol].myrectangle].Height / 2), "Gem");
+                                                                Add_Pickup(new Vector2(enemy[e].pos.X - enemies_rectangles[enemy[e].myrectangle].Width / 2, enemy[e].pos.Y - enemies_rectangles[enemy[e].myrectangle].Height / 2), "Gem");
                                                             }
                                                         }
                                                     }
@@ -875,34 +875,34 @@ namespace LootorDie2
                 Enemy_ImagesOnly();
             }
 
-            for (int assa = 0; assa < popups.Count(); assa++)
+            for (int i = 0; i < popups.Count(); i++)
             {
-                if (popups[assa].lifespan > 0)
+                if (popups[i].lifespan > 0)
                 {
-                    popups[assa].Update();
+                    popups[i].Update();
                 }
             }
-            for (int zoom = 0; zoom < pickups.Count(); zoom++)
+            for (int i = 0; i < pickups.Count(); i++)
             {
-                if (pickups[zoom].active)
+                if (pickups[i].active)
                 {
-                    pickups[zoom].Update();
+                    pickups[i].Update();
                     // A pickup is collectable only while die_timer is exactly 100. Setting it to
                     // 99 on collection prevents a second grab.
-                    if (pickups[zoom].die_timer == 100 && life > 0)
+                    if (pickups[i].die_timer == 100 && life > 0)
                     {
                         // A 50x50 box around bodypos is tested against a 50x50 box around the
                         // pickup.
-                        if (bodypos.X + 25 > pickups[zoom].pos.X - 25)
+                        if (bodypos.X + 25 > pickups[i].pos.X - 25)
                         {
-                            if (bodypos.X - 25 < pickups[zoom].pos.X + 25)
+                            if (bodypos.X - 25 < pickups[i].pos.X + 25)
                             {
-                                if (bodypos.Y + 25 > pickups[zoom].pos.Y - 25)
+                                if (bodypos.Y + 25 > pickups[i].pos.Y - 25)
                                 {
-                                    if (bodypos.Y - 25 < pickups[zoom].pos.Y + 25)
+                                    if (bodypos.Y - 25 < pickups[i].pos.Y + 25)
                                     {
-                                        pickups[zoom].die_timer = 99;
-                                        if (pickups[zoom].which == "Chest")
+                                        pickups[i].die_timer = 99;
+                                        if (pickups[i].which == "Chest")
                                         {
                                             // Chests in the hub level use fixed 100/100 item odds.
                                             // Other levels use the player's modbonus and legbonus.
@@ -914,11 +914,11 @@ namespace LootorDie2
                                             {
                                                 add_random_item_to_inventory(modbonus, legbonus);
                                             }
-                                            pickups[zoom].die_timer = 99;
+                                            pickups[i].die_timer = 99;
                                             Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "Item Found!", Color.Gold);
 
                                         }
-                                        if (pickups[zoom].which == "Heart")
+                                        if (pickups[i].which == "Heart")
                                         {
                                             play_sound_nearby(4, bodypos);
                                             // A heart heals 10% of lifemax plus passive_amounts[4]
@@ -935,13 +935,13 @@ namespace LootorDie2
                                                 life = lifemax;
                                             }
                                         }
-                                        if (pickups[zoom].which == "Dust")
+                                        if (pickups[i].which == "Dust")
                                         {
                                             play_sound_nearby(4, bodypos);
                                             dust++;
                                             Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "Cosmic Dust", Color.Gold);
                                         }
-                                        if (pickups[zoom].which == "Gem")
+                                        if (pickups[i].which == "Gem")
                                         {
                                             play_sound_nearby(4, bodypos);
                                             gems++;
@@ -1148,13 +1148,13 @@ namespace LootorDie2
                     if (!game_over)
                     {
                         bool foundme = false;
-                        for (int debri = 0; debri < otherPlayers.Count(); debri++)//ML
+                        for (int p = 0; p < otherPlayers.Count(); p++)//ML
                         {
-                            if (otherPlayers[debri] != null)
+                            if (otherPlayers[p] != null)
                             {
-                                if (otherPlayers[debri].life > 0)
+                                if (otherPlayers[p].life > 0)
                                 {
-                                    bodypos = otherPlayers[debri].old_position;
+                                    bodypos = otherPlayers[p].old_position;
                                     foundme = true;
                                     break;
                                 }
