@@ -182,8 +182,7 @@ namespace LootorDie2
                                     else
                                         other.gun_reverse = SpriteEffects.FlipHorizontally;
 
-                                    Int16 ini_pow = new Int16();
-                                    ini_pow = packetReader.ReadInt16();
+                                    Int16 ini_pow = packetReader.ReadInt16();
 
                                     int tempIndex = -1;
                                     int temp = 0;
@@ -204,25 +203,25 @@ namespace LootorDie2
                                     {
                                         otherPlayers[tempIndex].muzzle_time = 5;
                                         otherPlayers[tempIndex].gunpos.X = muzzle_time;
-                                        Vector2 placet = Vector2.Lerp((otherPlayers[tempIndex].old_position), otherPlayers[tempIndex].bodypos, lerp_amount);
+                                        Vector2 lerp_pos = Vector2.Lerp((otherPlayers[tempIndex].old_position), otherPlayers[tempIndex].bodypos, lerp_amount);
 
                                         if (other.gun_reverse == SpriteEffects.None)
                                         {
                                             if (otherPlayers[tempIndex].mygun == 0 || otherPlayers[tempIndex].mygun == 1 || otherPlayers[tempIndex].mygun == 5 || otherPlayers[tempIndex].mygun == 10 || otherPlayers[tempIndex].mygun == 14 || otherPlayers[tempIndex].mygun == 17 || otherPlayers[tempIndex].mygun == 22 || otherPlayers[tempIndex].mygun == 25)
                                             {
                                                 play_sound_nearby(12, bodypos);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot + 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot - 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot + 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot - 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
                                             else if (otherPlayers[tempIndex].mygun == 4 || otherPlayers[tempIndex].mygun == 6 || otherPlayers[tempIndex].mygun == 7 || otherPlayers[tempIndex].mygun == 15 || otherPlayers[tempIndex].mygun == 18 || otherPlayers[tempIndex].mygun == 28)
                                             {
                                                 play_sound_nearby(5, bodypos);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
                                             else
                                             {
@@ -238,7 +237,7 @@ namespace LootorDie2
                                                 {
                                                     play_sound_nearby(0, bodypos);
                                                 }
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
                                             int index = Add_Debris(1, otherPlayers[tempIndex].bodypos);
                                             if (index != -1)
@@ -267,18 +266,18 @@ namespace LootorDie2
                                             if (otherPlayers[tempIndex].mygun == 0 || otherPlayers[tempIndex].mygun == 1 || otherPlayers[tempIndex].mygun == 5 || otherPlayers[tempIndex].mygun == 10 || otherPlayers[tempIndex].mygun == 14 || otherPlayers[tempIndex].mygun == 17 || otherPlayers[tempIndex].mygun == 22 || otherPlayers[tempIndex].mygun == 25)
                                             {
                                                 play_sound_nearby(12, bodypos);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot + 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot - 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot + 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot - 0.15f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
                                             else if (otherPlayers[tempIndex].mygun == 4 || otherPlayers[tempIndex].mygun == 6 || otherPlayers[tempIndex].mygun == 7 || otherPlayers[tempIndex].mygun == 15 || otherPlayers[tempIndex].mygun == 18 || otherPlayers[tempIndex].mygun == 28)
                                             {
                                                 play_sound_nearby(5, bodypos);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot + 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot - 0.06f, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
                                             else
                                             {
@@ -294,7 +293,7 @@ namespace LootorDie2
                                                 {
                                                     play_sound_nearby(0, bodypos);
                                                 }
-                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + placet.X, otherPlayers[tempIndex].gunpos.Y + placet.Y), 3.14f + other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
+                                                Add_Bullet(otherPlayers[tempIndex].mygun, new Vector2(otherPlayers[tempIndex].gunpos.X + lerp_pos.X, otherPlayers[tempIndex].gunpos.Y + lerp_pos.Y), 3.14f + other.gunrot, 10, SpriteEffects.None, ini_pow, sender.Gamertag.ToString(), -1);
                                             }
                                             int index = Add_Debris(1, otherPlayers[tempIndex].bodypos);
                                             if (index != -1)
@@ -1012,10 +1011,7 @@ namespace LootorDie2
                                             life += (int)(lifemax*0.33f);
                                             if (life > lifemax)
                                                 life = lifemax;
-                                            Vector2 noisics = new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50);
-                                            int voicesare = 100;
-                                            int pray = (int)(0.33f * lifemax);
-                                            Add_Popup(noisics, voicesare, "" + pray, Color.Green);
+                                            Add_Popup(new Vector2(bodypos.X - bodies_rectangles[mybody].Width, bodypos.Y - 50), 100, "" + (int)(0.33f * lifemax), Color.Green);
                                         }
                                         for (int a = 0; a < 10; a++)
                                         {
@@ -1182,12 +1178,7 @@ namespace LootorDie2
                                 break;
 
                             case 9:
-                                tempPlayer t9 = new tempPlayer(this);
-
-                                t9.theGamer = sender;
-
-                                Int16 tempIn = new Int16();
-                                tempIn = packetReader.ReadInt16();
+                                Int16 tempIn = packetReader.ReadInt16();
 
                                 int temp_sh = -1;
                                 int temu = 0;
@@ -1195,7 +1186,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu] != null)
                                     {
-                                        if (otherPlayers[temu].theGamer == t9.theGamer)
+                                        if (otherPlayers[temu].theGamer == sender)
                                         {
                                             temp_sh = temu;
                                             break;
@@ -1212,12 +1203,7 @@ namespace LootorDie2
                                 break;
 
                             case 10:
-                                tempPlayer t10 = new tempPlayer(this);
-
-                                t10.theGamer = sender;
-
-                                Int16 tempIn10 = new Int16();
-                                tempIn10 = packetReader.ReadInt16();
+                                Int16 tempIn10 = packetReader.ReadInt16();
 
                                 int temp_sh10 = -1;
                                 int temu10 = 0;
@@ -1225,7 +1211,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu10] != null)
                                     {
-                                        if (otherPlayers[temu10].theGamer == t10.theGamer)
+                                        if (otherPlayers[temu10].theGamer == sender)
                                         {
                                             temp_sh10 = temu10;
                                             break;
@@ -1252,12 +1238,7 @@ namespace LootorDie2
                                 break;
 
                             case 11:
-                                tempPlayer t11 = new tempPlayer(this);
-
-                                t11.theGamer = sender;
-
-                                Int16 tempIn11 = new Int16();
-                                tempIn11 = packetReader.ReadInt16();
+                                Int16 tempIn11 = packetReader.ReadInt16();
 
                                 int temp_sh11 = -1;
                                 int temu11 = 0;
@@ -1265,7 +1246,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu11] != null)
                                     {
-                                        if (otherPlayers[temu11].theGamer == t11.theGamer)
+                                        if (otherPlayers[temu11].theGamer == sender)
                                         {
                                             temp_sh11 = temu11;
                                             break;
@@ -1288,12 +1269,7 @@ namespace LootorDie2
                                 break;
 
                             case 12:
-                                tempPlayer t12 = new tempPlayer(this);
-
-                                t12.theGamer = sender;
-
-                                Int16 tempIn12 = new Int16();
-                                tempIn12 = packetReader.ReadInt16();
+                                Int16 tempIn12 = packetReader.ReadInt16();
 
                                 int temp_sh12 = -1;
                                 int temu12 = 0;
@@ -1301,7 +1277,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu12] != null)
                                     {
-                                        if (otherPlayers[temu12].theGamer == t12.theGamer)
+                                        if (otherPlayers[temu12].theGamer == sender)
                                         {
                                             temp_sh12 = temu12;
                                             break;
@@ -1317,12 +1293,7 @@ namespace LootorDie2
                                 break;
 
                             case 13:
-                                tempPlayer t13 = new tempPlayer(this);
-
-                                t13.theGamer = sender;
-
-                                Int16 tempIn13 = new Int16();
-                                tempIn13 = packetReader.ReadInt16();
+                                Int16 tempIn13 = packetReader.ReadInt16();
 
                                 int temp_sh13 = -1;
                                 int temu13 = 0;
@@ -1330,7 +1301,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu13] != null)
                                     {
-                                        if (otherPlayers[temu13].theGamer == t13.theGamer)
+                                        if (otherPlayers[temu13].theGamer == sender)
                                         {
                                             temp_sh13 = temu13;
                                             break;
@@ -1357,12 +1328,7 @@ namespace LootorDie2
                                 break;
 
                             case 14:
-                                tempPlayer t14 = new tempPlayer(this);
-
-                                t14.theGamer = sender;
-
-                                Int16 tempIn14 = new Int16();
-                                tempIn14 = packetReader.ReadInt16();
+                                Int16 tempIn14 = packetReader.ReadInt16();
 
                                 int temp_sh14 = -1;
                                 int temu14 = 0;
@@ -1370,7 +1336,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu14] != null)
                                     {
-                                        if (otherPlayers[temu14].theGamer == t14.theGamer)
+                                        if (otherPlayers[temu14].theGamer == sender)
                                         {
                                             temp_sh14 = temu14;
                                             break;
@@ -1393,12 +1359,7 @@ namespace LootorDie2
                                 break;
 
                             case 15:
-                                tempPlayer t15 = new tempPlayer(this);
-
-                                t15.theGamer = sender;
-
-                                Int16 tempIn15 = new Int16();
-                                tempIn15 = packetReader.ReadInt16();
+                                Int16 tempIn15 = packetReader.ReadInt16();
 
                                 int temp_sh15 = -1;
                                 int temu15 = 0;
@@ -1406,7 +1367,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu15] != null)
                                     {
-                                        if (otherPlayers[temu15].theGamer == t15.theGamer)
+                                        if (otherPlayers[temu15].theGamer == sender)
                                         {
                                             temp_sh15 = temu15;
                                             break;
@@ -1429,12 +1390,7 @@ namespace LootorDie2
                                 break;
 
                             case 16:
-                                tempPlayer t16 = new tempPlayer(this);
-
-                                t16.theGamer = sender;
-
-                                Int16 tempIn16 = new Int16();
-                                tempIn16 = packetReader.ReadInt16();
+                                Int16 tempIn16 = packetReader.ReadInt16();
 
                                 int temp_sh16 = -1;
                                 int temu16 = 0;
@@ -1442,7 +1398,7 @@ namespace LootorDie2
                                 {
                                     if (otherPlayers[temu16] != null)
                                     {
-                                        if (otherPlayers[temu16].theGamer == t16.theGamer)
+                                        if (otherPlayers[temu16].theGamer == sender)
                                         {
                                             temp_sh16 = temu16;
                                             break;
