@@ -441,7 +441,7 @@ namespace LootorDie2
 
                                     if (otherPlayers[i4].bodypos.Y > temp_pos.Y - 1f && otherPlayers[i4].bodypos.Y < temp_pos.Y + 1f)
                                     {
-                                        otherPlayers[i4].mylegs = (int)(otherPlayers[i4].running - (otherPlayers[i4].running % 5)) / 5;
+                                        otherPlayers[i4].mylegs = (otherPlayers[i4].running - (otherPlayers[i4].running % 5)) / 5;
                                     }
 
                                     if (otherPlayers[i4].gun_reverse == SpriteEffects.None)
@@ -634,8 +634,8 @@ namespace LootorDie2
                 if (ishost)
                 {
                     spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + displayguiY), 100, 20), Color.Black);
-                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + displayguiY), (int)(((float)patrol_killed / (float)patrol_max) * 100), 20), Color.Green * 0.55f);
-                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + 5 + displayguiY), (int)(((float)patrol_killed / (float)patrol_max) * 100), 10), Color.Green * 0.95f);
+                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + displayguiY), (int)((patrol_killed / (float)patrol_max) * 100), 20), Color.Green * 0.55f);
+                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + 5 + displayguiY), (int)((patrol_killed / (float)patrol_max) * 100), 10), Color.Green * 0.95f);
                     spriteBatch.DrawString(BigMenuFont, "PATROL", new Vector2(top_left.X + 345, top_left.Y - 10 + displayguiY), Color.Orange);
                 }
                 else
@@ -651,8 +651,8 @@ namespace LootorDie2
                 if (ishost)
                 {
                     spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + displayguiY), 100, 20), Color.Black);
-                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + displayguiY), (int)(((float)(flag_timer_max - flag_timer) / (float)(flag_timer_max)) * 100), 20), Color.Purple * 0.55f);
-                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + 5 + displayguiY), (int)(((float)(flag_timer_max - flag_timer) / (float)(flag_timer_max)) * 100), 10), Color.Purple * 0.95f);
+                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + displayguiY), (int)(((flag_timer_max - flag_timer) / (float)(flag_timer_max)) * 100), 20), Color.Purple * 0.55f);
+                    spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 345), (int)(top_left.Y + 5 + displayguiY), (int)(((flag_timer_max - flag_timer) / (float)(flag_timer_max)) * 100), 10), Color.Purple * 0.95f);
                     spriteBatch.DrawString(BigMenuFont, "DEFEND", new Vector2(top_left.X + 345, top_left.Y - 10 + displayguiY), Color.Orange);
                 }
                 else

@@ -182,13 +182,13 @@ namespace LootorDie2
                                        // enemy_prestige_bonus * p). With p = 0 the scale is 1 and
                                        // damage is unchanged.
                                        float this_scalevalue = (1)
-                                           + (((int)networkSession.SessionProperties[1].Value))
-                                           * (enemy_prestige_scale + enemy_prestige_bonus * ((int)networkSession.SessionProperties[1].Value));
+                                           + networkSession.SessionProperties[1].Value
+                                           * (enemy_prestige_scale + enemy_prestige_bonus * networkSession.SessionProperties[1].Value);
 
                                        int adjust_enemy_damage = (int)((enemy[i].damage) * this_scalevalue);
                                        // With stealarmor active, damage is halved and then 1 is
                                        // added. For example, 66 becomes 34.
-                                       if (stealarmor > 0) { adjust_enemy_damage = (int)((float)(adjust_enemy_damage) / 2f) + 1; }
+                                       if (stealarmor > 0) { adjust_enemy_damage = (int)(adjust_enemy_damage / 2f) + 1; }
 
 
                                        // Armour cannot cut a hit below half its damage. With
@@ -247,11 +247,11 @@ namespace LootorDie2
 
 
                                    float this_scalevalue = (1)
-                                       + (((int)networkSession.SessionProperties[1].Value))
-                                       * (enemy_prestige_scale + enemy_prestige_bonus * ((int)networkSession.SessionProperties[1].Value));
+                                       + networkSession.SessionProperties[1].Value
+                                       * (enemy_prestige_scale + enemy_prestige_bonus * networkSession.SessionProperties[1].Value);
 
                                    int adjust_enemy_damage = (int)((enemy[i].damage) * this_scalevalue);
-                                   if (stealarmor > 0) { adjust_enemy_damage = (int)((float)(adjust_enemy_damage) / 2f) + 1; }
+                                   if (stealarmor > 0) { adjust_enemy_damage = (int)(adjust_enemy_damage / 2f) + 1; }
 
 
                                    if (adjust_enemy_damage / 2 <= armor)

@@ -120,7 +120,7 @@ namespace LootorDie2
                                         // added, so 10 becomes 6 and 1 becomes 1.
                                         if (stealarmor > 0)
                                         {
-                                            hit_damage = (int)(hit_damage / 2) + 1;
+                                            hit_damage = hit_damage / 2 + 1;
                                         }
                                         // Armor rule with integer division: if half the damage is
                                         // no more than armor, the player takes half; otherwise the
@@ -178,7 +178,7 @@ namespace LootorDie2
                                     int hit_damage = enemy[iiii].damage;
                                     if (stealarmor > 0)
                                     {
-                                        hit_damage = (int)(hit_damage / 2) + 1;
+                                        hit_damage = hit_damage / 2 + 1;
                                     }
                                     if (hit_damage / 2 <= armor)
                                     {

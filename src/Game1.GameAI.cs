@@ -349,7 +349,7 @@ namespace LootorDie2
                                             // before armor applies. Example: 20 becomes 11.
                                             if (stealarmor > 0)
                                             {
-                                                dam = (int)((dam / 2) + 1);
+                                                dam = (dam / 2) + 1;
                                             }
                                             // When half the damage exceeds armor, armor is
                                             // subtracted in full. Otherwise half the damage is
@@ -363,8 +363,8 @@ namespace LootorDie2
                                             }
                                             else
                                             {
-                                                life -= (int)dam / 2;
-                                                Add_Popup(bullet[shot].pos, 100, ((int)dam / 2).ToString(), Color.Red);
+                                                life -= dam / 2;
+                                                Add_Popup(bullet[shot].pos, 100, (dam / 2).ToString(), Color.Red);
                                             }
                                             ground_slaming = false;
                                             // Knockback pushes the player up and away from the
@@ -437,14 +437,14 @@ namespace LootorDie2
                                                     // damage.
                                                     if (bullet[shot].type == 50)
                                                     {
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 0, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 1.57f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 0.785f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 2.355f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 3.14f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -1.57f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -0.785f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
-                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -2.355f, 8, SpriteEffects.None, (int)(bullet[shot].damage / 6), bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 0, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 1.57f, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 0.785f, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 2.355f, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), 3.14f, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -1.57f, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -0.785f, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
+                                                        Add_Bullet(14, new Vector2(bullet[shot].pos.X, bullet[shot].pos.Y), -2.355f, 8, SpriteEffects.None, bullet[shot].damage / 6, bullet[shot].good, -2);
 
                                                     }
                                                     play_sound_nearby(6, bullet[shot].pos);

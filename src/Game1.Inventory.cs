@@ -149,7 +149,7 @@ namespace LootorDie2 {
 			
 			// With lifemax 0 this divides by zero and gives NaN or infinity, which then flows into
 			// life below.
-			j = (float)life / (float)lifemax;
+			j = life / (float)lifemax;
 			
 			// Slot order is 0 head, 1 gun, 2 first ring, 3 body, 4 second ring; compare_items and
 			// swap_items rely on the same layout.

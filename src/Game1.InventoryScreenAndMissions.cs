@@ -16,7 +16,7 @@ namespace LootorDie2
         /// </summary>
         public void Draw_Inventory()
         {
-            this.spriteBatch.Draw(this.yellow, new Rectangle(0, 0, (int)800, (int)480), Color.White * .25f);
+            this.spriteBatch.Draw(this.yellow, new Rectangle(0, 0, 800, 480), Color.White * .25f);
             int i, j;
 
             // Slot index is i + j * 8, so the grid holds 40 slots (0..39); mouseitem values of 40
@@ -38,7 +38,7 @@ namespace LootorDie2
             if (amdragging <= -1 || my_inventory[amdragging].type == "head")
             {
                 this.spriteBatch.Draw(this.backing, new Rectangle(600, 50, 75, 75), Color.White);
-                this.spriteBatch.Draw(this.heads, new Rectangle(600, 50, 75, 75), new Rectangle((int)heads_rectangles[my_equipment[0].which].Center.X - 30, (int)heads_rectangles[my_equipment[0].which].Center.Y - 30, 60, 60), Color.White);
+                this.spriteBatch.Draw(this.heads, new Rectangle(600, 50, 75, 75), new Rectangle(heads_rectangles[my_equipment[0].which].Center.X - 30, heads_rectangles[my_equipment[0].which].Center.Y - 30, 60, 60), Color.White);
 
                 if (my_equipment[0].passive != "" && my_equipment[0].flavor != "") // both
                     this.spriteBatch.Draw(this.yellow, new Rectangle(600, 50, 75, 75), Color.White * 0.5f);
@@ -51,7 +51,7 @@ namespace LootorDie2
             if (amdragging <= -1 || my_inventory[amdragging].type == "gun")
             {
                 this.spriteBatch.Draw(this.backing, new Rectangle(600, 130, 75, 75), Color.White);
-                this.spriteBatch.Draw(this.guns, new Rectangle(600, 130, 75, 75), new Rectangle((int)guns_rectangles[my_equipment[1].which].Center.X - 45, (int)guns_rectangles[my_equipment[1].which].Center.Y - 20, 90, 40), Color.White);
+                this.spriteBatch.Draw(this.guns, new Rectangle(600, 130, 75, 75), new Rectangle(guns_rectangles[my_equipment[1].which].Center.X - 45, guns_rectangles[my_equipment[1].which].Center.Y - 20, 90, 40), Color.White);
 
                 if (my_equipment[1].passive != "" && my_equipment[1].flavor != "") // both
                     this.spriteBatch.Draw(this.yellow, new Rectangle(600, 130, 75, 75), Color.White * 0.5f);
@@ -78,7 +78,7 @@ namespace LootorDie2
             if (amdragging <= -1 || my_inventory[amdragging].type == "body")
             {
                 this.spriteBatch.Draw(this.backing, new Rectangle(600, 210, 75, 75), Color.White);
-                this.spriteBatch.Draw(this.bodies, new Rectangle(600, 210, 75, 75), new Rectangle((int)bodies_rectangles[my_equipment[3].which].Center.X - 15, (int)bodies_rectangles[my_equipment[3].which].Center.Y - 15, 30, 30), Color.White);
+                this.spriteBatch.Draw(this.bodies, new Rectangle(600, 210, 75, 75), new Rectangle(bodies_rectangles[my_equipment[3].which].Center.X - 15, bodies_rectangles[my_equipment[3].which].Center.Y - 15, 30, 30), Color.White);
 
                 if (my_equipment[3].passive != "" && my_equipment[3].flavor != "") // both
                     this.spriteBatch.Draw(this.yellow, new Rectangle(600, 210, 75, 75), Color.White * 0.5f);
@@ -108,7 +108,7 @@ namespace LootorDie2
             // The item stats box is hidden while the first button reads "Delete Item".
             if (buttons[0].text != "Delete Item")
             {
-                this.spriteBatch.Draw(this.blue, new Rectangle(50, 300, (int)400, (int)140), Color.White * 0.85f);
+                this.spriteBatch.Draw(this.blue, new Rectangle(50, 300, 400, 140), Color.White * 0.85f);
                 // A dragged item takes priority over the hovered one when choosing whose stats to
                 // show.
                 if (amdragging > -1)
@@ -121,15 +121,15 @@ namespace LootorDie2
 
             // DROPOUT_MAX_ALLOWED is used here as the left edge of the player stats box; the text
             // lines are offset 10 pixels from it.
-            this.spriteBatch.Draw(this.blue, new Rectangle((int)DROPOUT_MAX_ALLOWED, (int)300, (int)250, (int)140), Color.White * 0.85f);
-            this.spriteBatch.DrawString(NormalFont, "  Life: " + life + " / " + lifemax, new Vector2((int)(DROPOUT_MAX_ALLOWED + (int)10), (int)340), Color.White);
-            this.spriteBatch.DrawString(NormalFont, "Damage: " + damage, new Vector2((int)(DROPOUT_MAX_ALLOWED + (int)10), (int)360), Color.White);
-            this.spriteBatch.DrawString(NormalFont, " Armor: " + armor, new Vector2((int)(DROPOUT_MAX_ALLOWED + (int)10), (int)380), Color.White);
-            this.spriteBatch.DrawString(NormalFont, "Prestige: " + prestige, new Vector2((int)(DROPOUT_MAX_ALLOWED + (int)10), (int)400), Color.Red);
+            this.spriteBatch.Draw(this.blue, new Rectangle(DROPOUT_MAX_ALLOWED, 300, 250, 140), Color.White * 0.85f);
+            this.spriteBatch.DrawString(NormalFont, "  Life: " + life + " / " + lifemax, new Vector2(DROPOUT_MAX_ALLOWED + 10, 340), Color.White);
+            this.spriteBatch.DrawString(NormalFont, "Damage: " + damage, new Vector2(DROPOUT_MAX_ALLOWED + 10, 360), Color.White);
+            this.spriteBatch.DrawString(NormalFont, " Armor: " + armor, new Vector2(DROPOUT_MAX_ALLOWED + 10, 380), Color.White);
+            this.spriteBatch.DrawString(NormalFont, "Prestige: " + prestige, new Vector2(DROPOUT_MAX_ALLOWED + 10, 400), Color.Red);
             this.spriteBatch.Draw(this.gemimg, new Rectangle(510, 300, 30, 30), Color.White);
             this.spriteBatch.Draw(this.dustimg, new Rectangle(660, 310, 30, 30), Color.White);
-            this.spriteBatch.DrawString(NormalFont, "x " + gems, new Vector2(545, (int)310), Color.Green);
-            this.spriteBatch.DrawString(NormalFont, "x " + dust, new Vector2(695, (int)310), Color.Green);
+            this.spriteBatch.DrawString(NormalFont, "x " + gems, new Vector2(545, 310), Color.Green);
+            this.spriteBatch.DrawString(NormalFont, "x " + dust, new Vector2(695, 310), Color.Green);
         }
 
         /// <summary>

@@ -1044,7 +1044,7 @@ namespace LootorDie2
                                     int sizer = 1;
                                     int bulletdam = 1;
 
-                                    float multi = 1f + (float)(networkSession.SessionProperties[1].Value) * (enemy_prestige_scale + enemy_prestige_bonus * (float)(networkSession.SessionProperties[1].Value));
+                                    float multi = 1f + networkSession.SessionProperties[1].Value * (enemy_prestige_scale + enemy_prestige_bonus * networkSession.SessionProperties[1].Value);
 
                                     switch (enemy[myenemy].type)
                                     {

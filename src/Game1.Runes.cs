@@ -701,12 +701,12 @@ namespace LootorDie2
                         // The multiplier grows with prestige squared: p*(scale + bonus*p).
                         // Example: p 2, scale 0.5, bonus 0.1 gives 2*(0.7) = 1.4, so life becomes
                         // 2.4 times.
-                        float multi = this.prestige * (this.enemy_prestige_scale + this.enemy_prestige_bonus * (float)this.prestige);
+                        float multi = this.prestige * (this.enemy_prestige_scale + this.enemy_prestige_bonus * prestige);
                         if (networkSession != null)
                         {
                             // In a session the prestige stored in session property 1 replaces the
                             // local prestige, so every machine scales the same way.
-                            multi = networkSession.SessionProperties[1].Value * (this.enemy_prestige_scale + this.enemy_prestige_bonus * (float)networkSession.SessionProperties[1].Value);
+                            multi = networkSession.SessionProperties[1].Value * (this.enemy_prestige_scale + this.enemy_prestige_bonus * networkSession.SessionProperties[1].Value);
                         }
                         this.enemy[i].life += (int)(this.enemy[i].life * multi);
                         this.enemy[i].damage += (int)(this.enemy[i].damage * multi);
@@ -714,16 +714,16 @@ namespace LootorDie2
                         {
                             this.enemy[i].reverse = SpriteEffects.None;
                             this.boss_bar = true;
-                            this.boss_life = (float)this.enemy[i].life;
-                            this.boss_lifemax = (float)this.enemy[i].life;
+                            this.boss_life = enemy[i].life;
+                            this.boss_lifemax = enemy[i].life;
                         }
                         if (this.enemy[i].type == "squid" || this.enemy[i].type == "tank" || this.enemy[i].type == "ufo")
                         {
                             this.boss_bar = true;
                             // These multi-part bosses fill the bar with the summed life of slots 0
                             // to 2, which assumes their parts sit in the first three slots.
-                            this.boss_lifemax = (float)(this.enemy[0].life + this.enemy[1].life + this.enemy[2].life);
-                            this.boss_life = (float)(this.enemy[0].life + this.enemy[1].life + this.enemy[2].life);
+                            this.boss_lifemax = this.enemy[0].life + this.enemy[1].life + this.enemy[2].life;
+                            this.boss_life = this.enemy[0].life + this.enemy[1].life + this.enemy[2].life;
                         }
                         if (myGamer != null)
                         if (Gamer.SignedInGamers[myIndex].IsSignedInToLive && Gamer.SignedInGamers[myIndex].Privileges.AllowOnlineSessions && !istrial)
@@ -789,7 +789,7 @@ namespace LootorDie2
             if (target_id != -1)
             {
                 targetdist = (float)(Vector2.Distance(this.enemy[i].pos, this.enemy[i].target));
-                if (targetdist < (float)dist)
+                if (targetdist < dist)
                 {
                     // Dillo and leach enemies get a target but do not set decision_helper.
                     if (this.enemy[i].type != "dillo" && this.enemy[i].type != "leach")

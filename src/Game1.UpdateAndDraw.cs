@@ -693,7 +693,7 @@ namespace LootorDie2
                                                                 packetWriter.Write((byte)6);
                                                                 if (flag_timer > 0)
                                                                 {
-                                                                    int flag_hp = (int)((float)flag_timer / (float)flag_timer_max * 100);
+                                                                    int flag_hp = (int)(flag_timer / (float)flag_timer_max * 100);
                                                                     if (flag_hp > 0)
                                                                     {
                                                                         packetWriter.Write((byte)flag_hp);
@@ -716,9 +716,9 @@ namespace LootorDie2
                                                                 packetWriter.Write((byte)7);
                                                                 if (patrol_killed < patrol_max)
                                                                 {
-                                                                    if ((int)((float)patrol_killed / (float)patrol_max * 100) < 100)
+                                                                    if ((int)(patrol_killed / (float)patrol_max * 100) < 100)
                                                                     {
-                                                                        packetWriter.Write((byte)(int)(((float)patrol_killed / (float)patrol_max) * 100));
+                                                                        packetWriter.Write((byte)(int)((patrol_killed / (float)patrol_max) * 100));
                                                                     }
                                                                     else
                                                                     {
@@ -747,11 +747,11 @@ namespace LootorDie2
                                                                 Alpha8 erev = new Alpha8();
                                                                 if (enemy[i].reverse == SpriteEffects.None)
                                                                 {
-                                                                    erev.PackedValue = (byte)(1);
+                                                                    erev.PackedValue = 1;
                                                                 }
                                                                 else
                                                                 {
-                                                                    erev.PackedValue = (byte)(0);
+                                                                    erev.PackedValue = 0;
                                                                 }
                                                                 packetWriter.Write(erev.PackedValue); //Send enemy reverse
 
@@ -825,22 +825,22 @@ namespace LootorDie2
                                                         Alpha8 rev = new Alpha8();
                                                         if (reverse == SpriteEffects.None)
                                                         {
-                                                            rev.PackedValue = (byte)(1);
+                                                            rev.PackedValue = 1;
                                                         }
                                                         else
                                                         {
-                                                            rev.PackedValue = (byte)(0);
+                                                            rev.PackedValue = 0;
                                                         }
                                                         packetWriter.Write(rev.PackedValue); // Send body reverse
 
                                                         Alpha8 grev = new Alpha8();
                                                         if (gun_reverse == SpriteEffects.None)
                                                         {
-                                                            grev.PackedValue = (byte)(1);
+                                                            grev.PackedValue = 1;
                                                         }
                                                         else
                                                         {
-                                                            grev.PackedValue = (byte)(0);
+                                                            grev.PackedValue = 0;
                                                         }
                                                         packetWriter.Write(grev.PackedValue);  // Send gun reverse
 

@@ -58,7 +58,7 @@ namespace LootorDie2
                     // centre, and the box reaches ud*2 above the centre, so the body spans from
                     // bodypos.Y - 44 to bodypos.Y + 22.
                     int lr = 15;
-                    int ud = (int)22;
+                    int ud = 22;
                     if (vault == false)
                         if (joinselect == false)
                             if (inventory == false)
@@ -280,7 +280,7 @@ namespace LootorDie2
                                 // Map value 0 is empty space; any positive value is solid.
                                 if (map[x, y] > 0)
                                 {
-                                    int extraud = (int)ud;
+                                    int extraud = ud;
                                     // Box overlap test between the trial position and the tile.
                                     // The body spans ud below the centre and ud*2 above it, which
                                     // matches the bounds used in the landing and ceiling snaps.
@@ -295,7 +295,7 @@ namespace LootorDie2
                                         // while the current X overlaps it. The body snaps to 4 px
                                         // above the tile top, which keeps the floor test true on
                                         // the next frame while the body stands still.
-                                        if (testpos.Y - extraud < y * 100 && bodypos.X + lr >= x * 100 && (double)bodypos.X -
+                                        if (testpos.Y - extraud < y * 100 && bodypos.X + lr >= x * 100 && bodypos.X -
                                              (double)lr <= x * 100 + 100)
                                         {
                                             // For example, with a tile at y = 5 the centre becomes
@@ -349,14 +349,14 @@ namespace LootorDie2
                                                             // Lava takes 10% of lifemax, truncated, and life is
                                                             // clamped at 0. For example, a lifemax of 250 costs
                                                             // 25. The popup shows the same truncated amount.
-                                                            life = life - (int)((float)lifemax * 0.1f);
+                                                            life = life - (int)(lifemax * 0.1f);
                                                             if (life < 0)
                                                             {
                                                                 life = 0;
                                                             }
 
                                                             Add_Popup(new Vector2(bodypos.X, bodypos.Y + 20),
-                                                                100, ((int)((float)lifemax * 0.1f)).ToString(), Color.Red);
+                                                                100, ((int)(lifemax * 0.1f)).ToString(), Color.Red);
                                                             if_dead();
                                                         }
                                                     }
@@ -367,8 +367,8 @@ namespace LootorDie2
                                         // Ceiling contact: the trial head would pass through the
                                         // tile bottom. The body is pushed down below the tile and
                                         // the jump is cancelled into a fall.
-                                        if (@fixed == false && testpos.Y + extraud * 2 > y * 100 + 100 && (double)bodypos.X +
-                                             (double)lr >= x * 100 && (double)bodypos.X - (double)lr <= x * 100 + 100)
+                                        if (@fixed == false && testpos.Y + extraud * 2 > y * 100 + 100 && bodypos.X +
+                                             (double)lr >= x * 100 && bodypos.X - (double)lr <= x * 100 + 100)
                                         {
                                             bodypos.Y = y * 100 + 100 + ud * 2;
                                             jump_time = 0;
@@ -380,16 +380,16 @@ namespace LootorDie2
                                         // for this frame; they do not push the body out. These
                                         // flags are read by the walking code below, which must
                                         // therefore run after this pass.
-                                        if (@fixed == false && (double)testpos.X - (double)lr < x * 100 && (double)bodypos.Y +
-                                              (double)ud >= y * 100 && (double)bodypos.Y - (double)ud * 2 <= y * 100 + 100)
+                                        if (@fixed == false && testpos.X - (double)lr < x * 100 && bodypos.Y +
+                                              (double)ud >= y * 100 && bodypos.Y - (double)ud * 2 <= y * 100 + 100)
                                         {
                                             move_right = false;
 
                                             @fixed = true;
                                         }
 
-                                        if (@fixed == false && (double)testpos.X + (double)lr > x * 100 + 100 &&
-                                            (double)bodypos.Y + (double)ud >= y * 100 && (double)bodypos.Y -
+                                        if (@fixed == false && testpos.X + (double)lr > x * 100 + 100 &&
+                                            bodypos.Y + (double)ud >= y * 100 && bodypos.Y -
                                             (double)ud * 2 <= y * 100 + 100)
                                         {
                                             move_left = false;
@@ -518,7 +518,7 @@ namespace LootorDie2
                             running = 5;
                         }
 
-                        mylegs = (int)((running - running % 5) / 5);
+                        mylegs = (running - running % 5) / 5;
 
                         if (gun_reverse == SpriteEffects.None)
                         {
@@ -527,30 +527,30 @@ namespace LootorDie2
                             // toward the aim side.
                             if (running < 30)
                             {
-                                gunpos.Y = (int)running / 5;
-                                headpos.Y = (int)running / 5 / 2;
-                                headpos.X = (int)running / 5 / 2;
+                                gunpos.Y = running / 5;
+                                headpos.Y = running / 5 / 2;
+                                headpos.X = running / 5 / 2;
                             }
                             else
                             {
-                                gunpos.Y = (int)12 - (int)running / 5;
-                                headpos.Y = (int)6 - (int)running / 5 / 2;
-                                headpos.X = (int)6 - (int)running / 5 / 2;
+                                gunpos.Y = 12 - running / 5;
+                                headpos.Y = 6 - running / 5 / 2;
+                                headpos.X = 6 - running / 5 / 2;
                             }
                         }
                         else
                         {
                             if (running < 30)
                             {
-                                gunpos.Y = (int)running / 5;
-                                headpos.Y = (int)running / 5 / 2;
-                                headpos.X = -(int)running / 5 / 2;
+                                gunpos.Y = running / 5;
+                                headpos.Y = running / 5 / 2;
+                                headpos.X = -running / 5 / 2;
                             }
                             else
                             {
-                                gunpos.Y = (int)12 - (int)running / 5;
-                                headpos.Y = (int)6 - (int)running / 5 / 2;
-                                headpos.X = -6 + (int)running / 5 / 2;
+                                gunpos.Y = 12 - running / 5;
+                                headpos.Y = 6 - running / 5 / 2;
+                                headpos.X = -6 + running / 5 / 2;
                             }
                         }
 
@@ -646,13 +646,13 @@ namespace LootorDie2
                                                     // rad, and the head angle, up to 0.5 rad. The sign
                                                     // flips when facing left so that pushing up always
                                                     // tilts the gun upward on screen.
-                                                    gunrot = (float)current.ThumbSticks.Right.Y * -1.4f;
-                                                    headrot = (float)current.ThumbSticks.Right.Y * -0.5f;
+                                                    gunrot = current.ThumbSticks.Right.Y * -1.4f;
+                                                    headrot = current.ThumbSticks.Right.Y * -0.5f;
                                                 }
                                                 else
                                                 {
-                                                    gunrot = (float)current.ThumbSticks.Right.Y * 1.4f;
-                                                    headrot = (float)current.ThumbSticks.Right.Y * 0.5f;
+                                                    gunrot = current.ThumbSticks.Right.Y * 1.4f;
+                                                    headrot = current.ThumbSticks.Right.Y * 0.5f;
                                                 }
 
                                                 if (headrot != 0)
@@ -728,7 +728,7 @@ namespace LootorDie2
 
                         if (passive_amounts[2] > 0)
                         {
-                            exhausted = exhausted - (int)((float)passive_amounts[2] * 0.05f);
+                            exhausted = exhausted - (int)(passive_amounts[2] * 0.05f);
                         }
 
                         if (exhausted <= 0)
@@ -770,7 +770,7 @@ namespace LootorDie2
                                         // example, a reload_time of 20 costs 30, so 100 power
                                         // gives four shots before exhaustion. Hitting 0 causes 100
                                         // frames of exhaustion.
-                                        power = power - (int)((float)reload_time * 1.5f);
+                                        power = power - (int)(reload_time * 1.5f);
                                         if (power <= 0)
                                         {
                                             power = 0;
@@ -788,7 +788,7 @@ namespace LootorDie2
                                         {
                                             if (R.Next(0, 100 + 1) <= passive_amounts[0])
                                             {
-                                                dam = dam + (int)((float)damage * 0.5f);
+                                                dam = dam + (int)(damage * 0.5f);
                                             }
                                         }
 
@@ -804,31 +804,31 @@ namespace LootorDie2
                                             {
                                                 play_sound_nearby(12, bodypos);
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot, 10, SpriteEffects.None, (int)(dam / 5), "player", -1);
+                                                    gunrot, 10, SpriteEffects.None, dam / 5, "player", -1);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot + 0.15f, 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    gunrot + 0.15f, 10, SpriteEffects.None, dam / 5, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot - 0.15f, 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    gunrot - 0.15f, 10, SpriteEffects.None, dam / 5, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot + 0.06f, 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    gunrot + 0.06f, 10, SpriteEffects.None, dam / 5, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot - 0.06f, 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    gunrot - 0.06f, 10, SpriteEffects.None, dam / 5, "player", -2);
                                             }
                                             else if (mygun == 4 || mygun == 6 || mygun == 7 || mygun == 15 || mygun == 18 || mygun == 28)
                                             {
                                                 play_sound_nearby(5, bodypos);
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot, 10, SpriteEffects.None, (int)(dam / 3), "player", -1);
+                                                    gunrot, 10, SpriteEffects.None, dam / 3, "player", -1);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot + 0.06f, 10, SpriteEffects.None, (int)(dam / 3), "player", -2);
+                                                    gunrot + 0.06f, 10, SpriteEffects.None, dam / 3, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X + 10, gunpos.Y + bodypos.Y),
-                                                    gunrot - 0.06f, 10, SpriteEffects.None, (int)(dam / 3), "player", -2);
+                                                    gunrot - 0.06f, 10, SpriteEffects.None, dam / 3, "player", -2);
                                             }
                                             else
                                             {
@@ -854,7 +854,7 @@ namespace LootorDie2
                                                 // type.
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X +
                                                     10, gunpos.Y + bodypos.Y), gunrot, 10,
-                                                    SpriteEffects.None, (int)(dam), "player", -1);
+                                                    SpriteEffects.None, dam, "player", -1);
                                             }
                                         }
                                         else
@@ -867,31 +867,31 @@ namespace LootorDie2
                                             {
                                                 play_sound_nearby(12, bodypos);
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot), 10, SpriteEffects.None, (int)(dam / 5), "player", -1);
+                                                    (3.14f) + (gunrot), 10, SpriteEffects.None, dam / 5, "player", -1);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot + 0.15f), 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    (3.14f) + (gunrot + 0.15f), 10, SpriteEffects.None, dam / 5, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot - 0.15f), 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    (3.14f) + (gunrot - 0.15f), 10, SpriteEffects.None, dam / 5, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot + 0.06f), 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    (3.14f) + (gunrot + 0.06f), 10, SpriteEffects.None, dam / 5, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot - 0.06f), 10, SpriteEffects.None, (int)(dam / 5), "player", -2);
+                                                    (3.14f) + (gunrot - 0.06f), 10, SpriteEffects.None, dam / 5, "player", -2);
                                             }
                                             else if (mygun == 4 || mygun == 6 || mygun == 7 || mygun == 15 || mygun == 18 || mygun == 28)
                                             {
                                                 play_sound_nearby(5, bodypos);
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot), 10, SpriteEffects.None, (int)(dam / 3), "player", -1);
+                                                    (3.14f) + (gunrot), 10, SpriteEffects.None, dam / 3, "player", -1);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot + 0.06f), 10, SpriteEffects.None, (int)(dam / 3), "player", -2);
+                                                    (3.14f) + (gunrot + 0.06f), 10, SpriteEffects.None, dam / 3, "player", -2);
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X - 10, gunpos.Y + bodypos.Y),
-                                                    (3.14f) + (gunrot - 0.06f), 10, SpriteEffects.None, (int)(dam / 3), "player", -2);
+                                                    (3.14f) + (gunrot - 0.06f), 10, SpriteEffects.None, dam / 3, "player", -2);
                                             }
                                             else
                                             {
@@ -914,7 +914,7 @@ namespace LootorDie2
 
                                                 Add_Bullet(mygun, new Vector2(gunpos.X + bodypos.X -
                                                     10, gunpos.Y + bodypos.Y), (3.14f) + gunrot, 10,
-                                                    SpriteEffects.None, (int)(dam), "player", -1);
+                                                    SpriteEffects.None, dam, "player", -1);
                                             }
                                         }
 
