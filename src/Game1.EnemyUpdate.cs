@@ -458,7 +458,7 @@ namespace LootorDie2
                                         if (mydist_a < 500)
                                         {
                                             enemy[iiii].decision_helper = true;
-                                            enemy[iiii].decision_time = 0 + 101;
+                                            enemy[iiii].decision_time = 101;
                                         }
                                         if (enemy[iiii].decision_helper == false)
                                         {
@@ -702,7 +702,7 @@ namespace LootorDie2
                                         if (mydist_a < 500)
                                         {
                                             enemy[iiii].decision_helper = true;
-                                            enemy[iiii].decision_time = 0 + 101;
+                                            enemy[iiii].decision_time = 101;
                                         }
                                         if (enemy[iiii].decision_helper == false)
                                         {
@@ -1097,11 +1097,11 @@ namespace LootorDie2
                             {
                                 if (R.Next(0, 2) == 0)
                                 {
-                                    enemy[iiii].decision_time = 0 + 100;
+                                    enemy[iiii].decision_time = 100;
                                 }
                                 else
                                 {
-                                    enemy[iiii].decision_time = 0 + 130;
+                                    enemy[iiii].decision_time = 130;
                                 }
                             }
 
@@ -1184,7 +1184,7 @@ namespace LootorDie2
                                 // it.
                                 if (enemy[iiii].decision_time == 179)
                                 {
-                                    enemy[iiii].decision_time = 0 + 150;
+                                    enemy[iiii].decision_time = 150;
                                 }
                                 // From 165 it drops a shot every 5th frame at 1.50 rad, close to
                                 // straight down.
@@ -1208,7 +1208,7 @@ namespace LootorDie2
                                 // 195.
                                 if (enemy[iiii].decision_time == 209)
                                 {
-                                    enemy[iiii].decision_time = 0 + 180;
+                                    enemy[iiii].decision_time = 180;
                                 }
                                 if (enemy[iiii].decision_time >= 195 && enemy[iiii].decision_time % 5 == 0)//bullet
                                 {
@@ -1416,7 +1416,7 @@ namespace LootorDie2
                                             enemy[iiii].reverse = SpriteEffects.FlipHorizontally;
                                         }
                                         enemy[iiii].decision_helper = true;
-                                        enemy[iiii].decision_time = 0 + 50;
+                                        enemy[iiii].decision_time = 50;
                                     }
                                 }
                             }
@@ -1610,7 +1610,7 @@ namespace LootorDie2
 
                                 // Shots at 180 and 185. The muzzle sits -50 to the left or 50
                                 // to the right.
-                                if (enemy[iiii].decision_time == 0 + 180 || enemy[iiii].decision_time == 0 + 185)
+                                if (enemy[iiii].decision_time == 180 || enemy[iiii].decision_time == 185)
                                 {
                                     if (return_nearest_ally(iiii, 600) == new Vector2(-100, -100))
                                     {
@@ -1714,7 +1714,7 @@ namespace LootorDie2
                                     {
                                         // Blocked, it jumps to 199, so the next frame hits 200 and
                                         // resets.
-                                        enemy[iiii].decision_time = 0 + 199;
+                                        enemy[iiii].decision_time = 199;
                                     }
                                 }
                                 if (enemy[iiii].decision_helper2 == 1)
@@ -1726,7 +1726,7 @@ namespace LootorDie2
                                     }
                                     else
                                     {
-                                        enemy[iiii].decision_time = 0 + 199;
+                                        enemy[iiii].decision_time = 199;
                                     }
                                 }
                                 if (enemy[iiii].decision_helper2 == 2)
@@ -1737,7 +1737,7 @@ namespace LootorDie2
                                     }
                                     else
                                     {
-                                        enemy[iiii].decision_time = 0 + 199;
+                                        enemy[iiii].decision_time = 199;
                                     }
                                 }
                                 if (enemy[iiii].decision_helper2 == 3)
@@ -1748,7 +1748,7 @@ namespace LootorDie2
                                     }
                                     else
                                     {
-                                        enemy[iiii].decision_time = 0 + 199;
+                                        enemy[iiii].decision_time = 199;
                                     }
                                 }
                             }
@@ -1804,7 +1804,7 @@ namespace LootorDie2
                                             // The jump rises for up to 60 frames.
                                             enemy[iiii].decision_helper2 = 60;
                                             enemy[iiii].decision_helper = false;
-                                            enemy[iiii].decision_time = 0 + 50;
+                                            enemy[iiii].decision_time = 50;
                                         }
                                     }
                                     else
@@ -1826,7 +1826,7 @@ namespace LootorDie2
                                     enemy[iiii].decision_helper = false;
                                     enemy[iiii].decision_helper2 = 0;
                                     // Then it starts falling at 100.
-                                    enemy[iiii].decision_time = 0 + 100;
+                                    enemy[iiii].decision_time = 100;
                                 }
                                 else
                                 {
@@ -1843,7 +1843,7 @@ namespace LootorDie2
                             }
                             else if (enemy[iiii].decision_time >= 100 && enemy[iiii].decision_time <= 105) //down
                             {
-                                enemy[iiii].decision_time = 0 + 100;
+                                enemy[iiii].decision_time = 100;
                                 enemy[iiii].myrectangle = 30;
                                 if (enemy[iiii].can_down == false)
                                 {
@@ -1880,7 +1880,7 @@ namespace LootorDie2
                             {
                                 // Fires every 10 frames between 231 and 269 from a muzzle 60 to
                                 // the facing side, and resets at 300.
-                                if (enemy[iiii].decision_time > 0 + 230 && enemy[iiii].decision_time < 0 + 270)
+                                if (enemy[iiii].decision_time > 230 && enemy[iiii].decision_time < 270)
                                 {
                                     enemy[iiii].myrectangle = 29;
                                     if (enemy[iiii].decision_time % 10 == 0)
@@ -1925,7 +1925,7 @@ namespace LootorDie2
                             if (enemy[iiii].decision_time < 50 && enemy[iiii].decision_helper == false)
                             {
                                 enemy[iiii].myrectangle = 26;
-                                if (enemy[iiii].decision_time > 0 + 19)
+                                if (enemy[iiii].decision_time > 19)
                                 {
                                     enemy[iiii].decision_time = 0;
                                     if (return_nearest_ally(iiii, 300) != new Vector2(-100, -100))
@@ -1939,7 +1939,7 @@ namespace LootorDie2
                                         {
                                             enemy[iiii].direction = "right";
                                         }
-                                        enemy[iiii].decision_time = 0 + 50;
+                                        enemy[iiii].decision_time = 50;
                                     }
                                 }
                             }
@@ -1957,7 +1957,7 @@ namespace LootorDie2
                                 // The walk loop wraps past 69 back to 50.
                                 if (enemy[iiii].decision_time > 69)
                                 {
-                                    enemy[iiii].decision_time = 0 + 50;
+                                    enemy[iiii].decision_time = 50;
                                 }
 
                                 // can_down false means it stands on ground. Open space below makes
@@ -2023,7 +2023,7 @@ namespace LootorDie2
                                             {
                                                 if (enemy[iiii].target.X >= enemy[iiii].pos.X)
                                                 {
-                                                    enemy[iiii].decision_time = 0 + 31;
+                                                    enemy[iiii].decision_time = 31;
                                                     enemy[iiii].decision_helper2 = 60;
                                                     enemy[iiii].yspeed = 2f;
                                                     enemy[iiii].xspeed = 8f;
@@ -2035,7 +2035,7 @@ namespace LootorDie2
                                                 {
                                                     enemy[iiii].yspeed = 2f;
                                                     enemy[iiii].xspeed = 8f;
-                                                    enemy[iiii].decision_time = 0 + 31;
+                                                    enemy[iiii].decision_time = 31;
                                                     enemy[iiii].decision_helper2 = 60;
                                                 }
                                             }
@@ -2251,7 +2251,7 @@ namespace LootorDie2
                                 enemy[iiii].myrectangle = 34;
                             }
                             // A single shot at 112, 25 below its centre; 120 wraps back to 0.
-                            if (enemy[iiii].decision_time == 0 + 112)
+                            if (enemy[iiii].decision_time == 112)
                             {
                                 float range = (float)Math.Atan2((enemy[iiii].target.Y + R.Next(-25, 25)) - (enemy[iiii].pos.Y + 25), (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X));
                                 Add_Bullet(4, new Vector2(enemy[iiii].pos.X, enemy[iiii].pos.Y + 25), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
@@ -2325,7 +2325,7 @@ namespace LootorDie2
                                             enemy[num].decision_time = 30;
                                             enemy[num].yspeed = 2f;
                                             enemy[num].xspeed = 8f;
-                                            enemy[num].decision_time = 0 + 31;
+                                            enemy[num].decision_time = 31;
                                             enemy[num].decision_helper2 = 60;
                                         }
                                     }
@@ -2334,7 +2334,7 @@ namespace LootorDie2
                                         return_nearest_ally(iiii, 3000);
                                         // 165 means the next frame is 166, which starts the shots
                                         // at 167, 175 and 183.
-                                        enemy[iiii].decision_time = 0 + 165;
+                                        enemy[iiii].decision_time = 165;
                                     }
                                 }
                             }
@@ -2348,7 +2348,7 @@ namespace LootorDie2
                             }
                             else if (enemy[iiii].decision_time < 190) // shoot2
                             {
-                                if (enemy[iiii].decision_time == 0 + 167 || enemy[iiii].decision_time == 0 + 175 || enemy[iiii].decision_time == 0 + 183)
+                                if (enemy[iiii].decision_time == 167 || enemy[iiii].decision_time == 175 || enemy[iiii].decision_time == 183)
                                 {
                                     float range = (float)Math.Atan2((enemy[iiii].target.Y + R.Next(-25, 25)) - (enemy[iiii].pos.Y + 25), (enemy[iiii].target.X + R.Next(-25, 25)) - (enemy[iiii].pos.X));
                                     Add_Bullet(6, new Vector2(enemy[iiii].pos.X - 80, enemy[iiii].pos.Y + 25), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
@@ -2462,11 +2462,11 @@ namespace LootorDie2
                                 if (enemy[iiii].decision_helper == true)
                                 {
                                     enemy[iiii].decision_helper = false;
-                                    enemy[iiii].decision_time = 0 + 119;
+                                    enemy[iiii].decision_time = 119;
                                 }
                                 else
                                 {
-                                    if (enemy[iiii].decision_time == 0 + 119)
+                                    if (enemy[iiii].decision_time == 119)
                                     {
                                         if (return_nearest_ally(iiii, 600) == new Vector2(-100, -100))
                                         {
@@ -2553,11 +2553,11 @@ namespace LootorDie2
                             {
                                 enemy[iiii].myrectangle = 49;
                             }
-                            else if (enemy[iiii].decision_time == 0 + 222)
+                            else if (enemy[iiii].decision_time == 222)
                             {
                                 enemy[iiii].myrectangle = 50;
                             }
-                            else if (enemy[iiii].decision_time == 0 + 225)
+                            else if (enemy[iiii].decision_time == 225)
                             {
                                 // The ally range is re-checked before firing, so the shot is
                                 // skipped if the ally has left.
@@ -2567,11 +2567,11 @@ namespace LootorDie2
                                     Add_Bullet(10, new Vector2(enemy[iiii].pos.X, enemy[iiii].pos.Y - 25), range, 8, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                 }
                             }
-                            else if (enemy[iiii].decision_time == 0 + 230)
+                            else if (enemy[iiii].decision_time == 230)
                             {
                                 enemy[iiii].myrectangle = 49;
                             }
-                            else if (enemy[iiii].decision_time == 0 + 235)
+                            else if (enemy[iiii].decision_time == 235)
                             {
                                 enemy[iiii].myrectangle = 48;
                             }
@@ -2689,11 +2689,11 @@ namespace LootorDie2
                                     enemy[iiii].myrectangle = 55;
                                 }
                             }
-                            else if (enemy[iiii].decision_time == 0 + 499)
+                            else if (enemy[iiii].decision_time == 499)
                             {
                                 enemy[iiii].decision_time = 0;
                             }
-                            else if (enemy[iiii].decision_time < 0 + 600)
+                            else if (enemy[iiii].decision_time < 600)
                             {
                                 if (enemy[iiii].decision_time % 10 < 5)
                                 {
@@ -2715,7 +2715,7 @@ namespace LootorDie2
                                         enemy[iiii].reverse = SpriteEffects.None;
                                     }
                                 }
-                                if (enemy[iiii].decision_time < 0 + 550)
+                                if (enemy[iiii].decision_time < 550)
                                 {
                                     if (enemy[iiii].can_up)
                                     {
@@ -2753,12 +2753,12 @@ namespace LootorDie2
                                     }
                                 }
                             }
-                            else if (enemy[iiii].decision_time == 0 + 600)
+                            else if (enemy[iiii].decision_time == 600)
                             {
                                 // 600 goes to 900, so the sweep ends with the landing drop.
-                                enemy[iiii].decision_time = 0 + 900;
+                                enemy[iiii].decision_time = 900;
                             }
-                            else if (enemy[iiii].decision_time < 0 + 1000)
+                            else if (enemy[iiii].decision_time < 1000)
                             {
                                 if (enemy[iiii].decision_time % 10 < 5)
                                 {
@@ -2768,7 +2768,7 @@ namespace LootorDie2
                                 {
                                     enemy[iiii].myrectangle = 53;
                                 }
-                                if (enemy[iiii].decision_time == 0 + 800)
+                                if (enemy[iiii].decision_time == 800)
                                 {
                                     // The dive runs at speed 8 and is restored to 4 at 910.
                                     enemy[iiii].yspeed = 8;
@@ -2783,14 +2783,14 @@ namespace LootorDie2
                                         enemy[iiii].reverse = SpriteEffects.None;
                                     }
                                 }
-                                else if (enemy[iiii].decision_time < 0 + 820)
+                                else if (enemy[iiii].decision_time < 820)
                                 {
                                     if (enemy[iiii].can_up)
                                     {
                                         enemy[iiii].pos.Y -= enemy[iiii].yspeed;
                                     }
                                 }
-                                else if (enemy[iiii].decision_time < 0 + 900)
+                                else if (enemy[iiii].decision_time < 900)
                                 {
                                     // While hunting, it re-faces the ally whenever the remainder
                                     // by 30 is 20.
@@ -2830,21 +2830,21 @@ namespace LootorDie2
                                         }
                                     }
                                 }
-                                else if (enemy[iiii].decision_time < 0 + 910)
+                                else if (enemy[iiii].decision_time < 910)
                                 {
                                     if (enemy[iiii].can_down == true)
                                     {
                                         // Held at 905 while falling; landing goes to 909, so the
                                         // next frame hits 910.
-                                        enemy[iiii].decision_time = 0 + 905;
+                                        enemy[iiii].decision_time = 905;
                                         enemy[iiii].pos.Y += enemy[iiii].yspeed;
                                     }
                                     else
                                     {
-                                        enemy[iiii].decision_time = 0 + 909;
+                                        enemy[iiii].decision_time = 909;
                                     }
                                 }
-                                else if (enemy[iiii].decision_time == 0 + 910)
+                                else if (enemy[iiii].decision_time == 910)
                                 {
                                     enemy[iiii].decision_time = 0;
                                     enemy[iiii].xspeed = 4;
@@ -3201,7 +3201,7 @@ namespace LootorDie2
                             else if (enemy[iiii].decision_time >= 100 && enemy[iiii].decision_time <= 200) // triple shotdown
                             {
                                 enemy[iiii].myrectangle = 67;
-                                if (enemy[iiii].decision_time == 0 + 101)
+                                if (enemy[iiii].decision_time == 101)
                                 {
                                     // The jump lasts one frame for every 10 units of distance to
                                     // the target, so 350 units gives 35 rising frames.
@@ -3210,11 +3210,11 @@ namespace LootorDie2
                                 }
                                 else
                                 {
-                                    if (enemy[iiii].decision_time < 0 + 110)
+                                    if (enemy[iiii].decision_time < 110)
                                     {
                                         // Held at 105 through the jump and the fall; landing moves
                                         // it to 110.
-                                        enemy[iiii].decision_time = 0 + 105;
+                                        enemy[iiii].decision_time = 105;
                                         if (enemy[iiii].decision_helper == true)
                                         {
                                             enemy[iiii].decision_helper2--;
@@ -3252,7 +3252,7 @@ namespace LootorDie2
                                             }
                                             else
                                             {
-                                                enemy[iiii].decision_time = 0 + 110;
+                                                enemy[iiii].decision_time = 110;
                                             }
                                         }
                                     }
@@ -3260,7 +3260,7 @@ namespace LootorDie2
                                     {
                                         // 110 to 159 fire every 5 frames, alternating the left and
                                         // right muzzles; 160 resets.
-                                        if (enemy[iiii].decision_time == 0 + 160)
+                                        if (enemy[iiii].decision_time == 160)
                                         {
                                             enemy[iiii].decision_time = 0;
                                         }
@@ -3291,7 +3291,7 @@ namespace LootorDie2
                             }
                             else if (enemy[iiii].decision_time >= DROPOUT_MAX_ALLOWED && enemy[iiii].decision_time <= 700) // wide shot chase
                             {
-                                if (enemy[iiii].decision_time <= 0 + 510)
+                                if (enemy[iiii].decision_time <= 510)
                                 {
                                     if (enemy[iiii].decision_time % 10 < 5)
                                     {
@@ -3305,7 +3305,7 @@ namespace LootorDie2
                                     // sets it and later frames climb.
                                     if (enemy[iiii].yspeed == 6)
                                     {
-                                        if (enemy[iiii].decision_time == 0 + 510)
+                                        if (enemy[iiii].decision_time == 510)
                                         {
                                             enemy[iiii].decision_time = DROPOUT_MAX_ALLOWED;
                                         }
@@ -3316,7 +3316,7 @@ namespace LootorDie2
                                         else
                                         {
                                             // A ceiling starts the shooting window at 520.
-                                            enemy[iiii].decision_time = 0 + 520;
+                                            enemy[iiii].decision_time = 520;
                                         }
                                     }
                                     else
@@ -3326,7 +3326,7 @@ namespace LootorDie2
                                 }
                                 else
                                 {
-                                    if (enemy[iiii].decision_time >= 0 + 520 && enemy[iiii].decision_time <= 0 + 550)
+                                    if (enemy[iiii].decision_time >= 520 && enemy[iiii].decision_time <= 550)
                                     {
                                         if (enemy[iiii].decision_time % 10 < 5)
                                         {
@@ -3360,15 +3360,15 @@ namespace LootorDie2
                                             Add_Bullet(boss5_shot, new Vector2(enemy[iiii].pos.X + 60, enemy[iiii].pos.Y - 20), range, 12, SpriteEffects.None, enemy[iiii].damage, "bad", iiii);
                                         }
                                     }
-                                    else if (enemy[iiii].decision_time > 0 + 550 && enemy[iiii].decision_time <= 0 + 561)
+                                    else if (enemy[iiii].decision_time > 550 && enemy[iiii].decision_time <= 561)
                                     {
                                         enemy[iiii].myrectangle = 67;
                                         enemy[iiii].yspeed = 4;
                                         // Held at 550 while falling back at speed 4; landing
                                         // resets to 0.
-                                        if (enemy[iiii].decision_time == 0 + 561)
+                                        if (enemy[iiii].decision_time == 561)
                                         {
-                                            enemy[iiii].decision_time = 0 + 550;
+                                            enemy[iiii].decision_time = 550;
                                         }
                                         if (enemy[iiii].can_down)
                                         {
@@ -3381,7 +3381,7 @@ namespace LootorDie2
                                     }
                                 }
                             }
-                            else if (enemy[iiii].decision_time >= 0 + 1000 && enemy[iiii].decision_time <= 2000)// wide shot groundslam
+                            else if (enemy[iiii].decision_time >= 1000 && enemy[iiii].decision_time <= 2000)// wide shot groundslam
                             {
                                 if (enemy[iiii].decision_time % 10 < 5)
                                 {
@@ -3392,11 +3392,11 @@ namespace LootorDie2
                                     enemy[iiii].myrectangle = 70;
                                 }
 
-                                if (enemy[iiii].decision_time <= 0 + 1080)
+                                if (enemy[iiii].decision_time <= 1080)
                                 {
                                     // Rises to a ceiling or until 1080, then hovers and shoots
                                     // through 1200, staying within 200 of the target.
-                                    if (enemy[iiii].can_up == true && enemy[iiii].decision_time != 0 + 1080)
+                                    if (enemy[iiii].can_up == true && enemy[iiii].decision_time != 1080)
                                     {
                                         if (enemy[iiii].yspeed != 6)
                                         {
@@ -3409,12 +3409,12 @@ namespace LootorDie2
                                     }
                                     else
                                     {
-                                        enemy[iiii].decision_time = 0 + 1080;
+                                        enemy[iiii].decision_time = 1080;
                                     }
                                 }
                                 else
                                 {
-                                    if (enemy[iiii].decision_time <= 0 + 1200)
+                                    if (enemy[iiii].decision_time <= 1200)
                                     {
                                         if (enemy[iiii].decision_time % 10 == 0)
                                         {
@@ -3486,7 +3486,7 @@ namespace LootorDie2
                             boss_life = enemy[0].life + enemy[1].life + enemy[2].life;
                             // Every 100 frames it re-aims, fires if the ally is within 400, and
                             // turns toward it.
-                            if (enemy[iiii].decision_time == 0 + 100)
+                            if (enemy[iiii].decision_time == 100)
                             {
                                 enemy[iiii].decision_time = 0;
                                 return_nearest_ally(iiii, 5000);
@@ -3581,7 +3581,7 @@ namespace LootorDie2
                                 }
                                 if (enemy[iiii].decision_time == 110)
                                 {
-                                    enemy[iiii].decision_time = 0 + 100;
+                                    enemy[iiii].decision_time = 100;
                                 }
                                 if (enemy[iiii].can_up == false || enemy[iiii].decision_helper2 <= 0)
                                 {
@@ -3625,7 +3625,7 @@ namespace LootorDie2
                                 // Fall loop from 121 to 130; landing resets to 0.
                                 if (enemy[iiii].decision_time == 130)
                                 {
-                                    enemy[iiii].decision_time = 0 + 120;
+                                    enemy[iiii].decision_time = 120;
                                 }
                                 if (enemy[iiii].can_down == false)
                                 {
