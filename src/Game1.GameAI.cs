@@ -841,9 +841,9 @@ namespace LootorDie2
                 allies[1] = new Vector2(-100, -100);
                 allies[2] = new Vector2(-100, -100);
                 allies[3] = new Vector2(-100, -100);
-                for (int plot = 0; plot < otherPlayers.Count(); plot++)
+                for (int p = 0; p < otherPlayers.Count(); p++)
                 {
-                    if (otherPlayers[plot] != null)
+                    if (otherPlayers[p] != null)
                     {
                         // Slot 0 is the local player. Remote players fill slots 1..3, and any more
                         // than three are ignored.
@@ -853,10 +853,10 @@ namespace LootorDie2
                             tempallies = 3;
                             break;
                         }
-                        if (otherPlayers[plot].life > 0)
+                        if (otherPlayers[p].life > 0)
                         {
                             // A remote ally's target X is shifted left by half its body width.
-                            allies[tempallies] = new Vector2(otherPlayers[plot].bodypos.X - bodies_rectangles[otherPlayers[plot].mybody].Width / 2, otherPlayers[plot].bodypos.Y);
+                            allies[tempallies] = new Vector2(otherPlayers[p].bodypos.X - bodies_rectangles[otherPlayers[p].mybody].Width / 2, otherPlayers[p].bodypos.Y);
                         }
                         else
                         {

@@ -493,17 +493,17 @@ namespace LootorDie2
 		}
 		public void determine_quest_status()
 		{
-			TimeSpan PP = DateTime.Now - questdate;
-			// QR counts whole 8-hour periods (28800 s) since questdate, rounded down. For example,
+			TimeSpan since_questdate = DateTime.Now - questdate;
+			// periods counts the whole 8-hour periods (28800 s) since questdate, rounded down. For example,
 			// 20000 s gives 0 and 30000 s gives 1.
-			int QR = (int)((PP.TotalSeconds - (PP.TotalSeconds % 28800)) / 28800);
+			int periods = (int)((since_questdate.TotalSeconds - (since_questdate.TotalSeconds % 28800)) / 28800);
 			// Only slots holding a non-zero quest are rotated, and questdate is reset to now when
 			// they are, so the next rotation waits another full 8 hours.
 			for (int i = 0; i < 3; i++)
 			{
 				if (quest[i] != 0)
 				{
-					if (QR > 0)
+					if (periods > 0)
 					{  // rotate out the quests and set it as now!
 						questdate = DateTime.Now;
 						if (i == 0)

@@ -591,17 +591,17 @@ namespace LootorDie2
             // Splits the 0..99 range of runebackground into a tens digit 0..9 and folds it back
             // after 5, so the glow grows 0..5 and then shrinks 4..1. Example: 73 gives 7, which
             // folds to 3.
-            int bungo = (this.runebackground - this.runebackground % 10) / 10;
-            if (bungo > 5)
+            int glow = (this.runebackground - this.runebackground % 10) / 10;
+            if (glow > 5)
             {
-                bungo = 10 - bungo;
+                glow = 10 - glow;
             }
             // Three stacked yellow squares, each a little smaller and brighter than the last, form
-            // a soft pulsing halo around the 25x25 rune icon. The outer square reaches bungo+8
+            // a soft pulsing halo around the 25x25 rune icon. The outer square reaches glow+8
             // past each edge.
-            this.spriteBatch.Draw(yellow, new Rectangle((int)rpos.X - (bungo + 8), (int)rpos.Y - (bungo + 8), 25 + bungo * 2 + 16, 25 + bungo * 2 + 16), Color.White * 0.1f);
-            this.spriteBatch.Draw(yellow, new Rectangle((int)rpos.X - (bungo + 6), (int)rpos.Y - (bungo + 6), 25 + bungo * 2 + 12, 25 + bungo * 2 + 12), Color.White * 0.3f);
-            this.spriteBatch.Draw(yellow, new Rectangle((int)rpos.X - (bungo + 2), (int)rpos.Y - (bungo + 2), 25 + bungo * 2 + 4, 25 + bungo * 2 + 4), Color.White * 0.5f);
+            this.spriteBatch.Draw(yellow, new Rectangle((int)rpos.X - (glow + 8), (int)rpos.Y - (glow + 8), 25 + glow * 2 + 16, 25 + glow * 2 + 16), Color.White * 0.1f);
+            this.spriteBatch.Draw(yellow, new Rectangle((int)rpos.X - (glow + 6), (int)rpos.Y - (glow + 6), 25 + glow * 2 + 12, 25 + glow * 2 + 12), Color.White * 0.3f);
+            this.spriteBatch.Draw(yellow, new Rectangle((int)rpos.X - (glow + 2), (int)rpos.Y - (glow + 2), 25 + glow * 2 + 4, 25 + glow * 2 + 4), Color.White * 0.5f);
         }
         /// <summary>
         /// Plays a short expanding blue burst over the rune slot. The caller keeps the frame
@@ -614,14 +614,14 @@ namespace LootorDie2
             runeamt++;
             if (runeamt < 8)
             {
-                // Growth is 4 pixels per frame on each side. Example: runeamt 3 gives bungo 12, so
+                // Growth is 4 pixels per frame on each side. Example: runeamt 3 gives glow 12, so
                 // the icon is drawn at 25+48 = 73 pixels, offset 24 up and left.
-                int bungo = runeamt * 4;
-                this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (bungo * 2 + 8), (int)rpos.Y - (bungo * 2 + 8), 25 + bungo * 4 + 16, 25 + bungo * 4 + 16), Color.White * 0.1f);
-                this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (bungo * 2 + 6), (int)rpos.Y - (bungo * 2 + 6), 25 + bungo * 4 + 12, 25 + bungo * 4 + 12), Color.White * 0.3f);
-                this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (bungo * 2 + 2), (int)rpos.Y - (bungo * 2 + 2), 25 + bungo * 4 + 4, 25 + bungo * 4 + 4), Color.White * 0.5f);
+                int glow = runeamt * 4;
+                this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (glow * 2 + 8), (int)rpos.Y - (glow * 2 + 8), 25 + glow * 4 + 16, 25 + glow * 4 + 16), Color.White * 0.1f);
+                this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (glow * 2 + 6), (int)rpos.Y - (glow * 2 + 6), 25 + glow * 4 + 12, 25 + glow * 4 + 12), Color.White * 0.3f);
+                this.spriteBatch.Draw(blue, new Rectangle((int)rpos.X - (glow * 2 + 2), (int)rpos.Y - (glow * 2 + 2), 25 + glow * 4 + 4, 25 + glow * 4 + 4), Color.White * 0.5f);
                 // The icon is drawn last so it sits over the three blue layers.
-                this.spriteBatch.Draw(runes, new Rectangle((int)rpos.X - bungo * 2, (int)rpos.Y - bungo * 2, 25 + bungo * 4, 25 + bungo * 4), new Rectangle?(runes_rectangles[which]), Color.White);
+                this.spriteBatch.Draw(runes, new Rectangle((int)rpos.X - glow * 2, (int)rpos.Y - glow * 2, 25 + glow * 4, 25 + glow * 4), new Rectangle?(runes_rectangles[which]), Color.White);
                 return;
             }
             // At the eighth call the counter goes back to 0 and nothing is drawn, so the next call

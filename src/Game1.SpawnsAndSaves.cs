@@ -50,17 +50,17 @@ namespace LootorDie2
             if (l == 6)
             {
                 // R.Next(0, 2) yields 0 or 1, so each of the two enemies has an even chance.
-                int xx = R.Next(0, 2);
-                if (xx == 0) { if (Add_Enemy(flag_spawn_locations[q], "GrubFly") != -1) ok = true; }
-                if (xx == 1) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y - 50), "longlegs") != -1) ok = true; }
+                int kind = R.Next(0, 2);
+                if (kind == 0) { if (Add_Enemy(flag_spawn_locations[q], "GrubFly") != -1) ok = true; }
+                if (kind == 1) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y - 50), "longlegs") != -1) ok = true; }
             }
             if (l == 12)
             {
                 // R.Next(0, 3) yields 0, 1 or 2, matching the three branches one to one.
-                int xx = R.Next(0, 3);
-                if (xx == 0) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y), "rolly") != -1) ok = true; }
-                if (xx == 1) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y - 55), "flyrolly") != -1) ok = true; }
-                if (xx == 2) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y - 15), "standy") != -1) ok = true; }
+                int kind = R.Next(0, 3);
+                if (kind == 0) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y), "rolly") != -1) ok = true; }
+                if (kind == 1) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y - 55), "flyrolly") != -1) ok = true; }
+                if (kind == 2) { if (Add_Enemy(new Vector2(flag_spawn_locations[q].X, flag_spawn_locations[q].Y - 15), "standy") != -1) ok = true; }
             }
             if (l == 17)
             {
@@ -148,40 +148,40 @@ namespace LootorDie2
             {
                 // Each of the two outcomes has an even chance. The sniper is placed 52 pixels
                 // below the point instead of 27.
-                int xx = R.Next(0, 2);
-                if (xx == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 27), "xamarin") != -1) ok = true; }
+                int kind = R.Next(0, 2);
+                if (kind == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 27), "xamarin") != -1) ok = true; }
                 else { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 52), "sniper") != -1) ok = true; }
                 
             }
             if (l == 24)
             {
-                int xx = R.Next(0, 3);
-                if (xx == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 38), "plant") != -1) ok = true; }
-                if (xx == 1) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 69), "shark") != -1) ok = true; }
-                if (xx == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 50), "eyeball") != -1) ok = true; }
+                int kind = R.Next(0, 3);
+                if (kind == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 38), "plant") != -1) ok = true; }
+                if (kind == 1) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 69), "shark") != -1) ok = true; }
+                if (kind == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 50), "eyeball") != -1) ok = true; }
             }
             if (l == 18)
             {
-                int xx = R.Next(0, 3);
-                if (xx == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 29), "dillo") != -1) ok = true; }
-                if (xx == 1) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 64), "ant") != -1) ok = true; }
-                if (xx == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y), "leach") != -1) ok = true; }
+                int kind = R.Next(0, 3);
+                if (kind == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 29), "dillo") != -1) ok = true; }
+                if (kind == 1) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y + 64), "ant") != -1) ok = true; }
+                if (kind == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X + 50, patrol_spawns[q].Y), "leach") != -1) ok = true; }
 
             }
             if (l == 5)
             {
-                int xx = R.Next(0, 3);
-                if (xx == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y + 21), "Grub") != -1) ok = true; }
-                if (xx == 1) { if (Add_Enemy(patrol_spawns[q], "GrubFly") != -1) ok = true; }
-                if (xx == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y - 50), "longlegs") != -1) ok = true; }
+                int kind = R.Next(0, 3);
+                if (kind == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y + 21), "Grub") != -1) ok = true; }
+                if (kind == 1) { if (Add_Enemy(patrol_spawns[q], "GrubFly") != -1) ok = true; }
+                if (kind == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y - 50), "longlegs") != -1) ok = true; }
                
             }
             if (l == 11)
             {
-                int xx = R.Next(0, 3);
-                if (xx == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y), "rolly") != -1) ok = true; }
-                if (xx == 1) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y - 55), "flyrolly") != -1) ok = true; }
-                if (xx == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y - 15), "standy") != -1) ok = true; }
+                int kind = R.Next(0, 3);
+                if (kind == 0) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y), "rolly") != -1) ok = true; }
+                if (kind == 1) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y - 55), "flyrolly") != -1) ok = true; }
+                if (kind == 2) { if (Add_Enemy(new Vector2(patrol_spawns[q].X, patrol_spawns[q].Y - 15), "standy") != -1) ok = true; }
             }
             
             if(ok==true)
