@@ -246,8 +246,7 @@ namespace LootorDie2
                 spriteBatch.Draw(decor, new Rectangle((int)flagpos.X - 40, (int)flagpos.Y, 81, 99), new Rectangle(191, 0, 81, 99), Color.White);
             }
 
-            int i3 = 0;
-            for (i3 = 0; i3 < pickups.Count(); i3++)
+            for (int i3 = 0; i3 < pickups.Count(); i3++)
             {
                 if (pickups[i3].active)
                 {
@@ -272,8 +271,7 @@ namespace LootorDie2
                 }
             }
 
-            int i0 = 0;
-            for (i0 = 0; i0 < bullet.Count(); i0++)
+            for (int i0 = 0; i0 < bullet.Count(); i0++)
             {
                 if (bullet[i0].active)
                 {
@@ -298,8 +296,7 @@ namespace LootorDie2
                 }
             }
 
-            int i1 = 0;
-            for (i1 = 0; i1 < blood.Count(); i1++)
+            for (int i1 = 0; i1 < blood.Count(); i1++)
             {
                 if (blood[i1].active)
                 {
@@ -308,8 +305,7 @@ namespace LootorDie2
             }
 
 
-            int i2 = 0;
-            for (i2 = 0; i2 < enemy.Count(); i2++)
+            for (int i2 = 0; i2 < enemy.Count(); i2++)
             {
                 if (enemy[i2].active)
                 {
@@ -350,8 +346,7 @@ namespace LootorDie2
             // Gamer.SignedInGamers lookup runs.
             if (myGamer != null && Gamer.SignedInGamers[myIndex].IsSignedInToLive && Gamer.SignedInGamers[myIndex].Privileges.AllowOnlineSessions == true && istrial == false)
             {
-                int i4 = 0;
-                for (i4 = 0; i4 < otherPlayers.Count(); i4++)
+                for (int i4 = 0; i4 < otherPlayers.Count(); i4++)
                 {
                     if (otherPlayers[i4] != null)
                     {
@@ -544,8 +539,7 @@ namespace LootorDie2
                 if (draw_[3]) { spriteBatch.Draw(guns, new Rectangle((int)gunpos.X, (int)gunpos.Y, guns_rectangles[mygun].Width, guns_rectangles[mygun].Height), guns_rectangles[mygun], Color.White * myblink, rot_[3], new Vector2(guns_rectangles[mygun].Width / 2, guns_rectangles[mygun].Height / 2), SpriteEffects.None, 1f); }
             }
 
-            int i5 = 0;
-            for (i5 = 0; i5 < debris.Count(); i5++)
+            for (int i5 = 0; i5 < debris.Count(); i5++)
             {
                 if (debris[i5].active)
                 {
@@ -553,8 +547,7 @@ namespace LootorDie2
                 }
             }
 
-            int i6 = 0;
-            for (i6 = 0; i6 < popups.Count(); i6++)
+            for (int i6 = 0; i6 < popups.Count(); i6++)
             {
                 if (popups[i6].lifespan > 0)
                 {

@@ -67,14 +67,10 @@ namespace LootorDie2 {
 		}
 		
 		/// <summary>
-		/// Wraps get_item; the first allocation is replaced at once by the returned entry.
+		/// Wraps get_item.
 		/// </summary>
 		public inventory_entry read_item_dictionary(int which) {
-			inventory_entry temp = new inventory_entry();
-			
-			temp = get_item(which);
-			
-			return temp;
+			return get_item(which);
 		}
 		
 		/// <summary>
@@ -83,9 +79,7 @@ namespace LootorDie2 {
 		/// more also always succeeds.
 		/// </summary>
 		public inventory_entry roll_passive(inventory_entry replace, int magic_boost) {
-			inventory_entry item = new inventory_entry();
-			
-			item = replace;
+			inventory_entry item = replace;
 			
 			// Only the passive fields are written; an item that loses the roll keeps whatever
 			// passive it came in with.
@@ -109,9 +103,7 @@ namespace LootorDie2 {
 		/// 101. Only flavor is written, so a failed roll leaves the incoming flavor unchanged.
 		/// </summary>
 		public inventory_entry roll_modifier(inventory_entry replace, int modifier_boost) {
-			inventory_entry item = new inventory_entry();
-			
-			item = replace;
+			inventory_entry item = replace;
 			
 			if (modifier_boost >= 1000) { // This is for making unique items
 				item.flavor = flavor_dictionary[R.Next(0, flavor_dictionary.Count())];
@@ -145,11 +137,9 @@ namespace LootorDie2 {
 		/// </summary>
 		public void get_totals() {
 			// This is for tallying up the stats from each item equipped
-			float j = 100;
-			
 			// With lifemax 0 this divides by zero and gives NaN or infinity, which then flows into
 			// life below.
-			j = life / (float)lifemax;
+			float j = life / (float)lifemax;
 			
 			// Slot order is 0 head, 1 gun, 2 first ring, 3 body, 4 second ring; compare_items and
 			// swap_items rely on the same layout.
