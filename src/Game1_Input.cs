@@ -280,12 +280,11 @@ namespace LootorDie2
                                 // Map value 0 is empty space; any positive value is solid.
                                 if (map[x, y] > 0)
                                 {
-                                    int extraud = ud;
                                     // Box overlap test between the trial position and the tile.
                                     // The body spans ud below the centre and ud*2 above it, which
                                     // matches the bounds used in the landing and ceiling snaps.
-                                    if (testpos.X + lr >= x * 100 && testpos.X - lr <= x * 100 + 100 && testpos.Y + extraud >=
-                                        y * 100 && testpos.Y - extraud * 2 <= y * 100 + 100)
+                                    if (testpos.X + lr >= x * 100 && testpos.X - lr <= x * 100 + 100 && testpos.Y + ud >=
+                                        y * 100 && testpos.Y - ud * 2 <= y * 100 + 100)
                                     {
                                         // Each tile resolves at most one contact, in this order:
                                         // floor, ceiling, right wall, left wall. Reordering them
@@ -295,7 +294,7 @@ namespace LootorDie2
                                         // while the current X overlaps it. The body snaps to 4 px
                                         // above the tile top, which keeps the floor test true on
                                         // the next frame while the body stands still.
-                                        if (testpos.Y - extraud < y * 100 && bodypos.X + lr >= x * 100 && bodypos.X -
+                                        if (testpos.Y - ud < y * 100 && bodypos.X + lr >= x * 100 && bodypos.X -
                                              (double)lr <= x * 100 + 100)
                                         {
                                             // For example, with a tile at y = 5 the centre becomes
@@ -367,7 +366,7 @@ namespace LootorDie2
                                         // Ceiling contact: the trial head would pass through the
                                         // tile bottom. The body is pushed down below the tile and
                                         // the jump is cancelled into a fall.
-                                        if (@fixed == false && testpos.Y + extraud * 2 > y * 100 + 100 && bodypos.X +
+                                        if (@fixed == false && testpos.Y + ud * 2 > y * 100 + 100 && bodypos.X +
                                              (double)lr >= x * 100 && bodypos.X - (double)lr <= x * 100 + 100)
                                         {
                                             bodypos.Y = y * 100 + 100 + ud * 2;
